@@ -1,0 +1,82 @@
+using UnityEngine;
+
+public class AirDropDroneRace : MonoBehaviour
+{
+	float failedTimer;
+	Vector3 targetPos;
+	
+	bool onceSw;
+	int popCounter;
+
+	string[] popAddress = {
+		"08",
+		"23",
+		"38",
+	};
+
+
+	void Start()
+	{
+		btlUImanage.maxLap = 2;
+		onceSw = false;
+		failedTimer = 0.0f;
+		popCounter = 0;
+		scManager.syncArHealth = true;
+	}
+
+
+	void Update()
+	{
+		if (btlUImanage.raceEnd) {}
+
+		if (!onceSw) {
+			
+			foreach (string popStr in popAddress) {
+				
+				targetPos = GameObject.Find(popStr).gameObject.transform.position;
+				targetPos = new Vector3(targetPos.x, 35 ,targetPos.z);
+				popDrone();
+			}
+			
+			onceSw = true;	
+		}
+
+		if (btlUImanage.nowRank != 0 && btlUImanage.raceEnd && btlUImanage.raceStart)	{
+
+			if ( varMan.playMode == 3 ) { scManager.forceMissionFinish = 2; }
+
+			GetComponent<scManager>().failedUI.SetActive(true);
+			failedTimer += Time.deltaTime;
+
+			if (failedTimer >= 3.5f) {
+
+				btlUImanage.initilizeVariable();
+				PhotonNetwork.Disconnect();
+				varMan.alertStack[0] = 0;
+				Application.LoadLevel(6);
+
+			}
+		}
+
+	}
+
+
+	void popDrone()
+	{
+		string popStr = string.Empty;
+		int randCpu = 0;
+
+		randCpu = Random.Range(1, 6);
+		
+		popStr = "cpu/droneL01";
+
+		GameObject enterTur = Instantiate(Resources.Load(popStr), targetPos, Quaternion.identity) as GameObject;
+		
+		if (PhotonNetwork.offlineMode) {
+			enterTur.name = Random.Range(5000, 99999).ToString();
+		} else {
+			enterTur.name = (popCounter*1000+1000).ToString();
+			popCounter ++;
+		}
+	}
+}

@@ -1,0 +1,109 @@
+using UnityEngine;
+
+public class BreakCountDroneRace : MonoBehaviour {
+    private float failedTimer;
+    private int[] popAddress = new int[] { 2, 3, 4, 5 };
+    private Vector3 targetPos;
+    private bool onceSw;
+    private int popCounter;
+    private int myBreakCount;
+    private bool myBreakSw;
+
+	private void Start () {
+        btlUImanage.maxLap = 2;
+        onceSw = false;
+        failedTimer = 0.0f;
+        popCounter = 0;
+        scManager.syncArHealth = true;
+        myBreakCount = 0;
+        myBreakSw = true;
+	}
+	
+	private void Update () {
+        if (!onceSw) {
+            targetPos = new Vector3(0.0f, 2.5f, 0.0f);
+            foreach (int pAdr in popAddress) {
+                targetPos.x = (pAdr - 2) * 4.0f;
+                popDrone();
+            }
+            onceSw = true;
+        }
+
+        if (btlUImanage.nowRank != 0 && btlUImanage.raceEnd && btlUImanage.raceStart) {
+            if (varMan.playMode == 3) {
+                scManager.forceMissionFinish = 3;
+            }
+            GetComponent<scManager>().failedUI.SetActive(true);
+            failedTimer += Time.deltaTime;
+            if (failedTimer >= 3.5f) {
+                btlUImanage.initilizeVariable();
+                PhotonNetwork.Disconnect();
+                varMan.alertStack[0] = 0;
+                Application.LoadLevel(6);
+            }
+        }
+        // 本体破壊
+        else if (myBreakCount >= 2 && btlUImanage.raceStart) {
+            if (varMan.playMode == 3) {
+                scManager.forceMissionFinish = 3;
+            }
+            GetComponent<scManager>().failedUI.SetActive(true);
+            failedTimer += Time.deltaTime;
+            if (failedTimer >= 3.5f) {
+                btlUImanage.initilizeVariable();
+                PhotonNetwork.Disconnect();
+                varMan.alertStack[0] = 0;
+                Application.LoadLevel(6);
+            }
+        }
+        else if (scManager.forceMissionFinish == 3) {
+            GetComponent<scManager>().failedUI.SetActive(true);
+            failedTimer += Time.deltaTime;
+            if (failedTimer >= 3.5f) {
+                btlUImanage.initilizeVariable();
+                PhotonNetwork.Disconnect();
+                varMan.alertStack[0] = 0;
+                Application.LoadLevel(6);
+            }
+        }
+
+        if (btlUImanage.sHealth < 2f && myBreakSw && btlUImanage.raceStart) {
+            myBreakSw = false;
+            myBreakCount += 1;
+        }
+        else if (btlUImanage.sHealth > 1000.0f) {
+            myBreakSw = true;
+        }
+	}
+
+    private void popDrone() {
+        string targetDrone = string.Empty;
+        int ranVal = 0;
+        ranVal = Random.Range(1,5);
+        if (ranVal == 1) {
+            targetDrone = "cpu/cpu21";
+        }
+        else if (ranVal == 2) {
+            targetDrone = "cpu/cpu36";
+        }
+        else if (ranVal == 3) {
+            targetDrone = "cpu/cpu31";
+        }
+        else if (ranVal == 4) {
+            targetDrone = "cpu/cpu14";
+        }
+        
+
+        GameObject nextCPU = Instantiate(Resources.Load(targetDrone),targetPos,Quaternion.identity) as GameObject;
+        
+        
+        if (PhotonNetwork.offlineMode) {
+            nextCPU.name = Random.Range(5000,99999).ToString();
+        }
+        else {
+            nextCPU.name = (popCounter * 1000 + 1000).ToString();
+            popCounter++;
+        }
+
+    }
+}

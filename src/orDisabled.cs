@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class orDisabled : MonoBehaviour {
+
+	void Start () {
+		if( !config.enabledOverride ){
+			gameObject.SetActive (false);
+		}
+	}
+}

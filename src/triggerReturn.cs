@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class triggerReturn : MonoBehaviour {
+
+	public GameObject currentTouchTrigger; 
+	public bool playerSw;
+
+	void OnTriggerEnter(Collider col){
+		if (col.gameObject.tag == "rankTrigger" && Application.loadedLevel == 3) {
+
+			if (playerSw)
+			{
+				currentTouchTrigger = col.gameObject;
+			}
+			else 
+			{
+				float toFloatSpd = float.Parse(col.gameObject.name);
+				if (Mathf.Floor(toFloatSpd) == toFloatSpd)
+				{
+					currentTouchTrigger = col.gameObject;
+				}
+			}
+		}
+	}
+}

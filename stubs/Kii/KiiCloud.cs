@@ -1,0 +1,127 @@
+// Stand-in for Kii Cloud's SDK (KiiCorp.Cloud.Storage): a signed-in local user and buckets kept in the process; nothing goes to a server.
+using System;
+using System.Collections.Generic;
+
+namespace KiiCorp.Cloud.Storage
+{
+	public static class Kii
+	{
+		public static Dictionary<string, KiiBucket> buckets = new Dictionary<string, KiiBucket>();
+
+		public static KiiBucket Bucket(string name)
+		{
+			return KiiBucket.Get(buckets, name, "kiicloud://buckets/");
+		}
+
+		public static void Reset()
+		{
+			buckets.Clear();
+			KiiUser.CurrentUser = new KiiUser();
+		}
+	}
+
+	public class KiiUser
+	{
+		public static KiiUser CurrentUser = new KiiUser();
+		public string Username = "player";
+		public string ID = "localuser";
+		public Dictionary<string, KiiBucket> buckets = new Dictionary<string, KiiBucket>();
+
+		public KiiBucket Bucket(string name)
+		{
+			return KiiBucket.Get(buckets, name, "kiicloud://users/" + ID + "/buckets/");
+		}
+	}
+
+	public class KiiBucket
+	{
+		public string Name;
+		public string path;
+		public List<KiiObject> objects = new List<KiiObject>();
+
+		internal static KiiBucket Get(Dictionary<string, KiiBucket> table, string name, string prefix)
+		{
+			KiiBucket b;
+			if (!table.TryGetValue(name, out b))
+				table[name] = b = new KiiBucket { Name = name, path = prefix + name };
+			return b;
+		}
+
+		public KiiObject NewKiiObject()
+		{
+			return new KiiObject { bucket = this };
+		}
+
+		public KiiQueryResult<KiiObject> Query(KiiQuery query)
+		{
+			KiiQueryResult<KiiObject> result = new KiiQueryResult<KiiObject>();
+			foreach (KiiObject o in objects) {
+				if (query.Limit > 0 && result.Count >= query.Limit) break;
+				if (query.clause == null || object.Equals(o[query.clause.key], query.clause.value))
+					result.Add(o.Copy());
+			}
+			return result;
+		}
+	}
+
+	public class KiiObject
+	{
+		static int lastID;
+		public KiiBucket bucket;
+		public string ID;
+		public Dictionary<string, object> fields = new Dictionary<string, object>();
+
+		public object this[string key]
+		{
+			get { object v; fields.TryGetValue(key, out v); return v; }
+			set { fields[key] = value; }
+		}
+
+		public Uri Uri { get { return ID == null ? null : new Uri(bucket.path + "/objects/" + ID); } }
+
+		public bool Has(string key) { return fields.ContainsKey(key); }
+		public string GetString(string key) { return this[key]?.ToString(); }
+		public int GetInt(string key) { return Convert.ToInt32(this[key]); }
+
+		public void Save()
+		{
+			if (ID == null) ID = (++lastID).ToString();
+			int i = bucket.objects.FindIndex(o => o.ID == ID);
+			if (i < 0) bucket.objects.Add(Copy());
+			else bucket.objects[i] = Copy();
+		}
+
+		public void Delete()
+		{
+			bucket.objects.RemoveAll(o => o.ID == ID);
+			ID = null;
+		}
+
+		internal KiiObject Copy()
+		{
+			return new KiiObject { bucket = bucket, ID = ID, fields = new Dictionary<string, object>(fields) };
+		}
+	}
+
+	public class KiiClause
+	{
+		public string key;
+		public object value;
+
+		public static KiiClause Equals(string key, object value)
+		{
+			return new KiiClause { key = key, value = value };
+		}
+	}
+
+	public class KiiQuery
+	{
+		public KiiClause clause;
+		public int Limit;
+
+		public KiiQuery() { }
+		public KiiQuery(KiiClause clause) { this.clause = clause; }
+	}
+
+	public class KiiQueryResult<T> : List<T> { }
+}

@@ -1,0 +1,22 @@
+// Stand-in for Unity's platform names, touches and particle systems: plain values; nothing is emitted.
+namespace UnityEngine
+{
+	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer, LinuxEditor }
+
+	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public struct Touch
+	{
+		public int fingerId, tapCount;
+		public Vector2 position, deltaPosition;
+		public TouchPhase phase;
+	}
+
+	public class ParticleSystem : Component
+	{
+		public Color startColor = Color.white;
+		public float emissionRate = 10f, startSize = 1f;
+		public bool enableEmission = true, isPlaying;
+		public void Play() { isPlaying = true; }
+		public void Stop() { isPlaying = false; }
+	}
+}

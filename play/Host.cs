@@ -15,15 +15,18 @@ public static class Host
 	// "object[#tag]:Script,Script" — a script written "-Script" starts disabled, an object written "!object" starts inactive
 	public static readonly Dictionary<int, string[]> Scenes = new Dictionary<int, string[]>
 	{
-		{ 1, new[] { "lobbyMain:lobbyMain" } },
-		{ 2, new[] { "gameSys:connects,-scManager,-racingManage,-UISc" } },
-		{ 3, new[] { "gameSys:connects,-scManager,-racingManage,-UISc" } },
-		{ 5, new[] { "assemMain:assemMain" } },
+		{ 1, new[] { "lobbyMain:lobbyMain,PhotonView" } },
+		{ 2, new[] { "gameSys:connects,PhotonView,-scManager,-racingManage,-UISc" } },
+		{ 3, new[] { "gameSys:connects,PhotonView,-scManager,-racingManage,-UISc" } },
+		{ 5, new[] { "gameSys:assemMain" } },
 		{ 6, new[] { "mainMenu:mainMenu" } },
 		{ 8, new[] { "shopManage:shopManage" } },
-		{ 10, new[] { "dictionaryMain:dictionaryMain" } },
+		{ 10, new[] { "gameSys:dictionaryMain" } },
 		{ 12, new[] { "preLoadSc:preLoadSc" } },
 	};
+
+	// the scene names that the scripts compare
+	public static readonly Dictionary<int, string> SceneNames = new Dictionary<int, string> { { 5, "assemble" } };
 
 	// Resources path (or its folder) → the game scripts that the code reads from what it loads
 	public static readonly Dictionary<string, string[]> Prefabs = new Dictionary<string, string[]>
@@ -57,6 +60,8 @@ public static class Host
 	{
 		Console.WriteLine("== scene " + level);
 		string[] entries;
+		string sceneName;
+		if (SceneNames.TryGetValue(level, out sceneName)) Application.loadedLevelName = sceneName;
 		if (Scenes.TryGetValue(level, out entries)) foreach (string e in entries) Make(e);
 	}
 

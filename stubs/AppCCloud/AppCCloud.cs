@@ -11,6 +11,7 @@ public class AppCCloud
 	{
 		public bool viewOpened;
 		Dictionary<string, int> counts = new Dictionary<string, int>();
+		public PurchaseApi() { Engine.OnReset += () => { counts.Clear(); viewOpened = false; }; }
 
 		public void OpenPurchaseView() { viewOpened = true; Debug.Log("appC Cloud: purchase view opened, nothing bought"); }
 		public int GetItemCount(string id) { int n; return counts.TryGetValue(id, out n) ? n : 0; }

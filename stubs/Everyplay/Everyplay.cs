@@ -2,6 +2,7 @@
 public static class Everyplay
 {
 	static bool recording;
+	static Everyplay() { UnityEngine.Engine.OnReset += () => recording = false; }
 
 	public static bool IsRecordingSupported() { return true; }
 	public static bool IsRecording() { return recording; }

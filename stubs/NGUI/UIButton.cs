@@ -16,8 +16,6 @@ public class UIButton : MonoBehaviour
 		set { sprite = value; UISprite s = GetComponent<UISprite>(); if (s != null) s.spriteName = value; }
 	}
 
-	protected void Awake () { onClick = new List<EventDelegate>(onClick); }
-
 	public void UpdateColor (bool instant)
 	{
 		UIWidget w = GetComponent<UIWidget>();

@@ -16,7 +16,7 @@ public class RPC : Attribute { }
 
 public enum PhotonTargets { All, Others }
 
-public enum PeerState { Disconnected, Connecting, ConnectedToMaster, JoinedLobby, Joining, Joined }
+public enum PeerState { Disconnected, ConnectingToMasterserver, ConnectedToMaster, JoinedLobby, Joining, Joined }
 
 public class PhotonPlayer
 {

@@ -9,6 +9,7 @@ namespace UnityEngine.Advertisements
 	public static class Advertisement
 	{
 		public static bool isSupported, isInitialized;
+		static Advertisement() { Engine.OnReset += () => isSupported = isInitialized = false; }
 		public static void Initialize(string gameId, bool testMode) { isInitialized = true; }
 		public static bool isReady(string zoneId) { return isInitialized; }
 		public static void Show(string zoneId, ShowOptions options) { if (options != null && options.resultCallback != null) options.resultCallback(ShowResult.Failed); }

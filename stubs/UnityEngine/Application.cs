@@ -7,7 +7,7 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static int loadedLevel = -1;
-		public static string loadedLevelName { get { return loadedLevel.ToString(); } }
+		public static string loadedLevelName = "";
 		public static int targetFrameRate = -1;
 		public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
 		public static string persistentDataPath = Path.Combine(AppContext.BaseDirectory, "PersistentData");

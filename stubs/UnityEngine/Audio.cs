@@ -7,10 +7,10 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1f, pitch = 1f;
-		public bool loop, mute, isPlaying;
+		public float volume = 1f;
+		public bool loop, isPlaying;
 		public void Play() { isPlaying = true; }
 		public void Stop() { isPlaying = false; }
-		public void PlayOneShot(AudioClip clip, float volumeScale = 1f) { }
+		public void PlayOneShot(AudioClip clip) { }
 	}
 }

@@ -105,6 +105,7 @@ namespace UnityEngine
 			foreach (GameObject g in objects.Where(g => !g.destroyed && g.transform.parent == null && !g.keep).ToList()) DestroyNow(g);
 			doomed.Clear();
 			Application.loadedLevel = level;
+			Application.loadedLevelName = level.ToString();
 			List<Component> scene = held = new List<Component>();
 			try
 			{
@@ -115,10 +116,11 @@ namespace UnityEngine
 			foreach (Component c in scene) Wake(c);
 		}
 
-		// what a scene file or a prefab would hold: serialized fields still null get the scene's component of that
-		// type, else a blank placeholder named after the field
+		// what a scene file or a prefab would hold: serialized fields still null get the component of that type that the
+		// host built, else a blank placeholder of their own named after the field (a placeholder's own fields share them)
 		static void Fill(List<Component> list, GameObject prefab)
 		{
+			List<Component> built = list.ToList();
 			for (int i = 0; i < list.Count; i++)
 			{
 				Component c = list[i];
@@ -133,7 +135,7 @@ namespace UnityEngine
 					else if (t == typeof(GameObject) || t == typeof(Transform)) value = Placeholder(f.Name, prefab);
 					else if (typeof(Component).IsAssignableFrom(t) && !t.IsAbstract)
 					{
-						value = list.FirstOrDefault(x => t.IsInstanceOfType(x) && !x.destroyed);
+						value = (i < built.Count ? built : list).FirstOrDefault(x => t.IsInstanceOfType(x) && !x.destroyed);
 						if (value == null)
 						{
 							GameObject g = Placeholder(f.Name, prefab);
@@ -350,9 +352,11 @@ namespace UnityEngine
 			catch (TargetInvocationException e)
 			{
 				Errors.Add(e.InnerException);
-				Debug.LogError(e.InnerException.GetType().Name + ": " + e.InnerException.Message + " (" + c.GetType().Name + "." + m.Name + ")\n" + e.InnerException.StackTrace);
+				Debug.LogError(e.InnerException.GetType().Name + ": " + e.InnerException.Message + " (" + c.GetType().Name + "." + m.Name + ")\n" + Top(e.InnerException));
 			}
 		}
+
+		static string Top(Exception e) { return (e.StackTrace ?? "").Split('\n')[0]; }
 
 		// Invoke and coroutines
 		internal static void Schedule(MonoBehaviour owner, string method, float time, float repeat)
@@ -391,7 +395,7 @@ namespace UnityEngine
 			{
 				co.done = true;
 				Errors.Add(e);
-				Debug.LogError(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace);
+				Debug.LogError(e.GetType().Name + ": " + e.Message + "\n" + Top(e));
 				return;
 			}
 			object y = co.routine.Current;

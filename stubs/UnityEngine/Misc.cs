@@ -1,12 +1,11 @@
 // Stand-in for Unity's platform names, touches and particle systems: plain values; nothing is emitted.
 namespace UnityEngine
 {
-	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer, LinuxEditor }
+	public enum RuntimePlatform { OSXPlayer, WindowsPlayer, LinuxPlayer, IPhonePlayer, Android }
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 	public struct Touch
 	{
-		public int fingerId, tapCount;
 		public Vector2 position, deltaPosition;
 		public TouchPhase phase;
 	}
@@ -17,6 +16,5 @@ namespace UnityEngine
 		public float emissionRate = 10f, startSize = 1f;
 		public bool enableEmission = true, isPlaying;
 		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
 	}
 }

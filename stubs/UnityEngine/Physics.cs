@@ -3,7 +3,7 @@ namespace UnityEngine
 {
 	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
 
-	public class Collider : Component { public bool enabled = true, isTrigger; }
+	public class Collider : Component { public bool enabled = true; }
 	public class BoxCollider : Collider { }
 	public class SphereCollider : Collider { public float radius = 0.5f; }
 
@@ -23,6 +23,7 @@ namespace UnityEngine
 	public static class Physics
 	{
 		public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
+		static Physics() { Engine.OnReset += () => gravity = new Vector3(0f, -9.81f, 0f); }
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) { hitInfo = new RaycastHit(); return false; }
 	}
 }

@@ -16,19 +16,30 @@ namespace UnityEngine
 		}
 	}
 
-	public class Material : Object { public Vector2 mainTextureOffset; }
+	public class Material : Object { internal Renderer owner; public Vector2 mainTextureOffset; }
 
 	public class Renderer : Component
 	{
-		Material[] list;
 		public bool enabled = true;
-		public Material[] materials { get { return list ?? (list = new[] { new Material() }); } set { list = value; } }
-		public Material material { get { return materials[0]; } set { materials[0] = value; } }
-		public Material sharedMaterial { get { return material; } set { material = value; } }
+		public Material[] sharedMaterials = { new Material() };
+		public Material sharedMaterial { get { return sharedMaterials[0]; } set { sharedMaterials[0] = value; } }
+		public Material[] materials
+		{
+			get
+			{
+				for (int i = 0; i < sharedMaterials.Length; i++)
+				{
+					Material m = sharedMaterials[i];
+					if (m != null && m.owner != this) sharedMaterials[i] = new Material { name = m.name + " (Instance)", mainTextureOffset = m.mainTextureOffset, owner = this };
+				}
+				return (Material[])sharedMaterials.Clone();
+			}
+			set { sharedMaterials = (Material[])value.Clone(); }
+		}
 	}
 	public class MeshRenderer : Renderer { }
 	public class TrailRenderer : Renderer { }
 
 	public static class Screen { public static int width = 1280, height = 720; }
-	public static class RenderSettings { public static bool fog; }
+	public static class RenderSettings { public static bool fog; static RenderSettings() { Engine.OnReset += () => fog = false; } }
 }

@@ -4,7 +4,7 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity, angularVelocity;
-		public float mass = 1f;
+		public float mass = 1f, drag;
 		public bool isKinematic, useGravity = true;
 
 		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)

@@ -1,0 +1,31 @@
+using System;
+using System.IO;
+using System.Linq;
+using KiiCorp.Cloud.Storage;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Starts the game as play/ does, on a new player: own PlayerPrefs folder, empty cloud, the game's statics as at launch.
+public static class TestGame
+{
+	public static void Fresh()
+	{
+		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+		foreach (Type t in typeof(varMan).Assembly.GetTypes().Where(t => t.TypeInitializer != null && !t.ContainsGenericParameters))
+			t.TypeInitializer.Invoke(null, null);
+		Kii.Reset();
+		Host.Setup();
+	}
+
+	public static void Start(int scene)
+	{
+		Fresh();
+		Engine.LoadScene(scene);
+	}
+
+	public static T Find<T>() where T : Component { return UnityEngine.Object.FindObjectOfType<T>(); }
+	public static void Frames(int n) { Host.Frames(n); }
+	public static void Seconds(float s) { Host.Frames((int)Math.Ceiling(s / Host.Step) + 1); }
+}

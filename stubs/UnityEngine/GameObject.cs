@@ -33,7 +33,6 @@ namespace UnityEngine
 		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return selfActive; } }
 		public bool activeInHierarchy { get { return selfActive && !destroyed && (myTransform.parent == null || myTransform.parent.gameObject.activeInHierarchy); } }
-		public bool GetActive() { return selfActive; }
 
 		public void SetActive(bool value)
 		{

@@ -12,17 +12,79 @@ public static class Host
 {
 	public const float Step = 1f / 30f;
 
-	// "object[#tag]:Script,Script" — a script written "-Script" starts disabled, an object written "!object" starts inactive
+	// "object[#tag]:Script,Script" — a script written "-Script" starts disabled, an object written "!object" starts inactive,
+	// "parent/object" is a child of an object built before it; a GameObject or Transform field named like an object of the
+	// scene points at it (a scene file's reference)
 	public static readonly Dictionary<int, string[]> Scenes = new Dictionary<int, string[]>
 	{
 		{ 1, new[] { "lobbyMain:lobbyMain,PhotonView" } },
-		{ 2, new[] { "gameSys:connects,PhotonView,-scManager,-racingManage,-UISc" } },
-		{ 3, new[] { "gameSys:connects,PhotonView,-scManager,-racingManage,-UISc" } },
-		{ 5, new[] { "gameSys:assemMain" } },
-		{ 6, new[] { "mainMenu:mainMenu" } },
-		{ 8, new[] { "shopManage:shopManage" } },
+		{ 2, Race.Scene },
+		{ 3, Race.Scene },
+		{ 5, new[] {
+			"gameSys:assemMain",
+			"assemFrame:assemBuild",
+			"assemFrame/inner:assemAnim",
+			"parentObj:UIScrollView",
+			"opPanelMain",
+			"MainPanelTwo",
+			"MainPanelTwo/leftArea",
+			"!breakPanel",
+			"!breakFailedPanel",
+			"!overWeightAlertMain",
+			"!lockUIobj",
+			"!controlLockObj",
+			"!lockConfirmUIObj",
+		} },
+		{ 6, new[] {
+			"mainMenu:mainMenu",
+			"!keyAsgnWindow:keyConfig",
+			"basicColObject",
+			"basicColObject/01:paintBtn",
+			"basicColObject/02:paintBtn",
+			"basicColObject/03:paintBtn",
+			"!lightColObject",
+			"lightColObject/1:paintBtn",
+			"lightColObject/2:paintBtn",
+			"lightColObject/3:paintBtn",
+			"lightColObject/4:paintBtn",
+			"lightColObject/5:paintBtn",
+			"lightColObject/6:paintBtn",
+			"lightColObject/7:paintBtn",
+			"lightColObject/8:paintBtn",
+			"!messageGoMain",
+			"!updataObj",
+			"!endGameObj",
+			"!loginBonusObj",
+			"!polutionAlert",
+			"!seazonResetAlert",
+			"!breakAlert",
+			"singleScroll:menuSingle",
+			"friendScroll:menuFriend",
+			"mailScroll:menuMail",
+			"showMessage:showMessage",
+			"!messageGo",
+			"!machineFrame",
+			"!mainUI",
+			"ads:adsController",
+		} },
+		{ 8, new[] {
+			"gameSys:shopManage2",
+			"shopManage:shopManage",
+			"itemGameObject",
+			"itemTitle",
+			"!machineGameObject",
+			"!machineTitle",
+		} },
 		{ 10, new[] { "gameSys:dictionaryMain" } },
-		{ 12, new[] { "preLoadSc:preLoadSc" } },
+		{ 12, new[] {
+			"preLoadSc:preLoadSc",
+			"!loadTextSalve:TweenAlpha,TweenPosition",
+			"!loadTextOnline:TweenAlpha,TweenPosition",
+			"!mainPanelSalvege:rsSalve",
+			"!mainPanelOnline:rsOnline",
+			"!machineSelectGo",
+			"!playerModel:assemBuild",
+		} },
 	};
 
 	// the scene names that the scripts compare
@@ -33,16 +95,95 @@ public static class Host
 	{
 	};
 
+	// Resources path → a prefab with children
+	public static readonly Dictionary<string, Action<GameObject>> Builders = new Dictionary<string, Action<GameObject>>
+	{
+		{ "gui/singleRowBack", g => Row(g, typeof(singleBtn)) },
+		{ "GUI/commonBlock", g => Shops.Block(g, "breakLabel") },
+		{ "GUI/titleBlock", g => Shops.Block(g, "category") },
+		{ "GUI/titleBlockJkr", g => Shops.Block(g, "category") },
+		{ "parts", Shops.Part },
+		{ "gui/friendRow", Social.Row(2) },
+		{ "gui/mailRowBack", Social.Row(1) },
+		{ "GUI/dicBlock", g => Social.Block(g, false) },
+		{ "GUI/dicTitleBlock", g => Social.Block(g, true) },
+		{ "SoundManager", Social.Sound },
+	};
+
+	// what a scene file links and the table can't say (array elements, components on the objects that fields point at),
+	// made when the scene wakes, after the engine has filled the fields
+	public static readonly List<KeyValuePair<int, Action>> Links = new List<KeyValuePair<int, Action>>
+	{
+		new KeyValuePair<int, Action>(12, LinkPreLoad),
+		new KeyValuePair<int, Action>(2, Race.SceneMap),
+		new KeyValuePair<int, Action>(3, Race.SceneMap),
+		new KeyValuePair<int, Action>(6, () => Live<menuSingle>().mainPanel.AddComponent<TweenPosition>()),
+		new KeyValuePair<int, Action>(5, Shops.LinkGarage),
+		new KeyValuePair<int, Action>(8, Shops.LinkShop),
+		new KeyValuePair<int, Action>(10, () => Shops.Frame(Live<assemBuild>())),
+		new KeyValuePair<int, Action>(12, () => Shops.Frame(Live<assemBuild>())),
+		new KeyValuePair<int, Action>(6, Social.LinkMenu),
+		new KeyValuePair<int, Action>(10, Social.LinkGlossary),
+	};
+
+	class Linker : MonoBehaviour
+	{
+		public int level;
+		void Awake() { foreach (var l in Links.Where(l => l.Key == level)) l.Value(); }
+	}
+
+	public static T Live<T>() where T : Component { return Engine.AllObjects().Select(g => g.GetComponent<T>()).FirstOrDefault(c => c != null); }
+
+	// a list row: sprite, button, its script and the labels "name" and "detail"
+	static void Row(GameObject g, Type script)
+	{
+		g.AddComponent<UISprite>();
+		g.AddComponent<UIButton>();
+		g.AddComponent(script);
+		foreach (string n in new[] { "name", "detail" }) new GameObject(n, typeof(UILabel)).transform.SetParent(g.transform, false);
+	}
+
+	// each element of the arrays that are still empty gets an object of its own, named after the field
+	static void Elements(Component c)
+	{
+		foreach (FieldInfo f in c.GetType().GetFields().Where(f => f.FieldType.IsArray && typeof(UnityEngine.Object).IsAssignableFrom(f.FieldType.GetElementType())))
+		{
+			Array a = (Array)f.GetValue(c);
+			for (int i = 0; i < a.Length; i++)
+				if (a.GetValue(i) == null)
+				{
+					GameObject g = new GameObject(f.Name + i);
+					a.SetValue(f.FieldType.GetElementType() == typeof(GameObject) ? g : (object)g.AddComponent(f.FieldType.GetElementType()), i);
+				}
+		}
+	}
+
+	// the pre-race load: the mission select's class cards, stars and mission cards; the machine preview shows the player's machine only
+	static void LinkPreLoad()
+	{
+		rsSalve s = Live<rsSalve>();
+		s.tutorialLockBtn = new UIButton[4];
+		Elements(s);
+		foreach (GameObject g in s.leftCard) { g.AddComponent<UIButton>(); g.AddComponent<starBtn>(); }
+		for (int i = 0; i < s.starContainer.Length; i++) s.starContainer[i].gameObject.AddComponent<starBtn>().myNumber = i + 1;
+		assemBuild b = Live<assemBuild>();
+		UnityEngine.Object.DestroyImmediate(b.resultSc.gameObject);
+		UnityEngine.Object.DestroyImmediate(b.smSc.gameObject);
+	}
+
 	public static Type Script(string name)
 	{
 		return Type.GetType(name + ", Assembly-CSharp") ?? Type.GetType(name + ", Stubs") ?? Type.GetType("UnityEngine." + name + ", Stubs");
 	}
 
-	static GameObject Make(string entry)
+	static GameObject Make(string entry, Dictionary<string, GameObject> built)
 	{
 		string[] parts = entry.Split(':');
 		string[] head = parts[0].TrimStart('!').Split('#');
-		GameObject g = new GameObject(head[0]);
+		string[] path = head[0].Split('/');
+		GameObject g = new GameObject(path[path.Length - 1]);
+		if (path.Length > 1) g.transform.SetParent(built[path[0]].transform, false);
+		built[g.name] = g;
 		if (head.Length > 1) g.tag = head[1];
 		if (parts.Length > 1)
 			foreach (string s in parts[1].Split(',').Where(s => s != ""))
@@ -62,7 +203,15 @@ public static class Host
 		string[] entries;
 		string sceneName;
 		if (SceneNames.TryGetValue(level, out sceneName)) Application.loadedLevelName = sceneName;
-		if (Scenes.TryGetValue(level, out entries)) foreach (string e in entries) Make(e);
+		if (Links.Any(l => l.Key == level)) new GameObject("links").AddComponent<Linker>().level = level;
+		Dictionary<string, GameObject> built = new Dictionary<string, GameObject>();
+		if (Scenes.TryGetValue(level, out entries)) foreach (string e in entries) Make(e, built);
+		GameObject o;
+		foreach (Component c in built.Values.SelectMany(x => x.GetComponents<Component>()))
+			foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+				if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && f.GetValue(c) == null && built.TryGetValue(f.Name, out o))
+					if (f.FieldType == typeof(GameObject)) f.SetValue(c, o);
+					else if (f.FieldType == typeof(Transform)) f.SetValue(c, o.transform);
 	}
 
 	public static void Setup()
@@ -71,6 +220,9 @@ public static class Host
 		Engine.Reset();
 		Engine.SceneLoader = Build;
 		foreach (var p in Prefabs) Engine.Register(p.Key, p.Value.Select(Script).Where(t => t != null).ToArray());
+		Drones.Register();
+		Race.Register();
+		foreach (var b in Builders) Engine.Register(b.Key, b.Value);
 	}
 
 	public static void Start(int level = 6)
@@ -94,7 +246,9 @@ public static class Host
 				Component target = t == null ? null : (Component)UnityEngine.Object.FindObjectOfType(t);
 				MethodInfo m = t == null ? null : t.GetMethod(cm[1], BindingFlags.Public | BindingFlags.Instance, null, Type.EmptyTypes, null);
 				if (target == null || m == null) Console.WriteLine("nothing to click: " + w[1]);
-				else m.Invoke(target, null);
+				else
+					try { m.Invoke(target, null); }
+					catch (TargetInvocationException e) { Engine.Errors.Add(e.InnerException); Debug.LogError(e.InnerException.GetType().Name + ": " + e.InnerException.Message); }
 				Frames(1);
 				break;
 			case "key": Input.SetKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1]), w.Length < 3 || w[2] == "down"); Frames(1); break;

@@ -6,7 +6,7 @@ public class SoundManager : MonoBehaviour {
 	static SoundManager instance;
 	public static int BGMnum = -1; //今流しているBGMの番号
 
-	//番号順のクリップ（シーン側で入れる）
+	//番号順のクリップ（ResourcesのSoundManagerプレハブに入れてある）
 	public AudioClip[] seArray = new AudioClip[0];
 	public AudioClip[] voiceArray = new AudioClip[0];
 	public AudioClip[] bgmArray = new AudioClip[0];
@@ -17,9 +17,9 @@ public class SoundManager : MonoBehaviour {
 
 	public static SoundManager Instance {
 		get {
-			//なければ作ってずっと残す
+			//なければプレハブから作ってずっと残す
 			if(instance == null){
-				new GameObject("SoundManager").AddComponent<SoundManager>();
+				Instantiate(Resources.Load("SoundManager"));
 			}
 			return instance;
 		}

@@ -32,7 +32,7 @@ public class varMan {
 	public static int		removeAd			= 0;
 	public static bool		openJKR				= false;
 	public static string	openLight			= "00000000";	// ライト2-9の解放
-	public static string	bonusData			= "0";			// yyyyMMddHHmm
+	public static string	bonusData			= "000000000000";	// 最後のログイン yyyyMMddHHmm(初回は全て0)
 	public static string	bonusDataServer		= "0";
 	public static string	lastOrderCoinDate	= "0";
 	public static string	bstPlanDate			= "0";

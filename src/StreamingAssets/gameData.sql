@@ -12,7 +12,7 @@ CREATE TABLE back(id INTEGER PRIMARY KEY, name TEXT, health INTEGER, def INTEGER
 INSERT INTO back SELECT i, printf('Back %02d', i), 2000 + i * 100, 10, 300, 120, '330', '2.0', '3.0', '1.0', printf('Back %02d', i), printf('Back %02d', i), '', '' FROM n WHERE i <= 23;
 
 CREATE TABLE weapon(no INTEGER PRIMARY KEY, name TEXT, type INTEGER, weight INTEGER, atkPower INTEGER, reload TEXT, enUsage TEXT, bulletSpeed INTEGER, bulletSize TEXT, bombDist TEXT, bladeTime TEXT, detail TEXT, detailEn TEXT);
-INSERT INTO weapon SELECT i, printf('Weapon %02d', i), (i - 1) / 9 % 7 + 1, 200, 1000, '2.0', '10', 250, '1.0', '0', '0', printf('Weapon %02d', i), printf('Weapon %02d', i) FROM n WHERE i <= 90;
+INSERT INTO weapon SELECT i, printf('Weapon %02d', i), (i - 1) / 9 % 7 + 1, CASE WHEN i > 72 THEN 700 ELSE 200 END, 1000, '2.0', '10', 250, '1.0', '0', '0', printf('Weapon %02d', i), printf('Weapon %02d', i) FROM n WHERE i <= 90;
 
 CREATE TABLE subunit(no INTEGER PRIMARY KEY, name TEXT, type INTEGER, useSlot INTEGER, weight INTEGER, atkPower INTEGER, reload TEXT, NofA INTEGER, param2 TEXT, param3 TEXT, param4 TEXT, detail TEXT, detailEn TEXT);
 INSERT INTO subunit SELECT i, printf('Assist %02d', i), CASE WHEN i < 20 THEN 10 WHEN i < 29 THEN 20 WHEN i < 38 THEN 30 ELSE 40 END, 1, 100, 1000, '3.0', 3, '50', '100', '10', printf('Assist %02d', i), printf('Assist %02d', i) FROM n WHERE i <= 46;

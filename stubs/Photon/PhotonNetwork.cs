@@ -150,18 +150,21 @@ public static class PhotonNetwork
 		return Spawn(prefabName, position, rotation, 0);
 	}
 
-	// the prefab's view gets the new id and owner before the clone is made, so the clone's Awake sees them
+	// the prefab's views get new ids and the owner before the clone is made, so the clone's Awake sees them
 	static GameObject Spawn(string prefabName, Vector3 position, Quaternion rotation, int owner)
 	{
 		if (room == null) { Debug.LogError("Failed to Instantiate prefab: " + prefabName + ". The client should be in a room."); return null; }
 		GameObject prefab = Resources.Load(prefabName) as GameObject;
 		if (prefab == null) { Debug.LogError("Failed to Instantiate prefab: " + prefabName + " is not in Resources."); return null; }
-		PhotonView view = prefab.GetComponent<PhotonView>();
-		if (view == null) view = prefab.AddComponent<PhotonView>();
-		view.viewID = owner == 0 ? ++lastSceneViewID : owner * 1000 + ++lastViewID;
-		view.ownerId = owner;
+		PhotonView[] views = prefab.GetComponentsInChildren<PhotonView>(true);
+		if (views.Length == 0) views = new[] { prefab.AddComponent<PhotonView>() };
+		foreach (PhotonView view in views)
+		{
+			view.viewID = owner == 0 ? ++lastSceneViewID : owner * 1000 + ++lastViewID;
+			view.ownerId = owner;
+		}
 		GameObject go = (GameObject)Object.Instantiate(prefab, position, rotation);
-		view.viewID = view.ownerId = 0;
+		foreach (PhotonView view in views) view.viewID = view.ownerId = 0;
 		PhotonMessageInfo info = new PhotonMessageInfo { sender = player };
 		foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>()) Engine.Send(mb, "OnPhotonInstantiate", info);
 		return go;

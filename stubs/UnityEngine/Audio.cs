@@ -11,6 +11,6 @@ namespace UnityEngine
 		public bool loop, isPlaying;
 		public void Play() { isPlaying = true; }
 		public void Stop() { isPlaying = false; }
-		public void PlayOneShot(AudioClip clip) { }
+		public void PlayOneShot(AudioClip clip) { isPlaying = true; }
 	}
 }

@@ -117,7 +117,8 @@ namespace UnityEngine
 		}
 
 		// what a scene file or a prefab would hold: serialized fields still null get the component of that type that the
-		// host built, else a blank placeholder of their own named after the field (a placeholder's own fields share them)
+		// host built, else a blank placeholder of their own named after the field (a placeholder's own fields share them); a
+		// placeholder carrying a game script stays inactive until the game turns it on
 		static void Fill(List<Component> list, GameObject prefab)
 		{
 			List<Component> built = list.ToList();
@@ -139,6 +140,7 @@ namespace UnityEngine
 						if (value == null)
 						{
 							GameObject g = Placeholder(f.Name, prefab);
+							if (t.Assembly != typeof(Engine).Assembly) g.SetActive(false);
 							value = g.AddComponent(t);
 							if (prefab != null) list.Add((Component)value);
 						}

@@ -21,9 +21,19 @@ namespace UnityEngine
 		internal static void EndFrame() { down.Clear(); }
 		internal static void Clear() { held.Clear(); down.Clear(); axes.Clear(); buttons.Clear(); touches.Clear(); mousePosition = acceleration = Vector3.zero; }
 
-		public static bool GetKey(KeyCode key) { return held.Contains(key); }
-		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
-		public static float GetAxis(string axisName) { float v; return axes.TryGetValue(axisName, out v) ? v : 0f; }
+		public static bool GetKey(KeyCode key) { return held.Contains(key) || held.Contains(Joystick1(key)); }
+		public static bool GetKeyDown(KeyCode key) { return down.Contains(key) || down.Contains(Joystick1(key)); }
+		// JoystickButtonN is button N of any joystick, so joystick 1's button N counts too
+		static KeyCode Joystick1(KeyCode key) { return key >= KeyCode.JoystickButton0 && key <= KeyCode.JoystickButton14 ? key + (KeyCode.Joystick1Button0 - KeyCode.JoystickButton0) : key; }
+		// as Unity's default axes, the arrow keys move "Horizontal" and "Vertical" unless a value is set
+		public static float GetAxis(string axisName)
+		{
+			float v;
+			if (axes.TryGetValue(axisName, out v)) return v;
+			if (axisName == "Horizontal") return (GetKey(KeyCode.RightArrow) ? 1f : 0f) - (GetKey(KeyCode.LeftArrow) ? 1f : 0f);
+			if (axisName == "Vertical") return (GetKey(KeyCode.UpArrow) ? 1f : 0f) - (GetKey(KeyCode.DownArrow) ? 1f : 0f);
+			return 0f;
+		}
 		public static bool GetMouseButton(int button) { return buttons.Contains(button); }
 		public static int touchCount { get { return touches.Count; } }
 		public static Touch GetTouch(int index) { return touches[index]; }

@@ -36,7 +36,7 @@ public static class Host
 			"!lockConfirmUIObj",
 		} },
 		{ 6, new[] {
-			"mainMenu:mainMenu",
+			"gameSys:mainMenu",
 			"!keyAsgnWindow:keyConfig",
 			"basicColObject",
 			"basicColObject/01:paintBtn",
@@ -69,7 +69,7 @@ public static class Host
 		} },
 		{ 8, new[] {
 			"gameSys:shopManage2",
-			"shopManage:shopManage",
+			"shopManage:shopManage",	// the old parts shop, which takes itself out on Awake
 			"itemGameObject",
 			"itemTitle",
 			"!machineGameObject",
@@ -261,6 +261,7 @@ public static class Host
 
 	public static void Main(string[] args)
 	{
+		varMan.basicPartsAdd();	// the account that the title scene (not in the sources) signs up holds the starter parts
 		Start(args.Length > 0 ? int.Parse(args[0]) : 6);
 		Frames(1);
 		string line;

@@ -66,4 +66,19 @@ public class EngineTests
 		TestGame.Frames(1);
 		Assert.Equal(20f, a.transform.eulerAngles.y, 2);
 	}
+
+	[Fact]
+	public void LoadLevelReplacesTheSceneAtTheEndOfTheFrameAndKeepsWhatIsNotDestroyedOnLoad()
+	{
+		TestGame.Start(6);
+		mainMenu menu = TestGame.Find<mainMenu>();
+		SoundManager sound = SoundManager.Instance;
+		menu.loadDictionary();
+		Assert.Equal(6, Application.loadedLevel);
+		TestGame.Frames(1);
+		Assert.Equal(10, Application.loadedLevel);
+		Assert.True(menu == null);
+		Assert.NotNull(TestGame.Find<dictionaryMain>());
+		Assert.Same(sound, SoundManager.Instance);
+	}
 }

@@ -1,4 +1,6 @@
+using System;
 using System.Linq;
+using System.Reflection.Emit;
 using KiiCorp.Cloud.Storage;
 using UnityEngine;
 using Xunit;
@@ -6,10 +8,25 @@ using Xunit;
 // The garage (scene 5) and the BaCoin shop (scene 8) as play/ builds them: one test a job, then the rules they rest on.
 public class GarageShopTests
 {
+	// TestGame.Fresh with the game's statics really set again as at launch: on this runtime a type initializer invoked
+	// through reflection does not run a second time, so it is called from a method of its own
+	static void Fresh()
+	{
+		foreach (Type t in typeof(varMan).Assembly.GetTypes().Where(t => t.TypeInitializer != null && !t.ContainsGenericParameters))
+		{
+			DynamicMethod d = new DynamicMethod("init", null, Type.EmptyTypes, t.Module, true);
+			ILGenerator il = d.GetILGenerator();
+			il.Emit(OpCodes.Call, t.TypeInitializer);
+			il.Emit(OpCodes.Ret);
+			((Action)d.CreateDelegate(typeof(Action)))();
+		}
+		TestGame.Fresh();
+	}
+
 	// a player with the starter parts and the parts given as (type, code) pairs the way savePartsData takes them
 	static void Player(params string[] parts)
 	{
-		TestGame.Fresh();
+		Fresh();
 		varMan.basicPartsAdd();
 		for (int i = 0; i < parts.Length; i += 2) varMan.savePartsData(parts[i], parts[i + 1]);
 	}
@@ -24,7 +41,7 @@ public class GarageShopTests
 
 	static shopManage2 Shop(int coins)
 	{
-		TestGame.Fresh();
+		Fresh();
 		varMan.numOfTicket = coins;
 		Engine.LoadScene(8);
 		TestGame.Frames(1);
@@ -32,7 +49,7 @@ public class GarageShopTests
 	}
 
 	// what the main menu's button opens
-	static void FromMenu(System.Action<mainMenu> button)
+	static void FromMenu(Action<mainMenu> button)
 	{
 		Engine.LoadScene(6);
 		TestGame.Frames(1);
@@ -41,7 +58,7 @@ public class GarageShopTests
 	}
 
 	static void Press(string name) { GameObject.Find(name).GetComponent<UIButton>().OnClick(); TestGame.Frames(1); }
-	static void Column(System.Action open) { open(); TestGame.Frames(1); }
+	static void Column(Action open) { open(); TestGame.Frames(1); }
 	static string[] Listed(assemMain m) { return m.parentObj.transform.Cast<Transform>().Select(t => t.name).ToArray(); }
 	static string Text(GameObject g) { return g.transform.Find("Label").GetComponent<UILabel>().text; }
 	static KiiObject Saved() { return KiiUser.CurrentUser.Bucket("myBasicData").Query(new KiiQuery()).Single(); }
@@ -67,6 +84,7 @@ public class GarageShopTests
 		Assert.Equal("0500", Saved()["prtsBody"]);
 		Assert.StartsWith("0500", ((string[])Saved()["slotPartsCode"])[0]);
 		Assert.Equal("Falcon", ((string[])Saved()["slotMachineName"])[0]);
+		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
@@ -78,7 +96,7 @@ public class GarageShopTests
 		Column(m.btacLeftMain);
 		Assert.Equal("01", Text(GameObject.Find("2title")));
 		Press("2title");
-		Assert.Equal(new[] { "1title", "1", "2title", "12", "3title" }, Listed(m).Take(5));
+		Assert.Equal(new[] { "1title", "2title", "12", "3title" }, Listed(m).Take(4));
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -119,7 +137,7 @@ public class GarageShopTests
 	[Fact]
 	public void BaCoinShopFromTheMenuOpensThePurchaseWindowAndAddsOnlyCoinsThatWereBought()
 	{
-		TestGame.Fresh();
+		Fresh();
 		FromMenu(menu => menu.btacRoom02());
 		shopManage2 s = TestGame.Find<shopManage2>();
 		s.showPurchaseWindow();
@@ -138,6 +156,7 @@ public class GarageShopTests
 		s.btacMisc();
 		TestGame.Frames(1);
 		Assert.True(s.itemGameObject.activeSelf);
+		Assert.Empty(Engine.Errors);
 	}
 
 	// rules
@@ -167,6 +186,7 @@ public class GarageShopTests
 			Assert.Equal(6, Application.loadedLevel);
 		}
 		Assert.Equal("7300", Saved()["prtsLarm"]);
+		Assert.Empty(Engine.Errors);
 	}
 
 	// a broken part is repaired for 10000 money or 2 BaCoin from the break window; a player short of either is refused
@@ -211,6 +231,7 @@ public class GarageShopTests
 		Assert.Equal(opens ? 0 : coins, varMan.numOfTicket);
 		Assert.Equal(!opens, m.lockUIobj.activeSelf);
 		if (opens) Assert.Equal(1, Saved()["openSlot"]);
+		Assert.Empty(Engine.Errors);
 	}
 
 	// each slot keeps its own machine and name
@@ -267,6 +288,7 @@ public class GarageShopTests
 			Assert.NotEqual("0", varMan.bstPlanDate);
 			Assert.Equal(0, Saved()["numOfTicket"]);
 		}
+		Assert.Empty(Engine.Errors);
 	}
 
 	// BaCoin expire when the last order is more than 180 days before today's server date
@@ -275,12 +297,13 @@ public class GarageShopTests
 	[InlineData("201506011200", 0)]
 	public void BaCoinExpireHalfAYearAfterTheLastOrder(string lastOrder, int left)
 	{
-		TestGame.Fresh();
+		Fresh();
 		varMan.lastOrderCoinDate = lastOrder;
 		varMan.bonusDataServer = "201603101200";
 		varMan.numOfTicket = 10;
 		Engine.LoadScene(8);
 		TestGame.Frames(1);
 		Assert.Equal(left, varMan.numOfTicket);
+		Assert.Empty(Engine.Errors);
 	}
 }

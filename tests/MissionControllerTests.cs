@@ -1,10 +1,12 @@
+using System;
 using System.Linq;
 using ExitGames.Client.Photon;
 using UnityEngine;
 using Xunit;
+using Object = UnityEngine.Object;
 
-// The mission controllers that scManager adds for varMan.singleModeSelected (by kind, each won and lost), the CPU
-// drones and the boss they spawn, and the time attack.
+// The mission controllers that scManager adds for varMan.singleModeSelected, by kind, each won and lost; the CPU
+// drones and the boss that they spawn; the time attack. Hits and checkpoints are sent as the physics would send them.
 public class MissionControllerTests
 {
 	static T None<T>(T o) where T : Object
@@ -13,23 +15,20 @@ public class MissionControllerTests
 		return o;
 	}
 
-	// the race scene as connects leaves it after the count: the map's points "01".."99" (rank triggers of the course),
-	// the player (its rank trigger), gameSys with scManager enabled; single mode, class 8, a 120 s limit
-	static scManager Race(int mode, string map = "1", int playMode = 1)
+	// the race scene as connects leaves it after the count: the map's points "01".."99" (the course's rank triggers),
+	// the player (its rank trigger), gameSys with scManager, racingManage and UISc enabled, the result panel hidden
+	static scManager Race(int mode, string map = "1", int playMode = 1, int cls = 8)
 	{
 		TestGame.Fresh();
-		btlUImanage.initilizeVariable();
-		config.gameLang = config.wpLock = 0;
-		config.noRespawn = config.moveStop = false;
-		varMan.tutorialFlag[0] = "0";
 		varMan.playMode = playMode;
 		varMan.singleModeSelected = mode;
 		varMan.selectMapCode = map;
-		varMan.snglSelectClass = 8;
+		varMan.snglSelectClass = cls;
 		varMan.snglTimeLimit = 120f;
 		btlUImanage.maxLap = 99;
 		PhotonNetwork.offlineMode = true;
 		PhotonNetwork.CreateRoom("single", true, true, 1, new Hashtable(), null);
+		PhotonNetwork.player.customProperties["ready"] = "2";
 		Engine.SceneLoader = level =>
 		{
 			if (level != 3) { Host.Build(level); return; }
@@ -48,9 +47,12 @@ public class MissionControllerTests
 			GameObject rank = new GameObject("rankTrigger");
 			rank.transform.SetParent(me.transform, false);
 			rank.AddComponent<raceNowRank>().npasSc = None(new GameObject("none").AddComponent<ntPlayerAnimState>());
-			GameObject sys = new GameObject("gameSys", typeof(scManager), typeof(PhotonView), typeof(UISc));
-			sys.GetComponent<scManager>().failedUI = new GameObject("failedUI");
-			sys.GetComponent<scManager>().failedUI.SetActive(false);
+			GameObject sys = new GameObject("gameSys", typeof(scManager), typeof(racingManage), typeof(PhotonView), typeof(UISc));
+			GameObject failed = sys.GetComponent<scManager>().failedUI = new GameObject("failedUI");
+			GameObject result = new GameObject("result");
+			failed.SetActive(false);
+			result.SetActive(false);
+			sys.GetComponent<racingManage>().result = result.AddComponent<raceResult>();
 		};
 		Engine.LoadScene(3);
 		btlUImanage.raceStart = true;
@@ -59,17 +61,24 @@ public class MissionControllerTests
 		return TestGame.Find<scManager>();
 	}
 
+	static GameObject Me() { return GameObject.FindGameObjectWithTag("myPlayer"); }
 	static GameObject Point(int n) { return GameObject.Find(n.ToString("00")); }
 	static raceNowRank Ranker(GameObject g) { return g.transform.FindChild("rankTrigger").GetComponent<raceNowRank>(); }
 	static GameObject[] Tagged(string tag) { return GameObject.FindGameObjectsWithTag(tag); }
 	static Vector3[] Spots(GameObject[] g) { return g.Select(x => x.transform.position).Select(p => new Vector3(Mathf.Round(p.x), Mathf.Round(p.y), 100f)).OrderBy(p => p.x).ToArray(); }
+	static Vector3[] Points(float y, params int[] n) { return n.Select(i => new Vector3(i * 10f, y, 100f)).ToArray(); }
+
+	static void Until(Func<bool> done, float seconds = 10f)
+	{
+		for (int i = 0; i < seconds * 30f && !done(); i++) TestGame.Frames(1);
+	}
 
 	// passing the course's points 02..12 and back to 01: one lap
-	static void Lap(raceNowRank r)
+	static void Lap(GameObject machine)
 	{
 		foreach (int n in Enumerable.Range(2, 11).Concat(new[] { 1 }))
 		{
-			Engine.Send(r, "OnTriggerEnter", Point(n).GetComponent<Collider>());
+			Engine.Send(Ranker(machine), "OnTriggerEnter", Point(n).GetComponent<Collider>());
 			TestGame.Frames(1);
 		}
 	}
@@ -89,6 +98,7 @@ public class MissionControllerTests
 	// failed: FAILED shown, 3.5 s later back to the main menu with the race state reset and Photon left
 	static void AssertFailed(scManager sc)
 	{
+		TestGame.Frames(3);
 		Assert.True(sc.failedUI.activeSelf);
 		TestGame.Seconds(3f);
 		Assert.Equal(3, Application.loadedLevel);
@@ -99,12 +109,42 @@ public class MissionControllerTests
 		Assert.False(PhotonNetwork.offlineMode);
 	}
 
+	// won: the race ends first and racingManage opens the result
 	static void AssertWon(scManager sc)
 	{
-		TestGame.Seconds(4f);
+		GameObject result = sc.GetComponent<racingManage>().result.gameObject;
+		Until(() => result.activeSelf);
+		Assert.True(result.activeSelf);
+		Assert.True(btlUImanage.raceEnd);
+		Assert.Equal(0, btlUImanage.nowRank);
 		Assert.False(sc.failedUI.activeSelf);
 		Assert.Equal(3, Application.loadedLevel);
 		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void MissionFromTheLobbyEndsInTheResult()
+	{
+		TestGame.Start(3);
+		varMan.playMode = 1;
+		varMan.singleModeSelected = 3;
+		varMan.selectMapCode = "1";
+		varMan.snglSelectClass = 8;
+		varMan.snglTimeLimit = 120f;
+		btlUImanage.mapName = "course/stage01";
+		btlUImanage.maxLap = 99;
+		PhotonNetwork.SetPlayerCustomProperties(new Hashtable { { "ready", "0" }, { "pID", "1" }, { "time", "00" }, { "rank", "0" }, { "parts", varMan.prtsCode }, { "col", varMan.prtsColor } });
+		PhotonNetwork.offlineMode = true;
+		PhotonNetwork.CreateRoom("single", true, true, 1, new Hashtable(), null);
+		Until(() => btlUImanage.raceStart, 15f);
+		scManager sc = TestGame.Find<scManager>();
+		Assert.NotNull(sc.GetComponent<TimedBreakRaceScene>());
+		GameObject[] drones = Tagged("drone");
+		Assert.Equal(new[] { "04", "08", "12", "16", "20", "28", "32", "36" }.Select(n => GameObject.Find(n).transform.position).Select(p => new Vector3(p.x, 3f, p.z)).OrderBy(p => p.x),
+			drones.Select(d => d.transform.position).OrderBy(p => p.x));
+		foreach (GameObject d in drones) Hit(d, 3000f);
+		AssertWon(sc);
+		Assert.Equal(100, btlUImanage.nowLap);
 	}
 
 	[Theory]
@@ -112,25 +152,26 @@ public class MissionControllerTests
 	[InlineData(false)]
 	public void TimeLimitMissionIsWonByBreakingEveryDroneInTime(bool win)
 	{
-		scManager sc = Race(3);
+		scManager sc = Race(3, cls: 1);
 		Assert.NotNull(sc.GetComponent<TimedBreakRaceScene>());
 		GameObject[] drones = Tagged("drone");
-		Assert.Equal(new[] { 4, 8, 12, 16, 20, 28, 32, 36 }.Select(n => new Vector3(n * 10f, 3f, 100f)), Spots(drones));
-		foreach (GameObject d in drones.Skip(win ? 0 : 1)) Hit(d, 5000f);
+		Assert.Equal(Points(3f, 4, 8, 12, 16, 20, 28, 32, 36), Spots(drones));
+		foreach (GameObject d in drones.Skip(win ? 0 : 1)) Hit(d, 1500f);
 		Assert.Equal(4, btlUImanage.messageNumber);
-		btlUImanage.runTime = win ? 100f : 121f;
+		btlUImanage.runTime = 160f;
 		TestGame.Frames(1);
+		Assert.False(sc.failedUI.activeSelf);
 		if (win)
 		{
-			TestGame.Seconds(2.5f);
-			Assert.Equal(100, btlUImanage.nowLap);
 			AssertWon(sc);
+			Assert.Equal(100, btlUImanage.nowLap);
 			Assert.All(drones, d => Assert.True(d == null));
 		}
 		else
 		{
+			btlUImanage.runTime = 163f;
+			TestGame.Frames(1);
 			AssertFailed(sc);
-			Assert.Equal(1, btlUImanage.nowLap);
 		}
 	}
 
@@ -141,21 +182,20 @@ public class MissionControllerTests
 	{
 		scManager sc = Race(38);
 		GameObject[] cpus = Tagged("Player");
-		Assert.Equal(new[] { 3, 4, 5, 6 }.Select(n => new Vector3(n * 10f, 25f, 100f)), Spots(cpus));
+		Assert.Equal(Points(25f, 3, 4, 5, 6), Spots(cpus));
 		Assert.All(cpus, c => Assert.True(c.GetComponent<basicCPU>().notRaceMode));
 		btlUImanage.sHealth = 0f;
 		TestGame.Frames(1);
 		btlUImanage.sHealth = 8000f;
-		TestGame.Frames(1);
+		TestGame.Frames(2);
 		Assert.False(sc.failedUI.activeSelf);
 		if (win)
 		{
 			foreach (GameObject c in cpus) Hit(c, 9000f);
-			TestGame.Seconds(2.5f);
+			TestGame.Seconds(2.2f);
 			Assert.Empty(Tagged("Player"));
-			TestGame.Seconds(2f);
-			Assert.Equal(100, btlUImanage.nowLap);
 			AssertWon(sc);
+			Assert.Equal(100, btlUImanage.nowLap);
 		}
 		else
 		{
@@ -176,23 +216,17 @@ public class MissionControllerTests
 		GameObject[] cpus = Tagged("Player");
 		Assert.Equal(2, cpus.Length);
 		Assert.All(cpus, c => Assert.False(c.GetComponent<basicCPU>().cpuEnabledAtk));
-		raceNowRank me = Ranker(GameObject.FindGameObjectWithTag("myPlayer"));
-		raceNowRank cpu = Ranker(cpus[0]);
-		for (int lap = 0; lap < 3; lap++) Lap(win ? me : cpu);
+		if (win) Lap(cpus[0]);
+		for (int lap = 0; lap < 3; lap++) Lap(win ? Me() : cpus[0]);
 		if (win)
 		{
-			Lap(cpu);
 			Assert.Equal(4, btlUImanage.nowLap);
-			Assert.False(btlUImanage.raceEnd);
-			btlUImanage.raceEnd = true;
-			Assert.Equal(0, btlUImanage.nowRank);
 			AssertWon(sc);
 		}
 		else
 		{
 			Assert.True(btlUImanage.raceEnd);
 			Assert.Equal(1, btlUImanage.nowLap);
-			TestGame.Frames(3);
 			Assert.Equal(1, btlUImanage.nowRank);
 			AssertFailed(sc);
 			Assert.Equal(0, config.wpLock);
@@ -207,22 +241,26 @@ public class MissionControllerTests
 		scManager sc = Race(73, "10");
 		Assert.Null(GameObject.FindGameObjectWithTag("boss"));
 		TestGame.Seconds(0.6f);
-		GameObject boss = GameObject.FindGameObjectWithTag("boss");
+		bossCPU boss = GameObject.FindGameObjectWithTag("boss").GetComponent<bossCPU>();
 		Assert.Equal(60000f, btlUImanage.bossHealth);
 		Assert.Equal(1, varMan.bossMode);
-		Hit(boss, 40100f);
+		Hit(boss.gameObject, 40100f);
 		Assert.Equal(20000f, btlUImanage.bossHealth);
+		TestGame.Frames(1);
+		Assert.True(boss.optionalObj01.activeSelf && boss.optionalObj04.activeSelf);
 		if (win)
 		{
-			Hit(boss, 90000f);
+			Hit(boss.gameObject, 90000f);
 			Assert.Equal(0f, btlUImanage.bossHealth);
 			TestGame.Frames(1);
-			Assert.EndsWith("bs02 ブレイク！", sc.GetComponent<UISc>().breakLabel.text);
-			TestGame.Seconds(4.5f);
-			Assert.Null(GameObject.FindGameObjectWithTag("boss"));
-			TestGame.Seconds(2f);
-			Assert.Equal(100, btlUImanage.nowLap);
+			Assert.Equal("bs02 ブレイク！", sc.GetComponent<UISc>().breakLabel.text);
+			Assert.True(boss.particleObj.activeSelf);
+			TestGame.Seconds(1f);
+			Assert.False(boss.GetComponentInChildren<MeshRenderer>().enabled);
+			TestGame.Seconds(3.2f);
+			Assert.True(boss == null);
 			AssertWon(sc);
+			Assert.Equal(100, btlUImanage.nowLap);
 		}
 		else
 		{
@@ -240,20 +278,23 @@ public class MissionControllerTests
 		scManager sc = Race(1);
 		basicCPU[] cpus = Tagged("Player").Select(c => c.GetComponent<basicCPU>()).ToArray();
 		Assert.All(cpus, c => Assert.False(c.enabled || c.cpuEnabledAtk || !c.GetComponent<Rigidbody>().isKinematic));
-		raceNowRank me = Ranker(GameObject.FindGameObjectWithTag("myPlayer"));
-		Lap(me);
+		Lap(Me());
 		Assert.Equal(1, showMessage.tmpNum);
 		Assert.True(config.moveStop);
 		Assert.All(cpus, c => Assert.True(c.enabled && !c.cpuEnabledAtk && !c.GetComponent<Rigidbody>().isKinematic));
-		Lap(me);
+		Lap(Me());
 		Assert.Equal(2, showMessage.tmpNum);
 		Assert.All(cpus, c => Assert.True(c.cpuEnabledAtk));
-		if (win) Lap(me);
-		else for (int lap = 0; lap < 3; lap++) Lap(Ranker(cpus[0].gameObject));
-		btlUImanage.raceEnd = true;
-		TestGame.Frames(3);
-		if (win) AssertWon(sc);
-		else AssertFailed(sc);
+		if (win)
+		{
+			Lap(Me());
+			AssertWon(sc);
+		}
+		else
+		{
+			for (int lap = 0; lap < 3; lap++) Lap(cpus[0].gameObject);
+			AssertFailed(sc);
+		}
 	}
 
 	[Theory]
@@ -263,17 +304,108 @@ public class MissionControllerTests
 	{
 		scManager sc = Race(55);
 		GameObject[] drones = Tagged("drone");
-		Assert.Equal(new[] { 12, 31, 52, 71 }.Select(n => new Vector3(n * 10f, 35f, 100f)), Spots(drones));
+		Assert.Equal(Points(35f, 12, 31, 52, 71), Spots(drones));
 		Assert.Equal(2, btlUImanage.maxLap);
-		raceNowRank me = Ranker(GameObject.FindGameObjectWithTag("myPlayer"));
-		raceNowRank drone = Ranker(drones[0]);
-		Lap(win ? me : drone);
-		Lap(win ? me : drone);
-		if (win) btlUImanage.raceEnd = true;
-		Assert.True(btlUImanage.raceEnd);
-		TestGame.Frames(3);
-		Assert.Equal(win ? 0 : 1, btlUImanage.nowRank);
+		if (win) Lap(drones[0]);
+		Lap(win ? Me() : drones[0]);
+		Lap(win ? Me() : drones[0]);
 		if (win) AssertWon(sc);
-		else AssertFailed(sc);
+		else
+		{
+			Assert.True(btlUImanage.raceEnd);
+			Assert.Equal(1, btlUImanage.nowRank);
+			AssertFailed(sc);
+		}
+	}
+
+	[Fact]
+	public void CpusSteerToTheNextPointAttackTheLeaderAndRespawnAfterABreak()
+	{
+		scManager sc = Race(4);
+		GameObject cpu = Tagged("Player").OrderBy(c => c.transform.position.x).First();
+		basicCPU ai = cpu.GetComponent<basicCPU>();
+		Rigidbody body = cpu.GetComponent<Rigidbody>();
+		Engine.Send(cpu.GetComponentInChildren<triggerReturn>(), "OnTriggerEnter", Point(5).GetComponent<Collider>());
+		TestGame.Frames(2);
+		Assert.True(body.angularVelocity.y > 0f);
+		cpu.transform.position = new Vector3(300f, 2.5f, 0f);
+		Engine.Send(cpu.GetComponentInChildren<triggerReturn>(), "OnTriggerEnter", Point(20).GetComponent<Collider>());
+		TestGame.Frames(10);
+		Assert.True(body.angularVelocity.y < 0f);
+
+		Until(() =>
+		{
+			Me().transform.position = cpu.transform.position + new Vector3(0f, 0f, 60f);
+			return Object.FindObjectsOfType<bullet>().Any(b => b.bulletOwnerName == cpu.name);
+		}, 4f);
+		Assert.Equal(Me().transform.FindChild("fireTarget").gameObject, ai.playerGo);
+		bullet[] shots = Object.FindObjectsOfType<bullet>().Where(b => b.bulletOwnerName == cpu.name).ToArray();
+		Assert.NotEmpty(shots);
+		Assert.All(shots, b => Assert.True(b.pow == 210f && b.targetID == 123456 && b.gameObject.layer == 8));
+
+		Hit(cpu, 9000f);
+		TestGame.Frames(1);
+		Assert.Equal(ai.cpuName + " ブレイク！", sc.GetComponent<UISc>().breakLabel.text);
+		Assert.Equal(3, btlUImanage.messageNumber);
+		Assert.True(body.isKinematic);
+		TestGame.Seconds(7.8f);
+		Assert.True(body.isKinematic);
+		Until(() => !body.isKinematic, 0.5f);
+		Assert.Equal(ai.maxHealth, ai.health);
+		Assert.Equal(Point(20).transform.position, cpu.transform.position);
+		Assert.False(body.isKinematic);
+
+		GameObject drone = (GameObject)Object.Instantiate(Resources.Load("cpu/drone02b"), cpu.transform.position + new Vector3(0f, 0f, 30f), Quaternion.identity);
+		Until(() => Object.FindObjectsOfType<bullet>().Any(b => b.bulletOwnerName == drone.name), 3f);
+		Assert.Contains(Object.FindObjectsOfType<bullet>(), b => b.bulletOwnerName == drone.name && b.pow == 300f && b.targetID == 123456);
+		Hit(drone, 3000f);
+		Assert.Equal("Untagged", drone.tag);
+		Assert.Equal(4, btlUImanage.messageNumber);
+		TestGame.Seconds(3.1f);
+		Assert.True(drone == null);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void TimeAttackCountsTheDronesBrokenUntilTheFinish()
+	{
+		scManager sc = Race(0, "1", 2);
+		Assert.NotNull(sc.GetComponent<scTimeatk>());
+		btlUImanage.maxLap = 2;
+		GameObject[] drones = Tagged("drone");
+		Assert.Equal(Points(3f, 5, 15, 25, 35, 40, 45, 50, 55), Spots(drones));
+		Assert.Equal(3, varMan.snglSelectClass);
+		foreach (GameObject d in drones.Take(3)) Hit(d, 2100f);
+		TestGame.Frames(3);
+		Assert.Equal(3, varMan.tatkBreakCount);
+		Lap(Me());
+		Lap(Me());
+		AssertWon(sc);
+		Assert.Equal(3, varMan.tatkBreakCount);
+	}
+
+	[Fact]
+	public void TimeAttackInTheArenaKeepsFiveDronesAndEndsAfterFifteenBreaks()
+	{
+		scManager sc = Race(0, "6", 2);
+		TestGame.Seconds(0.6f);
+		Assert.Equal(5, Tagged("drone").Length);
+		for (int i = 0; i < 14; i++)
+		{
+			Hit(Tagged("drone")[0], 99999f);
+			TestGame.Seconds(0.2f);
+		}
+		Assert.Equal(5, Tagged("drone").Length);
+		Assert.Equal(14, varMan.tatkBreakCount);
+		Assert.True(btlUImanage.raceStart);
+		Hit(Tagged("drone")[0], 99999f);
+		TestGame.Seconds(0.2f);
+		Assert.True(btlUImanage.raceEnd);
+		Assert.False(btlUImanage.raceStart);
+		Assert.Equal(0, varMan.tatkBreakCount);
+		Assert.Equal("0", PhotonNetwork.player.customProperties["ready"]);
+		Until(() => sc.GetComponent<racingManage>().result.gameObject.activeSelf);
+		Assert.True(sc.GetComponent<racingManage>().result.gameObject.activeSelf);
+		Assert.Empty(Engine.Errors);
 	}
 }

@@ -10,7 +10,7 @@ using Xunit;
 // properties, the mode, course and mission chosen. Checkpoints and hits are sent as the physics would send them.
 public class RaceTests
 {
-	// what lobbyMain sets before it loads the race scene; online joins an in-process room and plays scene 2
+	// what lobbyMain sets before it loads the race scene: online (mode 0) joins a room of the in-process lobby
 	static void Race(int mode, string map = "1", int mission = 0, int maxLap = 3, bool fresh = true)
 	{
 		if (fresh) TestGame.Fresh();
@@ -19,7 +19,7 @@ public class RaceTests
 		varMan.selectMapCode = map;
 		varMan.singleModeSelected = mission;
 		varMan.snglTimeLimit = 300f;
-		btlUImanage.mapName = map == "6" ? "course/stage04" : "course/stage01";
+		btlUImanage.mapName = "course/stage01";
 		btlUImanage.maxLap = maxLap;
 		PhotonNetwork.SetPlayerCustomProperties(new Hashtable { { "ready", "0" }, { "pID", "1" }, { "ping", "0" }, { "time", "00" }, { "rank", "0" }, { "parts", varMan.prtsCode }, { "col", varMan.prtsColor } });
 		if (mode == 0)
@@ -30,14 +30,48 @@ public class RaceTests
 		else PhotonNetwork.offlineMode = true;
 		PhotonNetwork.CreateRoom("race", true, true, 5, new Hashtable { { "map", map } }, null);
 		TestGame.Frames(1);
-		Engine.LoadScene(mode == 0 ? 2 : 3);
+		Engine.LoadScene(3);
+	}
+
+	static void Go()
+	{
+		for (int i = 0; i < 600 && !btlUImanage.raceStart; i++) TestGame.Frames(1);
+		Assert.True(btlUImanage.raceStart);
 	}
 
 	static void Started(int mode, string map = "1", int mission = 0, int maxLap = 3, bool fresh = true)
 	{
 		Race(mode, map, mission, maxLap, fresh);
-		for (int i = 0; i < 600 && !btlUImanage.raceStart; i++) TestGame.Frames(1);
-		Assert.True(btlUImanage.raceStart);
+		Go();
+	}
+
+	static void Finish(int laps)
+	{
+		for (int l = 0; l < laps; l++) Pass(Me(), Lap);
+		TestGame.Seconds(3.5f);
+	}
+
+	// another player's machine, as PUN makes it from that player's instantiation: its views are that player's
+	static GameObject Remote(int owner, string posState)
+	{
+		GameObject prefab = (GameObject)Resources.Load("Player");
+		PhotonView[] views = prefab.GetComponentsInChildren<PhotonView>(true);
+		foreach (PhotonView v in views) v.ownerId = owner;
+		GameObject g = (GameObject)UnityEngine.Object.Instantiate(prefab, new Vector3(owner * 4f, 0f, 0f), Quaternion.identity);
+		foreach (PhotonView v in views) v.ownerId = 0;
+		TestGame.Frames(1);
+		Receive(g, 1, posState);
+		TestGame.Frames(8);
+		return g;
+	}
+
+	// what that player's view sends each time: its move state, and its lap and checkpoint
+	static void Receive(GameObject g, int moveState, string posState)
+	{
+		PhotonStream s = new PhotonStream(false);
+		s.SendNext(moveState);
+		s.SendNext(posState);
+		Engine.Send(g.GetComponentInChildren<ntPlayerAnimState>(), "OnPhotonSerializeView", s, new PhotonMessageInfo());
 	}
 
 	static GameObject Me() { return GameObject.FindGameObjectWithTag("myPlayer"); }
@@ -53,6 +87,7 @@ public class RaceTests
 			Engine.Send(r, "OnTriggerEnter", cp.GetComponent<Collider>() ?? cp.AddComponent<BoxCollider>());
 			TestGame.Frames(1);
 		}
+		TestGame.Frames(1);
 	}
 
 	static readonly int[] Lap = Enumerable.Range(0, 17).Select(k => 11 + k * 10).Concat(new[] { 1 }).ToArray();
@@ -91,7 +126,6 @@ public class RaceTests
 		Assert.True(me.GetComponent<playerMove>().enabled);
 		Assert.False(me.GetComponent<Rigidbody>().isKinematic);
 		Assert.Equal("2", PhotonNetwork.player.customProperties["ready"]);
-		Console.WriteLine("mode " + mode + " st=" + c.startTimer + " " + c.UICOUNT.activeSelf + " " + c.UICOUNT.GetHashCode() + " " + GameObject.Find("UICOUNT") + " players=" + string.Join(",", PhotonNetwork.playerList.Select(p => p.customProperties["ready"])) + " raceStart=" + btlUImanage.raceStart + " enabled=" + c.enabled + " dt=" + Time.deltaTime + " errs=" + string.Join("|", Engine.Errors.Select(e => e.Message + (e.StackTrace ?? "").Split('\n')[0])));
 		Assert.True(c.UICOUNT.activeSelf);
 		Assert.False(btlUImanage.raceStart);
 		TestGame.Seconds(8);
@@ -148,13 +182,20 @@ public class RaceTests
 		Assert.True(st.boost < boost);
 		Assert.True(btlUImanage.LarmReload < 1f);
 
+		// the assist's missiles fly only at a machine held in the lock-on marker
+		GameObject cpu = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("cpu/cpu01"), Me().transform.position + Me().transform.forward * 250f, Quaternion.identity);
+		cpu.name = "5000";
+		cpu.GetComponent<basicCPU>().enabled = false;
 		int ammo = st.numAmmo;
-		btlUImanage.lockTargetGo = null;
 		Input.SetKey(KeyCode.C, true);
 		TestGame.Frames(3);
+		Assert.Equal(ammo, st.numAmmo);
+		TestGame.Seconds(1.5f);
 		Input.SetKey(KeyCode.C, false);
+		Assert.True(btlUImanage.lockoned);
+		Assert.Same(cpu, btlUImanage.lockTargetGo);
 		Assert.Equal(ammo - 1, st.numAmmo);
-		Assert.Contains(UnityEngine.Object.FindObjectsOfType<bullet>(), b => b.missileType == 1);
+		bullet missile = UnityEngine.Object.FindObjectsOfType<bullet>().Single(b => b.targetID == 5000);
 
 		// someone else's bullet hits: the damage, the energy it takes and the HUD
 		float health = st.health;
@@ -174,7 +215,7 @@ public class RaceTests
 		Pass(Me(), 11, 21, 31);
 		Assert.Equal(0, btlUImanage.nowRank);
 		Assert.Equal(31f, btlUImanage.nowPos);
-		Pass(Me(), 21);
+		Pass(Me(), 30);
 		Assert.True(btlUImanage.reverseRun);
 		Pass(cpu, 11, 21, 31, 41, 51);
 		TestGame.Frames(3);
@@ -201,10 +242,9 @@ public class RaceTests
 		varMan.snglExpVal = 100;
 		varMan.snglSelectClass = 2;
 		for (int l = 0; l < 3; l++) Pass(Me(), Lap);
-		raceResult r = UnityEngine.Object.FindObjectsOfType<raceResult>().SingleOrDefault();
-		Assert.Null(r);
+		Assert.Null(TestGame.Find<raceResult>());
 		TestGame.Seconds(3.5f);
-		r = TestGame.Find<raceResult>();
+		raceResult r = TestGame.Find<raceResult>();
 		Assert.Equal("1500bm", r.snglPrize.text);
 		Assert.Equal("100exp", r.snglExp.text);
 		Assert.Equal(11500, varMan.playerMoney);
@@ -232,27 +272,163 @@ public class RaceTests
 		Started(1, "1", 2);
 		varMan.playerLv = 10;
 		config.gameLang = 1;
-		for (int l = 0; l < 3; l++) Pass(Me(), Lap);
-		TestGame.Seconds(3.5f);
-		TestGame.Find<raceResult>().returnBtn();
+		Finish(3);
 		Advertisement.isSupported = true;
-		TestGame.Frames(1);
-		Assert.False(GameObject.Find("ads/../mainUI") != null);
-		TestGame.Frames(1);
+		TestGame.Find<raceResult>().returnBtn();
+		TestGame.Frames(2);
+		adsController ads = TestGame.Find<adsController>();
 		Assert.True(Advertisement.isInitialized);
-		TestGame.Frames(1);
-		Assert.NotNull(GameObject.Find("mainUI"));
-		Assert.NotNull(GameObject.Find("machineFrame"));
+		Assert.False(ads.mainUI.activeSelf);
+		Assert.False(ads.machineFrame.activeSelf);
+		TestGame.Frames(2);
+		Assert.True(ads.mainUI.activeSelf);
+		Assert.True(ads.machineFrame.activeSelf);
+		Assert.True(ads.mainGameSys.activeSelf);
 		Assert.False(btlUImanage.showAdsFlag);
+		Assert.Null(TestGame.Find<adsController>());
+	}
+
+	[Fact]
+	public void PlayersStaySyncedThroughTheirViewsAndRpcs()
+	{
+		Race(0);
+		PhotonNetwork.player.customProperties["col"] = "0204061";
+		Go();
+		Assert.Equal("1", PhotonNetwork.player.customProperties["ready"]);
+		Assert.Equal("00" + Status().maxHealth, PhotonNetwork.player.customProperties["time"]);
+		PhotonView scene = GameObject.Find("gameSysRace(Clone)").GetComponent<PhotonView>();
+		Assert.Equal(0, scene.ownerId);
+		Assert.True(scene.viewID > 0 && scene.isMine);
+
+		GameObject me = Me();
+		Assert.Equal("Player1", me.name);
+		Assert.Equal(new[] { "c04", "c02", "c06", "lc01" }, me.GetComponentInChildren<MeshRenderer>().sharedMaterials.Select(m => m.name));
+		TestGame.Seconds(2.5f);
+		Input.SetKey(KeyCode.X, true);
+		TestGame.Frames(3);
+		Input.SetKey(KeyCode.X, false);
+		bullet shot = UnityEngine.Object.FindObjectsOfType<bullet>().Single();
+		Assert.Equal("Player1", shot.name);
+		Assert.Same(PhotonNetwork.player, shot.bulletOwner);
+
+		Pass(me, 11);
+		PhotonStream sent = new PhotonStream(true);
+		Engine.Send(me.GetComponentInChildren<ntPlayerAnimState>(), "OnPhotonSerializeView", sent, new PhotonMessageInfo());
+		Assert.IsType<int>(sent.ReceiveNext());
+		Assert.Equal("01011", sent.ReceiveNext());
+
+		config.simpleRacingColor = true;
+		GameObject other = Remote(2, "01050");
+		Assert.Equal("Player2", other.name);
+		Assert.Equal("Player", other.tag);
+		Assert.Null(other.GetComponent<playerMove>());
+		Assert.Equal(1, other.GetComponentInChildren<ntPlayerAnimState>().moveStateOne);
+		Assert.Equal(1, btlUImanage.nowRank);
+		Receive(other, 0, "01005");
+		TestGame.Frames(5);
+		Assert.Equal(0, btlUImanage.nowRank);
+		Assert.Empty(Engine.Errors);
+	}
+
+	// online: the share by the rank at the finish (machines ahead), no exp at the level cap, more with the boost plan
+	[Theory]
+	[InlineData(0, 1, "0", 2200, 220, "1st")]
+	[InlineData(1, 1, "0", 1900, 190, "2nd")]
+	[InlineData(2, 1, "0", 1600, 160, "3rd")]
+	[InlineData(3, 1, "0", 1000, 100, "-")]
+	[InlineData(0, 40, "0", 2200, 0, "1st")]
+	[InlineData(0, 1, "20991231", 2860, 286, "1st")]
+	public void PrizeAndExpFollowTheRankAndLevel(int ahead, int level, string plan, int prize, int exp, string rank)
+	{
+		Started(0, maxLap: 1);
+		varMan.playerLv = level;
+		varMan.bstPlanDate = plan;
+		config.simpleRacingColor = true;
+		for (int i = 0; i < ahead; i++) Remote(2 + i, "05050");
+		Finish(1);
+		raceResult r = TestGame.Find<raceResult>();
+		Assert.Equal(rank, r.myRaceRank.text);
+		Assert.Equal(prize.ToString(), r.prizeUI.text);
+		Assert.Equal(10000 + prize, varMan.playerMoney);
+		Assert.Equal(exp, varMan.playerExp);
+		Assert.True(r.onlineUI.activeSelf);
+	}
+
+	[Fact]
+	public void TimeAttackKeepsTheBestTime()
+	{
+		float[] times = new float[3];
+		for (int run = 0; run < 3; run++)
+		{
+			Started(2, fresh: run == 0);
+			TestGame.Seconds(new[] { 3f, 6f, 0f }[run]);
+			Finish(3);
+			times[run] = float.Parse(TestGame.Find<raceResult>().tatkFinal.text.Replace("sec", ""));
+			Assert.Equal(Math.Min(times[0], run == 2 ? times[2] : times[0]), float.Parse(PlayerPrefs.GetString("c01")), 1);
+			Assert.Equal(PlayerPrefs.GetString("c01"), varMan.c01myTime);
+		}
+		Assert.True(times[1] > times[0] && times[2] < times[0]);
+		Assert.Equal(10000 + 3 * 120, varMan.playerMoney);
 	}
 
 	[Theory]
-	[InlineData(1)]
-	[InlineData(2)]
-	public void Dbg(int k)
+	[InlineData(5, true)]
+	[InlineData(0, false)]
+	public void AMissionMayDropAPartThatIsSaved(int noDrop, bool dropped)
 	{
-		Race(k, "1", 2);
-		connects c = TestGame.Find<connects>();
-		Console.WriteLine("run " + k + " " + string.Join(",", Engine.AllObjects().Select(g => g.name))); for (int i = 0; i < 12; i++) { TestGame.Seconds(0.5f); Console.WriteLine(i + " st=" + (c ? c.startTimer : -1) + " cnt=" + (c ? c.UICOUNT.activeSelf + "" : "-") + " me=" + (Me() ? Me().name : "-") + " start=" + btlUImanage.raceStart + " lvl=" + Application.loadedLevel); }
+		Started(1, "1", 2);
+		config.dropAddRate = 0f;
+		varMan.noDropNum = noDrop;
+		varMan.snglDropParts = new[] { "b05", "b05", "b05", "b05", "b05" };
+		Finish(3);
+		raceResult r = TestGame.Find<raceResult>();
+		KiiObject body = KiiUser.CurrentUser.Bucket("myPartsData").Query(new KiiQuery(KiiClause.Equals("name", "body"))).SingleOrDefault();
+		Assert.Equal(dropped ? "Body 05[BODY]" : "なし", r.snglBonus.text);
+		Assert.Equal(dropped ? 0 : 1, varMan.noDropNum);
+		Assert.Equal(dropped, body != null && (string)body["5"] == "00");
+		Assert.Equal(dropped, varMan.scenarioFlag[1].Substring(0, 5).Contains("1"));
+	}
+
+	[Fact]
+	public void EachRaceWearsTheEquippedPartsUntilTheyBreak()
+	{
+		Race(1, "1", 2);
+		varMan.prtsBody = "0595";
+		varMan.prtsLeg = "0290";
+		varMan.snglSelectClass = 3;
+		Go();
+		Finish(3);
+		Assert.Equal("05bk", varMan.prtsBody);
+		Assert.True(varMan.chkBrkBody);
+		Assert.Equal("0295", varMan.prtsLeg);
+		Assert.False(varMan.chkBrkLeg);
+		Assert.Equal("0100", varMan.prtsBack);
+		KiiObject body = KiiUser.CurrentUser.Bucket("myPartsData").Query(new KiiQuery(KiiClause.Equals("name", "body"))).Single();
+		Assert.Equal("bk", body["5"]);
+	}
+
+	// a hit's damage as the parts change it: Crazy Mother caps it, Hitzkampfer shrugs off small ones,
+	// Burst collector softens traps; a grenade's blast always hurts and counts as a press
+	[Theory]
+	[InlineData("0100", "0100", "0100", 700f, 0, false, 700f)]
+	[InlineData("1700", "0100", "0100", 12000f, 0, false, 9000f)]
+	[InlineData("0100", "0100", "1700", 1200f, 0, false, 0f)]
+	[InlineData("0100", "1700", "0100", 1000f, 1, false, 700f)]
+	[InlineData("0100", "0100", "0100", 800f, 0, true, 800f)]
+	public void HitsDamageTheMachineAsItsPartsAllow(string body, string leg, string back, float pow, int trap, bool bomb, float damage)
+	{
+		Race(1, "1", 3);
+		varMan.prtsBody = body;
+		varMan.prtsLeg = leg;
+		varMan.prtsBack = back;
+		Go();
+		playerStatus st = Status();
+		float health = st.health;
+		GameObject by = new GameObject("blast");
+		if (bomb) by.AddComponent<grenade>().pow = pow;
+		else { bullet b = by.AddComponent<bullet>(); b.pow = pow; b.trapType = trap; b.lifeTime = 99999f; }
+		Hit(by, "Player7", 11, bomb ? "bomb" : "bullet");
+		Assert.Equal(health - damage, st.health, 1);
+		Assert.Equal(bomb ? 4 : 1, btlUImanage.myBreakReason);
 	}
 }

@@ -335,7 +335,7 @@ public class MissionControllerTests
 
 		Until(() =>
 		{
-			Me().transform.position = cpu.transform.position + new Vector3(0f, 0f, 60f);
+			Me().transform.position = cpu.transform.position + cpu.transform.forward * 60f;
 			return Object.FindObjectsOfType<bullet>().Any(b => b.bulletOwnerName == cpu.name);
 		}, 4f);
 		Assert.Equal(Me().transform.FindChild("fireTarget").gameObject, ai.playerGo);

@@ -312,6 +312,7 @@ public class RaceTests
 		Assert.Same(PhotonNetwork.player, shot.bulletOwner);
 
 		Pass(me, 11);
+		TestGame.Frames(4);
 		PhotonStream sent = new PhotonStream(true);
 		Engine.Send(me.GetComponentInChildren<ntPlayerAnimState>(), "OnPhotonSerializeView", sent, new PhotonMessageInfo());
 		Assert.IsType<int>(sent.ReceiveNext());
@@ -321,7 +322,7 @@ public class RaceTests
 		GameObject other = Remote(2, "01050");
 		Assert.Equal("Player2", other.name);
 		Assert.Equal("Player", other.tag);
-		Assert.Null(other.GetComponent<playerMove>());
+		Assert.False(other.GetComponent<playerMove>().enabled);
 		Assert.Equal(1, other.GetComponentInChildren<ntPlayerAnimState>().moveStateOne);
 		Assert.Equal(1, btlUImanage.nowRank);
 		Receive(other, 0, "01005");

@@ -74,13 +74,15 @@ namespace UnityEngine
 			Time.frameCount++;
 			if (BeforeFrame != null) BeforeFrame();
 			Component[] list = components.ToArray();
-			foreach (Component c in list) if (Runs(c) && !c.started) { c.started = true; Call(c, "Start"); }
+			foreach (Component c in list) if (Runs(c) && !c.started && !Dying(c)) { c.started = true; Call(c, "Start"); }
 			foreach (Component c in list)
 			{
 				if (!Runs(c) || !c.started) continue;
 				Call(c, "FixedUpdate");
 				Rigidbody rb = c as Rigidbody;
-				if (rb != null && !rb.isKinematic) rb.transform.position += rb.velocity * Time.deltaTime;
+				if (rb == null || rb.isKinematic) continue;
+				rb.transform.position += rb.velocity * Time.deltaTime;
+				if (rb.angularVelocity != Vector3.zero) rb.transform.rotation = Quaternion.AngleAxis(rb.angularVelocity.magnitude * Mathf.Rad2Deg * Time.deltaTime, rb.angularVelocity.normalized) * rb.transform.rotation;
 			}
 			foreach (Component c in list) if (Runs(c) && c.started) Call(c, "Update");
 			RunInvokes();
@@ -90,6 +92,12 @@ namespace UnityEngine
 			foreach (var d in doomed.Where(d => d.Value <= Time.time).ToList()) { doomed.Remove(d); DestroyNow(d.Key); }
 			Input.EndFrame();
 			if (pendingLevel >= 0) { int n = pendingLevel; pendingLevel = -1; LoadScene(n); }
+		}
+
+		// what Destroy has been called on gets no Start
+		static bool Dying(Component c)
+		{
+			return doomed.Any(d => d.Value <= Time.time && (d.Key == c || (d.Key is GameObject && c.transform.IsChildOf(((GameObject)d.Key).transform))));
 		}
 
 		static bool Runs(Component c)

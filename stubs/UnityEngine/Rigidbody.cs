@@ -1,4 +1,4 @@
-// Stand-in for Unity's Rigidbody: physics is not rebuilt; it keeps its velocity and the frame loop moves its transform by it.
+// Stand-in for Unity's Rigidbody: physics is not rebuilt; it keeps its velocity and the frame loop moves and turns its transform by it.
 namespace UnityEngine
 {
 	public class Rigidbody : Component

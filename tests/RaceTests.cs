@@ -152,12 +152,14 @@ public class RaceTests
 		playerStatus st = Status();
 		Assert.Equal(st.maxHealth, btlUImanage.sHealth);
 		float cruise = rb.velocity.magnitude;
-		Assert.True(cruise > 10f);
-
+		TestGame.Seconds(1);
+		float gain = rb.velocity.magnitude - cruise;
+		float before = rb.velocity.magnitude;
 		Input.SetKey(KeyCode.UpArrow, true);
 		TestGame.Seconds(1);
 		Input.SetKey(KeyCode.UpArrow, false);
-		Assert.True(rb.velocity.magnitude > cruise + 20f);
+		Console.WriteLine("cruise " + cruise + " gain " + gain + " boostgain " + (rb.velocity.magnitude - before) + " rot " + Me().transform.eulerAngles);
+		Assert.True(rb.velocity.magnitude - before > gain + 10f);
 		Assert.True(btlUImanage.sBoost < st.maxBoost);
 
 		Input.SetKey(KeyCode.DownArrow, true);

@@ -10,12 +10,8 @@ namespace UnityEngine
 {
 	public static class Engine
 	{
-		internal class Invocation { public MonoBehaviour owner; public string method; public float at, repeat; }
-
 		internal static List<GameObject> objects = new List<GameObject>();
 		internal static List<Component> components = new List<Component>();
-		internal static List<Invocation> invokes = new List<Invocation>();
-		internal static List<Coroutine> routines = new List<Coroutine>();
 		static List<KeyValuePair<Object, float>> doomed = new List<KeyValuePair<Object, float>>();
 		static Dictionary<string, Action<GameObject>> prefabs = new Dictionary<string, Action<GameObject>>();
 		static Dictionary<string, Object> assets = new Dictionary<string, Object>();
@@ -36,7 +32,7 @@ namespace UnityEngine
 		{
 			foreach (Component c in components) c.destroyed = true;
 			foreach (GameObject g in objects) g.destroyed = true;
-			objects.Clear(); components.Clear(); invokes.Clear(); routines.Clear(); doomed.Clear(); assets.Clear(); Errors.Clear();
+			objects.Clear(); components.Clear(); doomed.Clear(); assets.Clear(); Errors.Clear();
 			pendingLevel = -1; quit = false; held = null;
 			Application.loadedLevel = -1;
 			Time.time = 0f; Time.timeScale = 1f; Time.frameCount = 0;
@@ -85,8 +81,6 @@ namespace UnityEngine
 				if (rb.angularVelocity != Vector3.zero) rb.transform.rotation = Quaternion.AngleAxis(rb.angularVelocity.magnitude * Mathf.Rad2Deg * Time.deltaTime, rb.angularVelocity.normalized) * rb.transform.rotation;
 			}
 			foreach (Component c in list) if (Runs(c) && c.started) Call(c, "Update");
-			RunInvokes();
-			RunRoutines();
 			foreach (Component c in list) if (Runs(c) && c.started) Call(c, "LateUpdate");
 			foreach (Component c in list) if (Runs(c) && c.started) Call(c, "OnGUI");
 			foreach (var d in doomed.Where(d => d.Value <= Time.time).ToList()) { doomed.Remove(d); DestroyNow(d.Key); }
@@ -201,7 +195,6 @@ namespace UnityEngine
 			if (!c.enabledCalled) return;
 			c.enabledCalled = false;
 			Call(c, "OnDisable");
-			foreach (Coroutine r in routines.Where(r => r.owner == c)) r.done = true;
 		}
 
 		internal static List<Component> Alive(GameObject g) { return g.Tree().Where(x => x.activeInHierarchy).SelectMany(x => x.parts).ToList(); }
@@ -244,7 +237,6 @@ namespace UnityEngine
 				c.destroyed = true;
 				components.Remove(c);
 				c.owner.parts.Remove(c);
-				invokes.RemoveAll(i => i.owner == c);
 			}
 			if (g == null) return;
 			foreach (GameObject x in g.Tree().ToArray()) { x.destroyed = true; objects.Remove(x); }
@@ -354,11 +346,7 @@ namespace UnityEngine
 
 		static void Invoke(Component c, MethodInfo m, object[] args)
 		{
-			try
-			{
-				object r = m.Invoke(c, args);
-				if (r is IEnumerator && c is MonoBehaviour) StartRoutine((MonoBehaviour)c, (IEnumerator)r);
-			}
+			try { m.Invoke(c, args); }
 			catch (TargetInvocationException e)
 			{
 				Errors.Add(e.InnerException);
@@ -367,64 +355,5 @@ namespace UnityEngine
 		}
 
 		static string Top(Exception e) { return (e.StackTrace ?? "").Split('\n')[0]; }
-
-		// Invoke and coroutines
-		internal static void Schedule(MonoBehaviour owner, string method, float time, float repeat)
-		{
-			invokes.Add(new Invocation { owner = owner, method = method, at = Time.time + time, repeat = repeat });
-		}
-
-		static void RunInvokes()
-		{
-			foreach (Invocation i in invokes.ToArray())
-			{
-				if (i.owner.destroyed) { invokes.Remove(i); continue; }
-				if (Time.time < i.at || !invokes.Contains(i)) continue;
-				if (i.repeat < 0f) invokes.Remove(i); else i.at += Math.Max(i.repeat, 0.0001f);
-				Send(i.owner, i.method);
-			}
-		}
-
-		internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator routine)
-		{
-			Coroutine co = new Coroutine { owner = owner, routine = routine };
-			routines.Add(co);
-			Step(co);
-			return co;
-		}
-
-		static void Step(Coroutine co)
-		{
-			co.waiting = null;
-			co.resumeAt = Time.time;
-			try
-			{
-				if (!co.routine.MoveNext()) { co.done = true; return; }
-			}
-			catch (Exception e)
-			{
-				co.done = true;
-				Errors.Add(e);
-				Debug.LogError(e.GetType().Name + ": " + e.Message + "\n" + Top(e));
-				return;
-			}
-			object y = co.routine.Current;
-			if (y is WaitForSeconds) co.resumeAt = Time.time + ((WaitForSeconds)y).seconds;
-			else if (y is Coroutine) co.waiting = y;
-			else if (y is IEnumerator) co.waiting = StartRoutine(co.owner, (IEnumerator)y);
-			co.frame = Time.frameCount + 1;
-		}
-
-		static void RunRoutines()
-		{
-			foreach (Coroutine co in routines.ToArray())
-			{
-				if (co.done || co.owner.destroyed) { co.done = true; routines.Remove(co); continue; }
-				if (!co.owner.gameObject.activeInHierarchy) continue;
-				if (co.waiting != null && !((Coroutine)co.waiting).done) continue;
-				if (Time.time < co.resumeAt || Time.frameCount < co.frame) continue;
-				Step(co);
-			}
-		}
 	}
 }

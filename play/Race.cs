@@ -59,7 +59,6 @@ public static class Race
 		g.AddComponent<AudioListener>().enabled = false;
 		g.AddComponent<AudioSource>();
 		playerMove move = g.AddComponent<playerMove>();
-		move.enabled = false;
 		g.AddComponent<myNameChange>();
 		g.AddComponent<localHitCheck>();
 		Child(g, "fireTarget");

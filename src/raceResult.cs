@@ -291,7 +291,7 @@ public class raceResult : Photon.MonoBehaviour
                             bestTime = float.Parse(PlayerPrefs.GetString("c0" + varMan.selectMapCode));
                         }
                     }
-                    else if (PlayerPrefs.HasKey("c" + varMan.selectMapCode))
+                    else if (PlayerPrefs.HasKey("c0" + varMan.selectMapCode))
                     {
                         bestTime = float.Parse(PlayerPrefs.GetString("c0" + varMan.selectMapCode));
                     }

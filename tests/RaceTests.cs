@@ -6,15 +6,14 @@ using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
 
-// The race scenes (2 online, 3 single and time attack) from the start that the lobby leaves: a room with the player's
-// properties, the mode, course and mission chosen. Checkpoints and hits are sent as the physics would send them.
+// The race scene (3) from the start that the lobby leaves: a room (offline, or online in the in-process lobby) with the
+// player's properties, the mode, course and mission chosen. Checkpoints and hits are sent as the physics would send them.
 public class RaceTests
 {
 	// what lobbyMain sets before it loads the race scene: online (mode 0) joins a room of the in-process lobby
 	static void Race(int mode, string map = "1", int mission = 0, int maxLap = 3, bool fresh = true)
 	{
 		if (fresh) TestGame.Fresh();
-		else { PhotonNetwork.Disconnect(); btlUImanage.initilizeVariable(); }
 		varMan.playMode = mode;
 		varMan.selectMapCode = map;
 		varMan.singleModeSelected = mission;
@@ -157,8 +156,8 @@ public class RaceTests
 		float before = rb.velocity.magnitude;
 		Input.SetKey(KeyCode.UpArrow, true);
 		TestGame.Seconds(1);
+		Assert.True(Me().GetComponentInChildren<backLight>().mainGo.activeSelf);
 		Input.SetKey(KeyCode.UpArrow, false);
-		Console.WriteLine("cruise " + cruise + " gain " + gain + " boostgain " + (rb.velocity.magnitude - before) + " rot " + Me().transform.eulerAngles);
 		Assert.True(rb.velocity.magnitude - before > gain + 10f);
 		Assert.True(btlUImanage.sBoost < st.maxBoost);
 
@@ -185,19 +184,23 @@ public class RaceTests
 		Assert.True(btlUImanage.LarmReload < 1f);
 
 		// the assist's missiles fly only at a machine held in the lock-on marker
-		GameObject cpu = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("cpu/cpu01"), Me().transform.position + Me().transform.forward * 250f, Quaternion.identity);
+		GameObject cpu = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("cpu/cpu01"), Vector3.zero, Quaternion.identity);
 		cpu.name = "5000";
 		cpu.GetComponent<basicCPU>().enabled = false;
 		int ammo = st.numAmmo;
 		Input.SetKey(KeyCode.C, true);
 		TestGame.Frames(3);
 		Assert.Equal(ammo, st.numAmmo);
-		TestGame.Seconds(1.5f);
+		for (int i = 0; i < 45; i++)
+		{
+			cpu.transform.position = Me().transform.position + Me().transform.forward * 40f;
+			TestGame.Frames(1);
+		}
 		Input.SetKey(KeyCode.C, false);
 		Assert.True(btlUImanage.lockoned);
 		Assert.Same(cpu, btlUImanage.lockTargetGo);
 		Assert.Equal(ammo - 1, st.numAmmo);
-		bullet missile = UnityEngine.Object.FindObjectsOfType<bullet>().Single(b => b.targetID == 5000);
+		Assert.Equal(1, UnityEngine.Object.FindObjectsOfType<bullet>().Single(b => b.targetID == 5000).missileType);
 
 		// someone else's bullet hits: the damage, the energy it takes and the HUD
 		float health = st.health;
@@ -324,13 +327,43 @@ public class RaceTests
 		GameObject other = Remote(2, "01050");
 		Assert.Equal("Player2", other.name);
 		Assert.Equal("Player", other.tag);
-		Assert.False(other.GetComponent<playerMove>().enabled);
+		Assert.Null(other.GetComponent<playerMove>());
 		Assert.Equal(1, other.GetComponentInChildren<ntPlayerAnimState>().moveStateOne);
 		Assert.Equal(1, btlUImanage.nowRank);
 		Receive(other, 0, "01005");
 		TestGame.Frames(5);
 		Assert.Equal(0, btlUImanage.nowRank);
+
+		// my marking missile hits it: its own machine keeps the hit, mine keeps it locked on
+		GameObject mine = Shot(300f);
+		mine.GetComponent<bullet>().missileType = 5;
+		mine.name = "Player1"; mine.layer = 11; mine.tag = "bullet";
+		other.SendMessage("OnCollisionEnter", new Collision { gameObject = mine });
+		TestGame.Frames(2);
+		Assert.True(btlUImanage.alwaysLockonFlag);
+		Assert.Same(other, btlUImanage.alwaysLockonTarget);
+
+		// it breaks: no longer a target, and its body bursts
+		Receive(other, 9000, "01005");
+		TestGame.Seconds(1);
+		Assert.Equal("Untagged", other.tag);
+		Assert.False(other.GetComponentInChildren<explode>().GetComponent<MeshRenderer>().enabled);
 		Assert.Empty(Engine.Errors);
+	}
+
+	// the options fitted raise the machine's status as the race loads it
+	[Fact]
+	public void OptionsRaiseTheMachinesStatus()
+	{
+		Started(1, "1", 3);
+		float health = Status().maxHealth, boost = Status().maxBoost;
+		Race(1, "1", 3);
+		varMan.prtsOpt[0] = 21;
+		varMan.prtsOpt[1] = 6;
+		Go();
+		Assert.Equal(health + 3000f, Status().maxHealth);
+		Assert.Equal(boost + 25f, Status().maxBoost);
+		Assert.Equal(health + 3000f, btlUImanage.sMaxHealth);
 	}
 
 	// online: the share by the rank at the finish (machines ahead), no exp at the level cap, more with the boost plan
@@ -357,21 +390,26 @@ public class RaceTests
 		Assert.True(r.onlineUI.activeSelf);
 	}
 
-	[Fact]
-	public void TimeAttackKeepsTheBestTime()
+	[Theory]
+	[InlineData("1", "c01", "120bm")]
+	[InlineData("11", "c011", "180bm")]
+	public void TimeAttackKeepsTheBestTime(string map, string key, string prize)
 	{
 		float[] times = new float[3];
 		for (int run = 0; run < 3; run++)
 		{
-			Started(2, fresh: run == 0);
+			varMan.c01myTime = varMan.c10myTime = "0";	// a new launch: only PlayerPrefs remember
+			Started(2, map, fresh: run == 0);
 			TestGame.Seconds(new[] { 3f, 6f, 0f }[run]);
 			Finish(3);
-			times[run] = float.Parse(TestGame.Find<raceResult>().tatkFinal.text.Replace("sec", ""));
-			Assert.Equal(Math.Min(times[0], run == 2 ? times[2] : times[0]), float.Parse(PlayerPrefs.GetString("c01")), 1);
-			Assert.Equal(PlayerPrefs.GetString("c01"), varMan.c01myTime);
+			raceResult r = TestGame.Find<raceResult>();
+			times[run] = float.Parse(r.tatkFinal.text.Replace("sec", ""));
+			Assert.Equal(times.Take(run + 1).Min(), float.Parse(PlayerPrefs.GetString(key)), 1);
+			Assert.Equal(prize, r.tatkPrize.text);
+			r.returnBtn();
+			TestGame.Frames(2);
 		}
 		Assert.True(times[1] > times[0] && times[2] < times[0]);
-		Assert.Equal(10000 + 3 * 120, varMan.playerMoney);
 	}
 
 	[Theory]

@@ -9,11 +9,10 @@ public static class Drones
 		Engine.Register("cpu", g => { if (g.name.StartsWith("cpu")) Cpu(g); else if (g.name.StartsWith("bs")) Boss(g); else Drone(g); });
 	}
 
-	static GameObject Child(GameObject g, string name, bool active = true)
+	static GameObject Hidden(GameObject g, string name)
 	{
-		GameObject c = new GameObject(name);
-		c.transform.SetParent(g.transform, false);
-		c.SetActive(active);
+		GameObject c = Host.Child(g, name);
+		c.SetActive(false);
 		return c;
 	}
 
@@ -26,7 +25,7 @@ public static class Drones
 
 	static void Ranked(GameObject g)
 	{
-		raceNowRank r = Child(g, "rankTrigger").AddComponent<raceNowRank>();
+		raceNowRank r = Host.Child(g, "rankTrigger").AddComponent<raceNowRank>();
 		r.cpuMode = true;
 		r.npasSc = None(new GameObject("none").AddComponent<ntPlayerAnimState>());
 		r.gameObject.AddComponent<triggerReturn>().currentTouchTrigger = None(new GameObject("none"));
@@ -45,10 +44,10 @@ public static class Drones
 		c.cornering = 0.5f; c.acceleration = 1f; c.shockAbsorbCoe = 1f; c.lockonRange = 150f; c.lockTime = 1f;
 		c.playerGo = None(new GameObject("none"));
 		Ranked(g);
-		Child(g, "fireTarget");
+		Host.Child(g, "fireTarget");
 		foreach (bool left in new[] { true, false })
 		{
-			cpuWeapon w = Child(g, left ? "armL" : "armR").AddComponent<cpuWeapon>();
+			cpuWeapon w = Host.Child(g, left ? "armL" : "armR").AddComponent<cpuWeapon>();
 			w.leftWep = left; w.rightWep = !left;
 			w.wPow = 300f; w.wRate = 0.5f; w.wUsage = 5f; w.BulletSpeed = 200f; w.wBulletName = "bullet01";
 		}
@@ -65,12 +64,12 @@ public static class Drones
 		d.fireRate = 2f; d.fireDam = 300f; d.fireSpeed = 150f; d.fireRange = 120f; d.aimLevel = 0.5f;
 		d.isTurret = g.name.StartsWith("turret");
 		d.turretDisable = 20f;
-		d.gunObj = Child(g, "gun");
-		d.fireMouse = Child(d.gunObj, "mouse").transform;
-		Child(g, "triggerRet").AddComponent<triggerReturn>().currentTouchTrigger = None(new GameObject("none"));
-		Child(g, "miniMap_other");
+		d.gunObj = Host.Child(g, "gun");
+		d.fireMouse = Host.Child(d.gunObj, "mouse").transform;
+		Host.Child(g, "triggerRet").AddComponent<triggerReturn>().currentTouchTrigger = None(new GameObject("none"));
+		Host.Child(g, "miniMap_other");
 		if (g.name.StartsWith("droneL")) Ranked(g);
-		GameObject body = Child(g, "body");
+		GameObject body = Host.Child(g, "body");
 		body.AddComponent<MeshRenderer>();
 		body.AddComponent<MeshExploder>();
 		body.AddComponent<cpuExprode>().controlObj = g;
@@ -93,7 +92,7 @@ public static class Drones
 		bossWeapon[] w = new bossWeapon[4];
 		for (int i = 0; i < 4; i++)
 		{
-			w[i] = Child(g, "wep0" + (i + 1)).AddComponent<bossWeapon>();
+			w[i] = Host.Child(g, "wep0" + (i + 1)).AddComponent<bossWeapon>();
 			w[i].leftWep = i == 0; w[i].rightWep = i == 1; w[i].assistWep = i > 1;
 			w[i].wPow = 400f; w[i].wRate = 1.5f; w[i].wUsage = 5f; w[i].wSpd = 200f; w[i].wNofA = 10;
 			w[i].wType = i == 2 ? 3 : 0;
@@ -103,10 +102,10 @@ public static class Drones
 		b.wep01 = w[0]; b.wep02 = w[1]; b.wep03 = w[2]; b.wep04 = w[3];
 		b.droneWep1 = w[0].gameObject; b.droneWep2 = w[1].gameObject;
 		b.droneWep3 = w[2].gameObject; b.droneWep4 = w[3].gameObject;
-		b.particleObj = Child(g, "breakParticle", false);
-		b.optionalObj01 = Child(g, "option01", false); b.optionalObj02 = Child(g, "option02", false);
-		b.optionalObj03 = Child(g, "option03", false); b.optionalObj04 = Child(g, "option04", false);
-		GameObject body = Child(g, "body");
+		b.particleObj = Hidden(g, "breakParticle");
+		b.optionalObj01 = Hidden(g, "option01"); b.optionalObj02 = Hidden(g, "option02");
+		b.optionalObj03 = Hidden(g, "option03"); b.optionalObj04 = Hidden(g, "option04");
+		GameObject body = Host.Child(g, "body");
 		body.AddComponent<MeshRenderer>();
 		body.AddComponent<MeshExploder>();
 		body.AddComponent<bossExplode>().mainSc = b;

@@ -132,6 +132,14 @@ public static class Host
 		void Awake() { foreach (var l in Links.Where(l => l.Key == level)) l.Value(); }
 	}
 
+	// a child object of a prefab or a scene object, with its scripts
+	public static GameObject Child(GameObject parent, string name, params Type[] types)
+	{
+		GameObject g = new GameObject(name, types);
+		g.transform.SetParent(parent.transform, false);
+		return g;
+	}
+
 	public static T Live<T>() where T : Component { return Engine.AllObjects().Select(g => g.GetComponent<T>()).FirstOrDefault(c => c != null); }
 
 	// a list row: sprite, button, its script and the labels "name" and "detail"
@@ -140,7 +148,7 @@ public static class Host
 		g.AddComponent<UISprite>();
 		g.AddComponent<UIButton>();
 		g.AddComponent(script);
-		foreach (string n in new[] { "name", "detail" }) new GameObject(n, typeof(UILabel)).transform.SetParent(g.transform, false);
+		foreach (string n in new[] { "name", "detail" }) Child(g, n, typeof(UILabel));
 	}
 
 	// each element of the arrays that are still empty gets an object of its own, named after the field

@@ -44,13 +44,6 @@ public static class Race
 			Object.Instantiate(Resources.Load(btlUImanage.mapName)).name = "course";
 	}
 
-	static GameObject Child(GameObject g, string name)
-	{
-		GameObject c = new GameObject(name);
-		c.transform.SetParent(g.transform, false);
-		return c;
-	}
-
 	static void Player(GameObject g)
 	{
 		g.tag = "Player";
@@ -61,9 +54,9 @@ public static class Race
 		playerMove move = g.AddComponent<playerMove>();
 		g.AddComponent<myNameChange>();
 		g.AddComponent<localHitCheck>();
-		Child(g, "fireTarget");
+		Host.Child(g, "fireTarget");
 
-		GameObject inner = move.inner = Child(g, "inner");
+		GameObject inner = move.inner = Host.Child(g, "inner");
 		inner.AddComponent<PhotonView>();
 		inner.AddComponent<Animator>();
 		ntPlayerAnimState state = inner.AddComponent<ntPlayerAnimState>();
@@ -71,17 +64,17 @@ public static class Race
 		inner.AddComponent<sendUIdata>().enabled = false;
 		playerAnim anim = inner.AddComponent<playerAnim>();
 		anim.enabled = false;
-		GameObject cam = Child(Child(inner, "cameraPivot"), "Main Camera");
+		GameObject cam = Host.Child(Host.Child(inner, "cameraPivot"), "Main Camera");
 		cam.tag = "MainCamera";
 		cam.AddComponent<Camera>().enabled = false;
-		GameObject snipe = Child(cam, "snipeCamera");
+		GameObject snipe = Host.Child(cam, "snipeCamera");
 		snipe.AddComponent<Camera>().enabled = false;
 
 		weaponSc[] w = new weaponSc[3];
 		string[] names = { "armL", "armR", "assist" };
 		for (int i = 0; i < 3; i++)
 		{
-			GameObject a = Child(inner, names[i]);
+			GameObject a = Host.Child(inner, names[i]);
 			a.AddComponent<PhotonView>();
 			w[i] = a.AddComponent<weaponSc>();
 			w[i].rightLeft = i == 1;
@@ -89,30 +82,30 @@ public static class Race
 			w[i].player = g;
 			w[i].inner = inner;
 			w[i].snipeCamGo = snipe;
-			w[i].backunitMouse = Child(a, "mouse");
+			w[i].backunitMouse = Host.Child(a, "mouse");
 		}
 		status.LarmGo = anim.Lwp = w[0].gameObject; status.LarmSc = w[0];
 		status.RarmGo = anim.Rwp = w[1].gameObject; status.RarmSc = w[1];
 		status.subWeaponGo = anim.Bwp = w[2].gameObject; status.subWeaponSc = w[2];
 		status.pmSc = move;
 
-		GameObject marker = anim.lockMarker = Child(g, "lockMarker");
+		GameObject marker = anim.lockMarker = Host.Child(g, "lockMarker");
 		marker.AddComponent<PhotonView>();
 		marker.AddComponent<markerArea>().inner = inner;
 
-		Child(g, "rankTrigger").AddComponent<raceNowRank>().npasSc = state;
+		Host.Child(g, "rankTrigger").AddComponent<raceNowRank>().npasSc = state;
 
 		// the body: its colours from the owner's "col", its break effect, the back light that follows the boost
-		GameObject body = Child(Child(inner, "body"), "mesh");
+		GameObject body = Host.Child(Host.Child(inner, "body"), "mesh");
 		body.AddComponent<MeshRenderer>().sharedMaterials = new[] { "col1", "col2", "col3", "col4" }.Select(n => new Material { name = n }).ToArray();
 		body.AddComponent<colorChange>();
 		body.AddComponent<MeshExploder>();
 		body.AddComponent<explode>();
-		backLight light = Child(body.transform.parent.gameObject, "backLight").AddComponent<backLight>();
+		backLight light = Host.Child(body.transform.parent.gameObject, "backLight").AddComponent<backLight>();
 		light.mainCam = cam;
-		light.mainGo = Child(light.gameObject, "light");
+		light.mainGo = Host.Child(light.gameObject, "light");
 		light.mainGo.AddComponent<MeshRenderer>();
-		light.orGo = Child(light.gameObject, "override");
+		light.orGo = Host.Child(light.gameObject, "override");
 	}
 
 	// greNN: the blast of a rocket or grenade; starrain: a spread of small bullets; the rest fly and hit
@@ -134,7 +127,7 @@ public static class Race
 		if (g.name == "starrain")
 		{
 			g.AddComponent<starRain>();
-			for (int i = 0; i < 3; i++) Bullet(Child(g, "bullet"));
+			for (int i = 0; i < 3; i++) Bullet(Host.Child(g, "bullet"));
 			return;
 		}
 		g.tag = "bullet";
@@ -144,7 +137,7 @@ public static class Race
 		s.bladeSw = g.name.StartsWith("blade");
 		s.missileType = g.name.StartsWith("missile") ? 1 : 0;
 		s.grenadeSw = g.name.StartsWith("rocket") || g.name.StartsWith("bullet02");
-		if (s.bladeSw) Child(g, "edge");
+		if (s.bladeSw) Host.Child(g, "edge");
 	}
 
 	// checkpoints "01".."180" around a loop, tagged for raceNowRank, and the ground that holds the machines up
@@ -152,7 +145,7 @@ public static class Race
 	{
 		for (int i = 1; i <= 180; i++)
 		{
-			GameObject p = Child(g, i.ToString("00"));
+			GameObject p = Host.Child(g, i.ToString("00"));
 			p.tag = "rankTrigger";
 			p.transform.localPosition = new Vector3((float)System.Math.Sin(i * System.Math.PI / 90) * 300f, 2.5f, (float)System.Math.Cos(i * System.Math.PI / 90) * 300f - 300f);
 		}

@@ -8,21 +8,14 @@ using UnityEngine;
 
 public static class Shops
 {
-	static GameObject Child(GameObject parent, string name, params Type[] types)
-	{
-		GameObject g = new GameObject(name, types);
-		g.transform.SetParent(parent.transform, false);
-		return g;
-	}
-
 	// a list block: sprite, button, assemBtnParam, its "Label" and one more label ("breakLabel", shown for a broken part, or "category")
 	public static void Block(GameObject g, string second)
 	{
 		g.AddComponent<UISprite>();
 		g.AddComponent<UIButton>();
 		g.AddComponent<assemBtnParam>();
-		Child(g, "Label", typeof(UILabel));
-		Child(g, second, typeof(UILabel)).GetComponent<UILabel>().enabled = second != "breakLabel";
+		Host.Child(g, "Label", typeof(UILabel));
+		Host.Child(g, second, typeof(UILabel)).GetComponent<UILabel>().enabled = second != "breakLabel";
 	}
 
 	// a machine part; the arm weapons play their fire animation as the machine's demo goes
@@ -39,7 +32,7 @@ public static class Shops
 	// a machine's part slots sit in its "inner" frame, which the parts' scripts climb to
 	public static Transform Frame(assemBuild b)
 	{
-		Transform inner = b.transform.Find("inner") ?? Child(b.gameObject, "inner").transform;
+		Transform inner = b.transform.Find("inner") ?? Host.Child(b.gameObject, "inner").transform;
 		foreach (FieldInfo f in typeof(assemBuild).GetFields().Where(f => f.FieldType == typeof(GameObject)))
 			((GameObject)f.GetValue(b)).transform.SetParent(inner, false);
 		return inner;
@@ -59,15 +52,15 @@ public static class Shops
 			GameObject bar = (GameObject)f.GetValue(m);
 			bar.AddComponent<UISprite>();
 			bar.AddComponent<TweenWidth>();
-			Child(bar, "Label", typeof(UILabel));
+			Host.Child(bar, "Label", typeof(UILabel));
 		}
 		foreach (string n in new[] { "01body", "01leg", "01back", "01left", "01right", "01assist", "01op" }) new GameObject(n, typeof(UISprite), typeof(UIButton));
 		m.opPanelMain.AddComponent<TweenPosition>();
 		for (int i = 1; i <= 10; i++)
 		{
-			GameObject op = Child(m.opPanelMain, "op" + i.ToString("00"), typeof(UISprite), typeof(UIButton));
-			Child(op, "Label", typeof(UILabel));
-			Child(op, "batsu", typeof(UISprite));
+			GameObject op = Host.Child(m.opPanelMain, "op" + i.ToString("00"), typeof(UISprite), typeof(UIButton));
+			Host.Child(op, "Label", typeof(UILabel));
+			Host.Child(op, "batsu", typeof(UISprite));
 		}
 		m.breakPanelBtnMoney.transform.SetParent(m.breakPanel.transform, false);
 		m.breakPanelBtnCoin.transform.SetParent(m.breakPanel.transform, false);
@@ -83,7 +76,7 @@ public static class Shops
 		shopManage2 s = Host.Live<shopManage2>();
 		for (int i = 1; i <= 11; i++)
 		{
-			GameObject item = Child(s.itemGameObject, i.ToString(), typeof(UISprite), typeof(UIButton), typeof(shopButton));
+			GameObject item = Host.Child(s.itemGameObject, i.ToString(), typeof(UISprite), typeof(UIButton), typeof(shopButton));
 			EventDelegate.Add(item.GetComponent<UIButton>().onClick, item.GetComponent<shopButton>().buttonAction);
 		}
 	}

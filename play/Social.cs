@@ -6,13 +6,6 @@ using UnityEngine;
 
 public static class Social
 {
-	static GameObject Child(GameObject parent, string name, params Type[] types)
-	{
-		GameObject g = new GameObject(name, types);
-		g.transform.SetParent(parent.transform, false);
-		return g;
-	}
-
 	// a friend (2) or mail (1) row: sprite, button, the singleBtn that tells the list its row, the labels "name" and "detail"
 	public static Action<GameObject> Row(int type)
 	{
@@ -22,8 +15,8 @@ public static class Social
 			g.AddComponent<UIButton>();
 			g.AddComponent<singleBtn>().type = type;
 			g.AddComponent<RowClick>();
-			Child(g, "name", typeof(UILabel));
-			Child(g, "detail", typeof(UILabel));
+			Host.Child(g, "name", typeof(UILabel));
+			Host.Child(g, "detail", typeof(UILabel));
 		};
 	}
 
@@ -39,8 +32,8 @@ public static class Social
 		g.AddComponent<UISprite>();
 		g.AddComponent<UIButton>();
 		g.AddComponent<dicBtn>();
-		Child(g, "Label", typeof(UILabel));
-		if (title) Child(g, "category", typeof(UILabel));
+		Host.Child(g, "Label", typeof(UILabel));
+		if (title) Host.Child(g, "category", typeof(UILabel));
 	}
 
 	// the sound player: the clips by number, as many as the scripts ask for
@@ -60,8 +53,8 @@ public static class Social
 		Host.Live<menuFriend>().mainPanel.AddComponent<TweenPosition>();
 		Host.Live<menuMail>().mainPanel.AddComponent<TweenPosition>();
 		GameObject window = Host.Live<showMessage>().messageGo;
-		Child(Child(window, "back"), "Label", typeof(UILabel));
-		Child(window, "next", typeof(messageBtn));
+		Host.Child(Host.Child(window, "back"), "Label", typeof(UILabel));
+		Host.Child(window, "next", typeof(messageBtn));
 	}
 
 	// the glossary: its sample machine (built from dicPartsCode, no race result or shop behind it), the machine buttons
@@ -74,14 +67,14 @@ public static class Social
 		UnityEngine.Object.DestroyImmediate(d.buildSc.smSc.gameObject);
 		for (int i = 1; i <= 23; i++)
 		{
-			dicBtn b = Child(d.panel01, i.ToString(), typeof(UISprite), typeof(UIButton), typeof(dicBtn)).GetComponent<dicBtn>();
+			dicBtn b = Host.Child(d.panel01, i.ToString(), typeof(UISprite), typeof(UIButton), typeof(dicBtn)).GetComponent<dicBtn>();
 			EventDelegate.Add(b.GetComponent<UIButton>().onClick, b.dicMachineBtn);
 		}
 		d.p3Contents = new GameObject[3];
 		for (int i = 1; i <= 3; i++)
 		{
-			Child(d.panel03, i.ToString(), typeof(UISprite), typeof(UIButton), typeof(dicBtn));
-			d.p3Contents[i - 1] = Child(d.panel03, "feature" + i);
+			Host.Child(d.panel03, i.ToString(), typeof(UISprite), typeof(UIButton), typeof(dicBtn));
+			d.p3Contents[i - 1] = Host.Child(d.panel03, "feature" + i);
 		}
 	}
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection.Emit;
 using KiiCorp.Cloud.Storage;
 using UnityEngine;
 using Xunit;
@@ -8,25 +7,10 @@ using Xunit;
 // The garage (scene 5) and the BaCoin shop (scene 8) as play/ builds them: one test a job, then the rules they rest on.
 public class GarageShopTests
 {
-	// TestGame.Fresh with the game's statics really set again as at launch: on this runtime a type initializer invoked
-	// through reflection does not run a second time, so it is called from a method of its own
-	static void Fresh()
-	{
-		foreach (Type t in typeof(varMan).Assembly.GetTypes().Where(t => t.TypeInitializer != null && !t.ContainsGenericParameters))
-		{
-			DynamicMethod d = new DynamicMethod("init", null, Type.EmptyTypes, t.Module, true);
-			ILGenerator il = d.GetILGenerator();
-			il.Emit(OpCodes.Call, t.TypeInitializer);
-			il.Emit(OpCodes.Ret);
-			((Action)d.CreateDelegate(typeof(Action)))();
-		}
-		TestGame.Fresh();
-	}
-
 	// a player with the starter parts and the parts given as (type, code) pairs the way savePartsData takes them
 	static void Player(params string[] parts)
 	{
-		Fresh();
+		TestGame.Fresh();
 		varMan.basicPartsAdd();
 		for (int i = 0; i < parts.Length; i += 2) varMan.savePartsData(parts[i], parts[i + 1]);
 	}
@@ -41,7 +25,7 @@ public class GarageShopTests
 
 	static shopManage2 Shop(int coins)
 	{
-		Fresh();
+		TestGame.Fresh();
 		varMan.numOfTicket = coins;
 		Engine.LoadScene(8);
 		TestGame.Frames(1);
@@ -137,7 +121,7 @@ public class GarageShopTests
 	[Fact]
 	public void BaCoinShopFromTheMenuOpensThePurchaseWindowAndAddsOnlyCoinsThatWereBought()
 	{
-		Fresh();
+		TestGame.Fresh();
 		FromMenu(menu => menu.btacRoom02());
 		shopManage2 s = TestGame.Find<shopManage2>();
 		s.showPurchaseWindow();
@@ -297,7 +281,7 @@ public class GarageShopTests
 	[InlineData("201506011200", 0)]
 	public void BaCoinExpireHalfAYearAfterTheLastOrder(string lastOrder, int left)
 	{
-		Fresh();
+		TestGame.Fresh();
 		varMan.lastOrderCoinDate = lastOrder;
 		varMan.bonusDataServer = "201603101200";
 		varMan.numOfTicket = 10;

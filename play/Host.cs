@@ -90,12 +90,7 @@ public static class Host
 	// the scene names that the scripts compare
 	public static readonly Dictionary<int, string> SceneNames = new Dictionary<int, string> { { 5, "assemble" } };
 
-	// Resources path (or its folder) → the game scripts that the code reads from what it loads
-	public static readonly Dictionary<string, string[]> Prefabs = new Dictionary<string, string[]>
-	{
-	};
-
-	// Resources path → a prefab with children
+	// Resources path (or its folder) → a prefab with its children and the game scripts that the code reads from it
 	public static readonly Dictionary<string, Action<GameObject>> Builders = new Dictionary<string, Action<GameObject>>
 	{
 		{ "gui/singleRowBack", g => Row(g, typeof(singleBtn)) },
@@ -227,7 +222,6 @@ public static class Host
 		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		Engine.Reset();
 		Engine.SceneLoader = Build;
-		foreach (var p in Prefabs) Engine.Register(p.Key, p.Value.Select(Script).Where(t => t != null).ToArray());
 		Drones.Register();
 		Race.Register();
 		foreach (var b in Builders) Engine.Register(b.Key, b.Value);

@@ -42,7 +42,6 @@ namespace UnityEngine
 		}
 
 		// the host's prefab table: what Resources.Load(path) carries, for a path or its folder
-		public static void Register(string path, params Type[] types) { Register(path, g => { foreach (Type t in types) g.AddComponent(t); }); }
 		public static void Register(string path, Action<GameObject> build) { prefabs[path.ToLowerInvariant()] = build; }
 
 		internal static Object Load(string path)
@@ -127,7 +126,7 @@ namespace UnityEngine
 			for (int i = 0; i < list.Count; i++)
 			{
 				Component c = list[i];
-				foreach (FieldInfo f in Fields(c.GetType()).Where(f => (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsNotSerialized))
+				foreach (FieldInfo f in Fields(c.GetType()).Where(f => (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsDefined(typeof(NonSerializedAttribute))))
 				{
 					if (f.GetValue(c) != null) continue;
 					Type t = f.FieldType;

@@ -75,7 +75,7 @@ public static class Host
 			"!machineGameObject",
 			"!machineTitle",
 		} },
-		{ 10, new[] { "gameSys:dictionaryMain" } },
+		{ 10, new[] { "gameSys:dictionaryMain", "buildSc:assemBuild" } },
 		{ 12, new[] {
 			"preLoadSc:preLoadSc",
 			"!loadTextSalve:TweenAlpha,TweenPosition",
@@ -161,7 +161,7 @@ public static class Host
 		}
 	}
 
-	// the pre-race load: the mission select's class cards, stars and mission cards; the machine preview shows the player's machine only
+	// the pre-race load: the mission select's class cards, stars and mission cards
 	static void LinkPreLoad()
 	{
 		rsSalve s = Live<rsSalve>();
@@ -169,9 +169,6 @@ public static class Host
 		Elements(s);
 		foreach (GameObject g in s.leftCard) { g.AddComponent<UIButton>(); g.AddComponent<starBtn>(); }
 		for (int i = 0; i < s.starContainer.Length; i++) s.starContainer[i].gameObject.AddComponent<starBtn>().myNumber = i + 1;
-		assemBuild b = Live<assemBuild>();
-		UnityEngine.Object.DestroyImmediate(b.resultSc.gameObject);
-		UnityEngine.Object.DestroyImmediate(b.smSc.gameObject);
 	}
 
 	public static Type Script(string name)

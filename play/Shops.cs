@@ -38,15 +38,13 @@ public static class Shops
 		return inner;
 	}
 
-	// the garage: the player's machine (no race result or shop behind it), the status bars (a tweened sprite and its
+	// the garage: the player's machine, the status bars (a tweened sprite and its
 	// "Label"), the column buttons, the option slots op01..op10 and the buttons of the repair and unlock windows
 	public static void LinkGarage()
 	{
 		assemMain m = Host.Live<assemMain>();
 		assemBuild b = Host.Live<assemBuild>();
 		Frame(b);
-		UnityEngine.Object.DestroyImmediate(b.resultSc.gameObject);
-		UnityEngine.Object.DestroyImmediate(b.smSc.gameObject);
 		foreach (FieldInfo f in typeof(assemMain).GetFields().Where(f => f.Name.EndsWith("Bar")))
 		{
 			GameObject bar = (GameObject)f.GetValue(m);

@@ -57,14 +57,12 @@ public static class Social
 		Host.Child(window, "next", typeof(messageBtn));
 	}
 
-	// the glossary: its sample machine (built from dicPartsCode, no race result or shop behind it), the machine buttons
+	// the glossary: its sample machine (built from dicPartsCode), the machine buttons
 	// 1..23 on the first panel, three features and their buttons on the third
 	public static void LinkGlossary()
 	{
 		dictionaryMain d = Host.Live<dictionaryMain>();
 		d.buildSc.rank = 7;
-		UnityEngine.Object.DestroyImmediate(d.buildSc.resultSc.gameObject);
-		UnityEngine.Object.DestroyImmediate(d.buildSc.smSc.gameObject);
 		for (int i = 1; i <= 23; i++)
 		{
 			dicBtn b = Host.Child(d.panel01, i.ToString(), typeof(UISprite), typeof(UIButton), typeof(dicBtn)).GetComponent<dicBtn>();

@@ -44,6 +44,18 @@ public class RaceTests
 		Go();
 	}
 
+	// a weapon key held for a moment: one bullet, owned by this player's machine
+	static bullet Fire(KeyCode key)
+	{
+		Input.SetKey(key, true);
+		TestGame.Frames(3);
+		Input.SetKey(key, false);
+		bullet shot = UnityEngine.Object.FindObjectsOfType<bullet>().Single();
+		Assert.Equal("Player1", shot.name);
+		Assert.Same(PhotonNetwork.player, shot.bulletOwner);
+		return shot;
+	}
+
 	static void Finish(int laps)
 	{
 		for (int l = 0; l < laps; l++) Pass(Me(), Lap);
@@ -173,12 +185,7 @@ public class RaceTests
 		Assert.True(btlUImanage.preORSw);
 
 		float boost = st.boost;
-		Input.SetKey(KeyCode.Z, true);
-		TestGame.Frames(3);
-		Input.SetKey(KeyCode.Z, false);
-		bullet shot = UnityEngine.Object.FindObjectsOfType<bullet>().Single();
-		Assert.Equal("Player1", shot.name);
-		Assert.Same(PhotonNetwork.player, shot.bulletOwner);
+		bullet shot = Fire(KeyCode.Z);
 		Assert.Equal(st.LarmSc.pow, shot.pow);
 		Assert.True(st.boost < boost);
 		Assert.True(btlUImanage.LarmReload < 1f);
@@ -309,12 +316,7 @@ public class RaceTests
 		Assert.Equal("Player1", me.name);
 		Assert.Equal(new[] { "c04", "c02", "c06", "lc01" }, me.GetComponentInChildren<MeshRenderer>().sharedMaterials.Select(m => m.name));
 		TestGame.Seconds(2.5f);
-		Input.SetKey(KeyCode.X, true);
-		TestGame.Frames(3);
-		Input.SetKey(KeyCode.X, false);
-		bullet shot = UnityEngine.Object.FindObjectsOfType<bullet>().Single();
-		Assert.Equal("Player1", shot.name);
-		Assert.Same(PhotonNetwork.player, shot.bulletOwner);
+		Fire(KeyCode.X);
 
 		Pass(me, 11);
 		TestGame.Frames(4);

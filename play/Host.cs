@@ -232,7 +232,39 @@ public static class Host
 
 	public static void Frames(int n) { for (int i = 0; i < n && !Engine.quit; i++) Engine.Frame(Step); }
 
-	// one typed line: click Component.method | key KeyCode down|up | frames N | quit
+	// what physics sends to A's scripts when the live objects A and B meet: OnTriggerEnter with B's collider where either is
+	// a trigger, else OnCollisionEnter
+	public static void Touch(GameObject a, GameObject b)
+	{
+		Collider ca = a.GetComponent<Collider>(), cb = b.GetComponent<Collider>();
+		bool trigger = (ca != null && ca.isTrigger) || (cb != null && cb.isTrigger);
+		foreach (MonoBehaviour c in a.GetComponents<MonoBehaviour>())
+			if (trigger) Engine.Send(c, "OnTriggerEnter", cb);
+			else Engine.Send(c, "OnCollisionEnter", new Collision { gameObject = b });
+	}
+
+	// the screen: active labels that hold text, the clips that play, the machines in the race
+	static void Show()
+	{
+		foreach (UILabel l in Engine.AllObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<UILabel>()).Where(l => l.enabled && l.text != ""))
+			Console.WriteLine(l.name + ": " + l.text);
+		foreach (AudioSource a in Engine.AllObjects().SelectMany(g => g.GetComponents<AudioSource>()).Where(a => a.isPlaying && a.clip != null))
+			Console.WriteLine("sound " + a.clip.name);
+		foreach (string tag in new[] { "myPlayer", "Player", "drone", "boss" })
+			foreach (GameObject g in GameObject.FindGameObjectsWithTag(tag)) Console.WriteLine(tag + " " + g.name);
+	}
+
+	static string PathOf(Transform t) { return t == null ? "" : PathOf(t.parent) + "/" + t.name; }
+
+	// the live object of that name or path's end, the newest first (a shot just fired is named after its machine)
+	static GameObject Named(string name)
+	{
+		GameObject g = Engine.AllObjects().Reverse().FirstOrDefault(x => x.activeInHierarchy && PathOf(x.transform).EndsWith("/" + name));
+		if (g == null) Console.WriteLine("no live object " + name);
+		return g;
+	}
+
+	// one typed line: click Component.method [OBJECT] | type OBJECT TEXT | show | touch A B | key KeyCode down|up | frames N | quit
 	public static bool Run(string line)
 	{
 		string[] w = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
@@ -242,7 +274,8 @@ public static class Host
 			case "click":
 				string[] cm = w[1].Split('.');
 				Type t = Script(cm[0]);
-				Component target = t == null ? null : (Component)UnityEngine.Object.FindObjectOfType(t);
+				GameObject on = w.Length > 2 ? Named(w[2]) : null;
+				Component target = t == null ? null : on != null ? on.GetComponent(t) : w.Length > 2 ? null : (Component)UnityEngine.Object.FindObjectOfType(t);
 				MethodInfo m = t == null ? null : t.GetMethod(cm[1], BindingFlags.Public | BindingFlags.Instance, null, Type.EmptyTypes, null);
 				if (target == null || m == null) Console.WriteLine("nothing to click: " + w[1]);
 				else
@@ -250,10 +283,23 @@ public static class Host
 					catch (TargetInvocationException e) { Engine.Errors.Add(e.InnerException); Debug.LogError(e.InnerException.GetType().Name + ": " + e.InnerException.Message); }
 				Frames(1);
 				break;
+			case "type":
+				GameObject field = Named(w[1]);
+				string text = string.Join(" ", w.Skip(2));
+				if (field != null && field.GetComponent<UIInput>() != null) field.GetComponent<UIInput>().value = text;
+				if (field != null && field.GetComponent<UILabel>() != null) field.GetComponent<UILabel>().text = text;
+				Frames(1);
+				break;
+			case "show": Show(); break;
+			case "touch":
+				GameObject a = Named(w[1]), b = Named(w[2]);
+				if (a != null && b != null) Touch(a, b);
+				Frames(1);
+				break;
 			case "key": Input.SetKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1]), w.Length < 3 || w[2] == "down"); Frames(1); break;
 			case "frames": Frames(int.Parse(w[1])); break;
 			case "quit": return false;
-			default: Console.WriteLine("click Component.method | key KeyCode down|up | frames N | quit"); break;
+			default: Console.WriteLine("click Component.method [OBJECT] | type OBJECT TEXT | show | touch A B | key KeyCode down|up | frames N | quit"); break;
 		}
 		return !Engine.quit;
 	}

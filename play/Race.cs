@@ -111,6 +111,7 @@ public static class Race
 	// greNN: the blast of a rocket or grenade; starrain: a spread of small bullets; the rest fly and hit
 	static void Bullet(GameObject g)
 	{
+		g.layer = 10;	// the player's own shots: the layer that drones, CPUs and bosses take hits from, and the player does not
 		Rigidbody rb = g.AddComponent<Rigidbody>();
 		rb.useGravity = false;
 		g.AddComponent<AudioSource>();
@@ -137,16 +138,17 @@ public static class Race
 		s.bladeSw = g.name.StartsWith("blade");
 		s.missileType = g.name.StartsWith("missile") ? 1 : 0;
 		s.grenadeSw = g.name.StartsWith("rocket") || g.name.StartsWith("bullet02");
-		if (s.bladeSw) Host.Child(g, "edge");
+		if (s.bladeSw) Host.Child(g, "edge").layer = 10;
 	}
 
-	// checkpoints "01".."180" around a loop, tagged for raceNowRank, and the ground that holds the machines up
+	// checkpoints "01".."180" around a loop, triggers tagged for raceNowRank, and the ground that holds the machines up
 	static void Course(GameObject g)
 	{
 		for (int i = 1; i <= 180; i++)
 		{
 			GameObject p = Host.Child(g, i.ToString("00"));
 			p.tag = "rankTrigger";
+			p.AddComponent<BoxCollider>().isTrigger = true;
 			p.transform.localPosition = new Vector3((float)System.Math.Sin(i * System.Math.PI / 90) * 300f, 2.5f, (float)System.Math.Cos(i * System.Math.PI / 90) * 300f - 300f);
 		}
 		g.AddComponent<Ground>();

@@ -37,6 +37,7 @@ public class MissionControllerTests
 			{
 				GameObject p = new GameObject(i.ToString("00"), typeof(BoxCollider));
 				p.tag = "rankTrigger";
+				p.GetComponent<BoxCollider>().isTrigger = true;
 				p.transform.SetParent(course.transform, false);
 				p.transform.position = new Vector3(i * 10f, 25f, 100f);
 			}
@@ -78,7 +79,7 @@ public class MissionControllerTests
 	{
 		foreach (int n in Enumerable.Range(2, 11).Concat(new[] { 1 }))
 		{
-			Engine.Send(Ranker(machine), "OnTriggerEnter", Point(n).GetComponent<Collider>());
+			Host.Touch(Ranker(machine).gameObject, Point(n));
 			TestGame.Frames(1);
 		}
 	}
@@ -91,7 +92,7 @@ public class MissionControllerTests
 		shot.tag = "bullet";
 		shot.layer = 10;
 		shot.AddComponent<bullet>().pow = pow;
-		target.SendMessage("OnCollisionEnter", new Collision { gameObject = shot });
+		Host.Touch(target, shot);
 		TestGame.Frames(1);
 	}
 
@@ -325,11 +326,11 @@ public class MissionControllerTests
 		GameObject cpu = Tagged("Player").OrderBy(c => c.transform.position.x).First();
 		basicCPU ai = cpu.GetComponent<basicCPU>();
 		Rigidbody body = cpu.GetComponent<Rigidbody>();
-		Engine.Send(cpu.GetComponentInChildren<triggerReturn>(), "OnTriggerEnter", Point(5).GetComponent<Collider>());
+		Host.Touch(cpu.GetComponentInChildren<triggerReturn>().gameObject, Point(5));
 		TestGame.Frames(2);
 		Assert.True(body.angularVelocity.y > 0f);
 		cpu.transform.position = new Vector3(300f, 2.5f, 0f);
-		Engine.Send(cpu.GetComponentInChildren<triggerReturn>(), "OnTriggerEnter", Point(20).GetComponent<Collider>());
+		Host.Touch(cpu.GetComponentInChildren<triggerReturn>().gameObject, Point(20));
 		TestGame.Frames(10);
 		Assert.True(body.angularVelocity.y < 0f);
 

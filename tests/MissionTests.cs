@@ -63,7 +63,7 @@ public class MissionTests
 		Assert.Equal(new[] { "Mission 04", "Mission 05", "Mission 06" }, s.leftCardLabel.Take(3).Select(l => l.text));
 		Assert.False(s.leftCard[3].activeSelf);
 
-		s.leftCard[1].GetComponent<starBtn>().cardBtnAct();
+		Host.Run("click starBtn.cardBtnAct leftCard1");
 		s.refreshCardDetail();
 		Assert.Equal("Mission 05", s.missionTitle.text);
 		Assert.Equal("c05", s.mapImage.spriteName);

@@ -91,11 +91,9 @@ public class RaceTests
 	// the rank trigger of a machine touches the course's checkpoints, one a frame
 	static void Pass(GameObject machine, params int[] points)
 	{
-		raceNowRank r = machine.transform.FindChild("rankTrigger").GetComponent<raceNowRank>();
 		foreach (int p in points)
 		{
-			GameObject cp = GameObject.Find(p.ToString("00"));
-			Engine.Send(r, "OnTriggerEnter", cp.GetComponent<Collider>() ?? cp.AddComponent<BoxCollider>());
+			Host.Touch(machine.transform.FindChild("rankTrigger").gameObject, GameObject.Find(p.ToString("00")));
 			TestGame.Frames(1);
 		}
 		TestGame.Frames(1);
@@ -106,7 +104,7 @@ public class RaceTests
 	static void Hit(GameObject by, string name, int layer, string tag)
 	{
 		by.name = name; by.layer = layer; by.tag = tag;
-		Me().SendMessage("OnCollisionEnter", new Collision { gameObject = by });
+		Host.Touch(Me(), by);
 		TestGame.Frames(2);
 	}
 
@@ -340,7 +338,7 @@ public class RaceTests
 		GameObject mine = Shot(300f);
 		mine.GetComponent<bullet>().missileType = 5;
 		mine.name = "Player1"; mine.layer = 11; mine.tag = "bullet";
-		other.SendMessage("OnCollisionEnter", new Collision { gameObject = mine });
+		Host.Touch(other, mine);
 		TestGame.Frames(2);
 		Assert.True(btlUImanage.alwaysLockonFlag);
 		Assert.Same(other, btlUImanage.alwaysLockonTarget);

@@ -3,7 +3,7 @@ namespace UnityEngine
 {
 	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
 
-	public class Collider : Component { public bool enabled = true; }
+	public class Collider : Component { public bool enabled = true, isTrigger; }
 	public class BoxCollider : Collider { }
 	public class SphereCollider : Collider { public float radius = 0.5f; }
 

@@ -18,7 +18,7 @@ public static class Host
 	public static readonly Dictionary<int, string[]> Scenes = new Dictionary<int, string[]>
 	{
 		{ 1, new[] { "lobbyMain:lobbyMain,PhotonView" } },
-		{ 2, Race.Scene },
+		{ 2, new[] { "photonPrefabLoader:photonPrefabLoader" } },
 		{ 3, Race.Scene },
 		{ 5, new[] {
 			"gameSys:assemMain",
@@ -110,7 +110,6 @@ public static class Host
 	public static readonly List<KeyValuePair<int, Action>> Links = new List<KeyValuePair<int, Action>>
 	{
 		new KeyValuePair<int, Action>(12, LinkPreLoad),
-		new KeyValuePair<int, Action>(2, Race.SceneMap),
 		new KeyValuePair<int, Action>(3, Race.SceneMap),
 		new KeyValuePair<int, Action>(6, () => Live<menuSingle>().mainPanel.AddComponent<TweenPosition>()),
 		new KeyValuePair<int, Action>(5, Shops.LinkGarage),

@@ -6,7 +6,7 @@ using UnityEngine;
 
 public static class Race
 {
-	// the race scenes (2 online, 3 single and time attack): gameSys starts the race, the HUD and countdown that connects
+	// the race scene (3): gameSys starts the race, the HUD and countdown that connects
 	// shows, the failure sign of the missions and the result panel that racingManage opens at the finish
 	public static readonly string[] Scene =
 	{
@@ -33,7 +33,7 @@ public static class Race
 		Engine.Register("Player", Player);
 		Engine.Register("bullet", Bullet);
 		Engine.Register("course", Course);
-		Engine.Register("gameSys", g => g.AddComponent<PhotonView>());
+		Engine.Register("gameSys", g => g.AddComponent<PhotonView>().gameObject.AddComponent<roomMain>());
 		Engine.Register("gameSysRace", g => g.AddComponent<PhotonView>());
 	}
 

@@ -122,7 +122,6 @@ public class RaceTests
 	[InlineData(1, 2, "LapLimitRaceScene")]
 	[InlineData(2, 0, "scTimeatk")]
 	[InlineData(99, 0, "sc00testPlay")]
-	[InlineData(0, 0, null)]
 	public void RaceStartsAfterTheCountdown(int mode, int mission, string controller)
 	{
 		Race(mode, "1", mission);
@@ -149,7 +148,24 @@ public class RaceTests
 		Assert.True(sys.GetComponent<UISc>().enabled);
 		Assert.Equal(controller != null, sys.GetComponent<scManager>() != null);
 		if (controller != null) Assert.NotNull(sys.GetComponent(controller));
-		if (mode == 0) Assert.Equal("1", PhotonNetwork.player.customProperties["ready"]);
+		Assert.Empty(Engine.Errors);
+	}
+
+	// a friend match from the main menu: the lobby makes the room, whose master moves it on to the race, started online
+	[Fact]
+	public void OnlineRoomMovesOnToTheRace()
+	{
+		TestGame.Start(6);
+		TestGame.Frames(1);
+		TestGame.Find<mainMenu>().btacOnlineFriend();
+		for (int i = 0; i < 10 && Application.loadedLevel != 2; i++) TestGame.Frames(1);
+		TestGame.Frames(1);
+		Assert.NotNull(TestGame.Find<roomMain>());
+		Go();
+		Assert.Equal(3, Application.loadedLevel);
+		Assert.Equal(PeerState.Joined, PhotonNetwork.connectionStateDetailed);
+		Assert.Equal("1", PhotonNetwork.player.customProperties["ready"]);
+		Assert.True(Status().maxHealth > 0f && Status().LarmSc.pow > 0f);
 		Assert.Empty(Engine.Errors);
 	}
 

@@ -179,6 +179,9 @@ public class playerStatus : Photon.MonoBehaviour {
 				SoundManager.Instance.PlayVoice(i);
 				orChargedCheck = true;
 			}
+			if(btlUImanage.preORSw){
+				btlUImanage.ORSw = true;
+			}
 			if(btlUImanage.ORSw){
 				if(!jkrAddLimit && btlUImanage.JRSw){
 					ORnowLim += 5F;
@@ -191,6 +194,7 @@ public class playerStatus : Photon.MonoBehaviour {
 				ORnowLim -= Time.deltaTime;
 				if(ORnowLim <= 0){
 					btlUImanage.ORSw = false;
+					btlUImanage.preORSw = false;
 					if(btlUImanage.JRSw){
 						btlUImanage.JRSw = false;
 						config.wpLock = 0;

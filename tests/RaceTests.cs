@@ -178,12 +178,6 @@ public class RaceTests
 		Input.SetKey(KeyCode.DownArrow, false);
 		Assert.True(rb.velocity.magnitude < cruise);
 
-		btlUImanage.ORcount = 1f;
-		Input.SetKey(KeyCode.Space, true);
-		TestGame.Frames(1);
-		Input.SetKey(KeyCode.Space, false);
-		Assert.True(btlUImanage.preORSw);
-
 		float boost = st.boost;
 		bullet shot = Fire(KeyCode.Z);
 		Assert.Equal(st.LarmSc.pow, shot.pow);
@@ -216,6 +210,19 @@ public class RaceTests
 		Assert.Equal(st.health, btlUImanage.sHealth);
 		Assert.Equal(1, btlUImanage.myBreakReason);
 		Assert.True(btlUImanage.hitMeSw);
+
+		// the override key on a full gauge: the override lights the machine until its limit runs out
+		btlUImanage.ORcount = 1f;
+		Input.SetKey(KeyCode.Space, true);
+		TestGame.Frames(2);
+		Input.SetKey(KeyCode.Space, false);
+		Assert.True(btlUImanage.preORSw && btlUImanage.ORSw);
+		Assert.True(Me().GetComponentInChildren<backLight>().orGo.activeSelf);
+		TestGame.Seconds(st.ORlimit - 1f);
+		Assert.True(btlUImanage.ORSw);
+		TestGame.Seconds(1.5f);
+		Assert.False(btlUImanage.preORSw || btlUImanage.ORSw);
+		Assert.False(Me().GetComponentInChildren<backLight>().orGo.activeSelf);
 		Assert.Empty(Engine.Errors);
 	}
 

@@ -45,6 +45,7 @@ public class playerStatus : Photon.MonoBehaviour {
 
 	//その他
 	private float timer;			//再噴射量設定などで使う
+	private float breakTimer;		//ブレイクから復帰までの時間
 	private SQLiteDB db;
 	private float disENchg;			//ダメージによるブースト回復速度低減量
 	private float disDef;			//ダメージによる防御力低減量
@@ -163,9 +164,34 @@ public class playerStatus : Photon.MonoBehaviour {
 				btlUImanage.nofa = numAmmo;
 			}
 			
+			//自爆
+			if(btlUImanage.myGPbtnSelfBreak){
+				health = 0;
+			}
+			
 			//0以下は0で
 			if(health < 0){
 				health = 0;
+			}
+			
+			//ブレイクして最後に触れたチェックポイントで復帰
+			if(health <= 0 || breakTimer > 0){
+				if(breakTimer == 0){
+					pmSc.GetComponent<Rigidbody>().isKinematic = true;
+					GetComponent<playerAnim>().moveStateFour = 9000;
+					UISc.breakPlayerName = PhotonNetwork.playerName;
+					UISc.breakMesSw = true;
+					btlUImanage.messageNumber = 3;
+					breakTimer += Time.deltaTime;
+				}else if(breakTimer >= 8F){
+					pmSc.GetComponent<Rigidbody>().isKinematic = false;
+					GetComponent<playerAnim>().moveStateFour = 0;
+					health = maxHealth;
+					breakTimer = 0;
+					pmSc.transform.position = btlUImanage.currentTouchTrigger.transform.position;
+				}else{
+					breakTimer += Time.deltaTime;
+				}
 			}
 			
 			//オーバーライド関連

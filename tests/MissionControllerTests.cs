@@ -122,12 +122,12 @@ public class MissionControllerTests
 		Assert.Empty(Engine.Errors);
 	}
 
-	[Fact]
-	public void MissionFromTheLobbyEndsInTheResult()
+	// the race scene as play/ builds it, as the lobby leaves it for a single mission
+	static scManager Lobby(int mode)
 	{
 		TestGame.Start(3);
 		varMan.playMode = 1;
-		varMan.singleModeSelected = 3;
+		varMan.singleModeSelected = mode;
 		varMan.selectMapCode = "1";
 		varMan.snglSelectClass = 8;
 		varMan.snglTimeLimit = 120f;
@@ -137,7 +137,13 @@ public class MissionControllerTests
 		PhotonNetwork.offlineMode = true;
 		PhotonNetwork.CreateRoom("single", true, true, 1, new Hashtable(), null);
 		Until(() => btlUImanage.raceStart, 15f);
-		scManager sc = TestGame.Find<scManager>();
+		return TestGame.Find<scManager>();
+	}
+
+	[Fact]
+	public void MissionFromTheLobbyEndsInTheResult()
+	{
+		scManager sc = Lobby(3);
 		Assert.NotNull(sc.GetComponent<TimedBreakRaceScene>());
 		GameObject[] drones = Tagged("drone");
 		Assert.Equal(new[] { "04", "08", "12", "16", "20", "28", "32", "36" }.Select(n => GameObject.Find(n).transform.position).Select(p => new Vector3(p.x, 3f, p.z)).OrderBy(p => p.x),
@@ -180,14 +186,16 @@ public class MissionControllerTests
 	[InlineData(false)]
 	public void BreakMissionCountsTheCpusBrokenAndThePlayersOwnBreaks(bool win)
 	{
-		scManager sc = Race(38);
+		scManager sc = Lobby(38);
 		GameObject[] cpus = Tagged("Player");
-		Assert.Equal(Points(25f, 3, 4, 5, 6), Spots(cpus));
+		Assert.Equal(new[] { 3, 4, 5, 6 }.Select(n => Point(n).transform.position).Select(p => new Vector3(p.x, 25f, p.z)), cpus.Select(c => c.transform.position));
 		Assert.All(cpus, c => Assert.True(c.GetComponent<basicCPU>().notRaceMode));
-		btlUImanage.sHealth = 0f;
-		TestGame.Frames(1);
-		btlUImanage.sHealth = 8000f;
+		Engine.Send(Ranker(Me()), "OnTriggerEnter", Point(2).AddComponent<BoxCollider>());
+		Input.SetKey(KeyCode.JoystickButton1, true);
 		TestGame.Frames(2);
+		Input.SetKey(KeyCode.JoystickButton1, false);
+		TestGame.Seconds(8.5f);
+		Assert.Equal(Me().GetComponentInChildren<playerStatus>().maxHealth, btlUImanage.sHealth);
 		Assert.False(sc.failedUI.activeSelf);
 		if (win)
 		{
@@ -199,8 +207,9 @@ public class MissionControllerTests
 		}
 		else
 		{
-			btlUImanage.sHealth = 0f;
+			Input.SetKey(KeyCode.JoystickButton1, true);
 			TestGame.Frames(2);
+			Input.SetKey(KeyCode.JoystickButton1, false);
 			AssertFailed(sc);
 		}
 	}

@@ -20,6 +20,7 @@ public class RaceTests
 		varMan.snglTimeLimit = 300f;
 		btlUImanage.mapName = "course/stage01";
 		btlUImanage.maxLap = maxLap;
+		PhotonNetwork.playerName = varMan.playerName;
 		PhotonNetwork.SetPlayerCustomProperties(new Hashtable { { "ready", "0" }, { "pID", "1" }, { "ping", "0" }, { "time", "00" }, { "rank", "0" }, { "parts", varMan.prtsCode }, { "col", varMan.prtsColor } });
 		if (mode == 0)
 		{
@@ -223,6 +224,33 @@ public class RaceTests
 		TestGame.Seconds(1.5f);
 		Assert.False(btlUImanage.preORSw || btlUImanage.ORSw);
 		Assert.False(Me().GetComponentInChildren<backLight>().orGo.activeSelf);
+		Assert.Empty(Engine.Errors);
+	}
+
+	// at 0 health, or on the self-break key, the machine breaks and 8 s later comes back whole at the last checkpoint it touched
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void TheMachineBreaksAndComesBackAtTheLastCheckpoint(bool selfBreak)
+	{
+		Started(1, "1", 2);
+		Pass(Me(), 11, 21);
+		Rigidbody rb = Me().GetComponent<Rigidbody>();
+		Input.SetKey(KeyCode.JoystickButton1, selfBreak);
+		if (!selfBreak) Hit(Shot(99999f), "Player7", 11, "bullet");
+		TestGame.Frames(2);
+		Input.SetKey(KeyCode.JoystickButton1, false);
+		Assert.Equal(0f, btlUImanage.sHealth);
+		Assert.True(rb.isKinematic);
+		Assert.Equal(9, Me().GetComponentInChildren<ntPlayerAnimState>().moveStateFour);
+		Assert.Equal("player ブレイク！", TestGame.Find<UISc>().breakLabel.text);
+		TestGame.Seconds(7.5f);
+		Assert.True(rb.isKinematic);
+		for (int i = 0; i < 30 && rb.isKinematic; i++) TestGame.Frames(1);
+		Assert.Equal(GameObject.Find("21").transform.position, Me().transform.position);
+		TestGame.Frames(2);
+		Assert.Equal(Status().maxHealth, btlUImanage.sHealth);
+		Assert.Equal(0, Me().GetComponentInChildren<ntPlayerAnimState>().moveStateFour);
 		Assert.Empty(Engine.Errors);
 	}
 

@@ -10,7 +10,7 @@ namespace KiiCorp.Cloud.Storage
 
 		public static KiiBucket Bucket(string name)
 		{
-			return KiiBucket.Get(buckets, name, "kiicloud://buckets/");
+			return KiiBucket.Get(buckets, name);
 		}
 
 		public static void Reset()
@@ -23,27 +23,23 @@ namespace KiiCorp.Cloud.Storage
 	public class KiiUser
 	{
 		public static KiiUser CurrentUser = new KiiUser();
-		public string Username = "player";
-		public string ID = "localuser";
 		public Dictionary<string, KiiBucket> buckets = new Dictionary<string, KiiBucket>();
 
 		public KiiBucket Bucket(string name)
 		{
-			return KiiBucket.Get(buckets, name, "kiicloud://users/" + ID + "/buckets/");
+			return KiiBucket.Get(buckets, name);
 		}
 	}
 
 	public class KiiBucket
 	{
-		public string Name;
-		public string path;
 		public List<KiiObject> objects = new List<KiiObject>();
 
-		internal static KiiBucket Get(Dictionary<string, KiiBucket> table, string name, string prefix)
+		internal static KiiBucket Get(Dictionary<string, KiiBucket> table, string name)
 		{
 			KiiBucket b;
 			if (!table.TryGetValue(name, out b))
-				table[name] = b = new KiiBucket { Name = name, path = prefix + name };
+				table[name] = b = new KiiBucket();
 			return b;
 		}
 
@@ -76,8 +72,6 @@ namespace KiiCorp.Cloud.Storage
 			get { object v; fields.TryGetValue(key, out v); return v; }
 			set { fields[key] = value; }
 		}
-
-		public Uri Uri { get { return ID == null ? null : new Uri(bucket.path + "/objects/" + ID); } }
 
 		public bool Has(string key) { return fields.ContainsKey(key); }
 		public string GetString(string key) { return this[key]?.ToString(); }

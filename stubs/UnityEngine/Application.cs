@@ -20,6 +20,5 @@ namespace UnityEngine
 	{
 		public static float deltaTime, time;
 		public static float timeScale = 1f;
-		public static int frameCount;
 	}
 }

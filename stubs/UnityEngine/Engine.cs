@@ -35,7 +35,7 @@ namespace UnityEngine
 			objects.Clear(); components.Clear(); doomed.Clear(); assets.Clear(); Errors.Clear();
 			pendingLevel = -1; quit = false; held = null;
 			Application.loadedLevel = -1;
-			Time.time = 0f; Time.timeScale = 1f; Time.frameCount = 0;
+			Time.time = 0f; Time.timeScale = 1f;
 			Input.Clear();
 			PlayerPrefs.Reload();
 			if (OnReset != null) OnReset();
@@ -66,7 +66,6 @@ namespace UnityEngine
 		{
 			Time.deltaTime = dt * Time.timeScale;
 			Time.time += Time.deltaTime;
-			Time.frameCount++;
 			if (BeforeFrame != null) BeforeFrame();
 			Component[] list = components.ToArray();
 			foreach (Component c in list) if (Runs(c) && !c.started && !Dying(c)) { c.started = true; Call(c, "Start"); }

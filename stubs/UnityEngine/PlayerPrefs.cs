@@ -31,12 +31,10 @@ namespace UnityEngine
 
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
 		public static void DeleteKey(string key) { Values.Remove(key); Save(); }
-		public static void DeleteAll() { Values.Clear(); Save(); }
 		public static void SetString(string key, string value) { Values[key] = value.Replace("\n", "\\n"); Save(); }
 		public static string GetString(string key, string defaultValue = "") { string v; return Values.TryGetValue(key, out v) ? v.Replace("\\n", "\n") : defaultValue; }
 		public static void SetInt(string key, int value) { SetString(key, value.ToString()); }
 		public static int GetInt(string key, int defaultValue = 0) { int v; return int.TryParse(GetString(key, ""), out v) ? v : defaultValue; }
 		public static void SetFloat(string key, float value) { SetString(key, value.ToString(System.Globalization.CultureInfo.InvariantCulture)); }
-		public static float GetFloat(string key, float defaultValue = 0f) { float v; return float.TryParse(GetString(key, ""), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out v) ? v : defaultValue; }
 	}
 }

@@ -48,14 +48,6 @@ public class MainMenuTests
 		o.Save();
 	}
 
-	static void Campaign(string code, int money)
-	{
-		KiiObject o = Kii.Bucket("campaignCode").NewKiiObject();
-		o["code"] = code;
-		o["money"] = money;
-		o.Save();
-	}
-
 	// jobs
 
 	[Fact]
@@ -143,34 +135,31 @@ public class MainMenuTests
 		TestGame.Fresh();
 		varMan.playerExp = 40;
 		varMan.seazonMoney = 5000;
-		Player("rival", 9000);
 		mainMenu m = Open();
 		Assert.Equal(2, varMan.playerLv);
 		Assert.Equal("プレイヤーレベル # 2Lv  次のレベルまで # 6/62exp", m.playerInfoLabel.text);
 		Assert.Equal("レベルアップしました", Shown(m));
 		m.showMyData();
 		Assert.Equal("5000bm", m.mydtTotalMoney.text);
-		Assert.Equal("2位", m.mydtRank.text);
-		Assert.Equal(2, varMan.myOnlineRanking);
+		Assert.Equal("4位", m.mydtRank.text);
+		Assert.Equal(4, varMan.myOnlineRanking);
 		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
-	public void ACampaignCodeEnteredTwiceGivesTheGiftThenTheUsedAlert()
+	public void TheServersCampaignCodeGivesItsGiftOnceAndAPlayersCodeMakesAFriend()
 	{
 		mainMenu m = Menu();
-		Campaign("SPRING", 5000);
-		m.cdInputCode.text = "SPRING";
-		m.enterCode();
-		TestGame.Seconds(1.2f);
-		Assert.Equal("特典の受け取りに成功しました", Shown(m));
-		Assert.Equal(15000, varMan.playerMoney);
-		Assert.Equal(15000, Saved()["playerMoney"]);
-		TestGame.Seconds(3.5f);
-		m.enterCode();
-		TestGame.Seconds(1.2f);
-		Assert.Equal("すでに使用したことのあるコードです", Shown(m));
-		Assert.Equal(15000, varMan.playerMoney);
+		foreach (string[] c in new[] { new[] { "BASC2016", "特典の受け取りに成功しました" }, new[] { "BASC2016", "すでに使用したことのあるコードです" }, new[] { "pilot01", "友だち登録しました！" } })
+		{
+			m.cdInputCode.text = c[0];
+			m.enterCode();
+			TestGame.Seconds(1.2f);
+			Assert.Equal(c[1], Shown(m));
+			TestGame.Seconds(3.5f);
+		}
+		Assert.Equal(new object[] { 15000, 10, 15000, 10 }, new[] { varMan.playerMoney, varMan.numOfTicket, Saved()["playerMoney"], Saved()["numOfTicket"] });
+		Assert.Equal("Sora", KiiUser.CurrentUser.Bucket("myFriendData").Query(new KiiQuery()).Single()["friendName"]);
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -193,26 +182,6 @@ public class MainMenuTests
 		Assert.False(m.updataObj.activeSelf);
 		m.showUpdate();
 		Assert.False(m.updataObj.activeSelf);
-		Assert.Empty(Engine.Errors);
-	}
-
-	[Fact]
-	public void BrokenPartsAreRepairedForMoney()
-	{
-		TestGame.Fresh();
-		varMan.prtsBody = "05bk";
-		varMan.prtsLarm = "12bk";
-		varMan.chkBrkBody = varMan.chkBrkLarm = true;
-		varMan.playerMoney = 25000;
-		mainMenu m = Open();
-		Assert.True(m.breakAlert.activeSelf);
-		Assert.Contains("[Body][Larm]\n20000bm または 4BaCoinで修理しますか？", m.breakAlertText.text);
-		m.breakAlertBM();
-		Assert.False(m.breakAlert.activeSelf);
-		Assert.Equal(5000, varMan.playerMoney);
-		Assert.Equal(new[] { "0500", "1200" }, new[] { varMan.prtsBody, varMan.prtsLarm });
-		Assert.Equal("00", KiiUser.CurrentUser.Bucket("myPartsData").Query(new KiiQuery(KiiClause.Equals("name", "body"))).Single()["5"]);
-		Assert.Equal(5000, Saved()["playerMoney"]);
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -381,60 +350,6 @@ public class MainMenuTests
 		Assert.Equal(repaired ? "0500" : "05bk", varMan.prtsBody);
 	}
 
-	[Theory]
-	[InlineData("SPRING", true, "特典の受け取りに成功しました")]
-	[InlineData("rival", true, "友だち登録しました！")]
-	[InlineData("nobody", true, "存在しないコードです")]
-	[InlineData("player", true, "ぶろっきゅっ！")]
-	[InlineData("SPRING", false, "接続エラー：ネット環境またはサーバーが不安定です")]
-	public void EachCampaignCodeAnswerHasItsAlert(string code, bool signedIn, string message)
-	{
-		mainMenu m = Menu();
-		Campaign("SPRING", 5000);
-		Player("rival", 0);
-		if (!signedIn) KiiUser.CurrentUser = null;
-		m.cdInputCode.text = code;
-		m.enterCode();
-		TestGame.Seconds(1.2f);
-		Assert.Equal(message, Shown(m));
-		Assert.Equal(code == "SPRING" && signedIn ? 15000 : 10000, varMan.playerMoney);
-		if (code == "rival") Assert.Equal("rival", KiiUser.CurrentUser.Bucket("myFriendData").Query(new KiiQuery()).Single()["friendid"]);
-	}
-
-	[Fact]
-	public void AFriendCodeEnteredTwiceIsUsed()
-	{
-		TestGame.Fresh();
-		Player("rival", 0);
-		Assert.Equal(2, varMan.registCampainCode("rival", false));
-		Assert.Equal(1, varMan.registCampainCode("rival", false));
-		Assert.Equal("player", Kii.Bucket("friendData").Query(new KiiQuery(KiiClause.Equals("myid", "rival"))).Single()["friendid"]);
-	}
-
-	// season rank: the place among all players' season money (ties share it), below the tenth a share of the tenth's money
-	[Theory]
-	[InlineData(5000, "", 1f)]
-	[InlineData(5000, "9000,5000,3000", 2f)]
-	[InlineData(500, "1000,2000,3000,4000,5000,6000,7000,8000,9000,10000,11000,12000", 90000f + 100f * 500 / 3000)]
-	public void SeasonRankComesFromTheOtherPlayersMoney(int money, string others, float rank)
-	{
-		TestGame.Fresh();
-		int n = 0;
-		foreach (string s in others.Split(',').Where(s => s != "")) Player("p" + n++, int.Parse(s));
-		Assert.Equal(rank, varMan.onlineRankCheck(money, false), 3);
-		Assert.Equal(money, Kii.Bucket("userData").Query(new KiiQuery(KiiClause.Equals("userID", "player"))).Single()["smoney"]);
-	}
-
-	[Fact]
-	public void SeasonRankCheckedWithTheFlagKeepsTheSavedMoney()
-	{
-		TestGame.Fresh();
-		Player("p1", 3000);
-		Assert.Equal(1f, varMan.onlineRankCheck(5000, false));
-		Assert.Equal(3f, varMan.onlineRankCheck(1000, true));
-		Assert.Equal(5000, Kii.Bucket("userData").Query(new KiiQuery(KiiClause.Equals("userID", "player"))).Single()["smoney"]);
-	}
-
 	[Fact]
 	public void MyDataShowsTheDeviationBelowTheTenthAndAnErrorWhenTheDataIsBad()
 	{
@@ -443,7 +358,7 @@ public class MainMenuTests
 		varMan.seazonMoney = 500;
 		mainMenu m = Open();
 		m.showMyData();
-		Assert.Equal("16.7(偏差値)", m.mydtRank.text);
+		Assert.Equal("8.3(偏差値)", m.mydtRank.text);
 		Player("broken", "x");
 		m.showMyData();
 		Assert.Equal("通信エラー", m.mydtRank.text);

@@ -50,7 +50,7 @@ public class SocialTests
 		Assert.Equal("Rival", Text(f.transform, "1/name"));
 		Assert.False(f.nonFriendObj.activeSelf);
 		Click(f.transform, "1");
-		Assert.Equal(new[] { "Rival", "プレイヤーレベル # 7", "シーズン獲得賞金 # 5000bm", "シーズンランク # 1位" }, new[] { f.infoTitle.text, f.lvLabel.text, f.prizeLabel.text, f.devLavel.text });
+		Assert.Equal(new[] { "Rival", "プレイヤーレベル # 7", "シーズン獲得賞金 # 5000bm", "シーズンランク # 4位" }, new[] { f.infoTitle.text, f.lvLabel.text, f.prizeLabel.text, f.devLavel.text });
 		f.showDeleteConfirm();
 		f.friendDelete();
 		Assert.False(f.deleteConfirm.activeSelf);

@@ -9,7 +9,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Starts the game as play/ does, on a new player: own PlayerPrefs folder, empty cloud, the game's statics as at launch.
+// Starts the game as play/ does, on a new player: own PlayerPrefs folder, the cloud holding the server's content only, the game's statics as at launch.
 public static class TestGame
 {
 	public static void Fresh()

@@ -1,12 +1,17 @@
-// Stand-in for Kii Cloud's SDK (KiiCorp.Cloud.Storage): a signed-in local user and buckets kept in the process; nothing goes to a server.
+// Stand-in for Kii Cloud's SDK (KiiCorp.Cloud.Storage): a signed-in local user and buckets kept in the process, the app's
+// buckets starting from the server's content in cloud.tsv; nothing goes to a server.
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 
 namespace KiiCorp.Cloud.Storage
 {
 	public static class Kii
 	{
 		public static Dictionary<string, KiiBucket> buckets = new Dictionary<string, KiiBucket>();
+
+		static Kii() { Reset(); }
 
 		public static KiiBucket Bucket(string name)
 		{
@@ -17,6 +22,14 @@ namespace KiiCorp.Cloud.Storage
 		{
 			buckets.Clear();
 			KiiUser.CurrentUser = new KiiUser();
+			foreach (string[] line in File.ReadLines(Path.Combine(AppContext.BaseDirectory, "Kii", "cloud.tsv")).Where(l => !l.StartsWith("#")).Select(l => l.Split('\t'))) {
+				KiiObject o = Bucket(line[0]).NewKiiObject();
+				foreach (string[] f in line.Skip(1).Select(f => f.Split('='))) {
+					int n;
+					o[f[0]] = int.TryParse(f[1], out n) ? n : (object)f[1];
+				}
+				o.Save();
+			}
 		}
 	}
 

@@ -102,7 +102,13 @@ public class varMan {
 	static readonly int[] partsMax = { 23, 23, 23, 82, 82, 42, 28 };
 	static readonly string[] prtsFields = { "prtsBody", "prtsLeg", "prtsBack", "prtsLarm", "prtsRarm", "prtsSub" };
 	static readonly string[] brkFields = { "chkBrkBody", "chkBrkLeg", "chkBrkBack", "chkBrkLarm", "chkBrkRarm", "chkBrkAssist" };
-	const int rankShown = 10;	// 10位までは順位、それより下は10位を100とした割合
+	const int rankShown = 10;	// 10位までは順位、それより下は偏差値
+
+	// 偏差値(50+10×平均との差/標準偏差)に90000を足したもの
+	static float deviation(IEnumerable<float> all, float v) {
+		float mean = all.Average();
+		return 90000f + 50f + 10f * (v - mean) / (float)Math.Sqrt(all.Average(x => (x - mean) * (x - mean)));
+	}
 
 	static object getVar(string name) { return typeof(varMan).GetField(name).GetValue(null); }
 	static void setVar(string name, object v) { typeof(varMan).GetField(name).SetValue(null, v); }
@@ -252,18 +258,17 @@ public class varMan {
 		return saveBuildData();
 	}
 
-	// シーズンランク: 0:通信エラー 1-10:順位 90000+:10位の獲得賞金を100とした割合。flagがfalseなら自分の賞金として登録してから
+	// シーズンランク: 0:通信エラー 1-10:順位 90000+:全員の獲得賞金の中での偏差値。flagがfalseなら自分の賞金として登録してから
 	public static float onlineRankCheck(int money, bool flag) {
 		try {
 			if (!flag) savePublicData(money);
-			List<int> all = new List<int>();
+			List<float> all = new List<float>();
 			foreach (KiiObject o in Kii.Bucket("userData").Query(new KiiQuery())) {
 				all.Add(o.GetInt("smoney"));
 			}
-			all.Sort((a, b) => b.CompareTo(a));
 			int rank = 1 + all.Count(m => m > money);
 			if (rank <= rankShown) return rank;
-			return 90000f + 100f * money / all[rankShown - 1];
+			return deviation(all, money);
 		} catch (Exception e) {
 			UnityEngine.Debug.Log(e);
 			return 0f;
@@ -285,7 +290,7 @@ public class varMan {
 		obj.Save();
 	}
 
-	// タイムアタック: 0:通信エラー 1-10:順位 90000+:10位のタイムを100とした割合。flagがtrueならこのタイムを自分の記録として登録してから
+	// タイムアタック: 0:通信エラー 1-10:順位 90000+:全員のタイムの中での偏差値(短いほど高い)。flagがtrueならこのタイムを自分の記録として登録してから
 	public static float tatkDeviationCheck(string courseCode, float time, bool flag) {
 		try {
 			if (flag) saveCourseTime(courseCode, time);
@@ -293,10 +298,9 @@ public class varMan {
 			foreach (KiiObject o in Kii.Bucket("timeAttack").Query(new KiiQuery(KiiClause.Equals("course", courseCode)))) {
 				all.Add(Convert.ToSingle(o["time"]));
 			}
-			all.Sort();
 			int rank = 1 + all.Count(t => t < time);
 			if (rank <= rankShown) return rank;
-			return 90000f + 100f * all[rankShown - 1] / time;
+			return deviation(all.Select(t => -t), -time);
 		} catch (Exception e) {
 			UnityEngine.Debug.Log(e);
 			return 0f;

@@ -350,15 +350,16 @@ public class MainMenuTests
 		Assert.Equal(repaired ? "0500" : "05bk", varMan.prtsBody);
 	}
 
+	// below the tenth, the standard score of the player's season money among all players'
 	[Fact]
-	public void MyDataShowsTheDeviationBelowTheTenthAndAnErrorWhenTheDataIsBad()
+	public void MyDataShowsTheStandardScoreBelowTheTenthAndAnErrorWhenTheDataIsBad()
 	{
 		TestGame.Fresh();
 		for (int i = 1; i <= 12; i++) Player("p" + i, i * 1000);
 		varMan.seazonMoney = 500;
 		mainMenu m = Open();
 		m.showMyData();
-		Assert.Equal("8.3(偏差値)", m.mydtRank.text);
+		Assert.Equal("41.8(偏差値)", m.mydtRank.text);
 		Player("broken", "x");
 		m.showMyData();
 		Assert.Equal("通信エラー", m.mydtRank.text);

@@ -165,13 +165,13 @@ public class MissionTests
 		Engine.LoadScene(12);
 		TestGame.Seconds(1f);
 		Assert.Equal(1f, preLoadSc.currentSeazonRecord[1]);
-		Assert.Equal(90000f + 100f * 59f / 100f, preLoadSc.currentSeazonRecord[2]);
+		Assert.Equal(90000f + 16.64f, preLoadSc.currentSeazonRecord[2], 0.01f);
 		Assert.Equal(0f, preLoadSc.currentSeazonRecord[3]);
 		Assert.Equal(1f, preLoadSc.currentSeazonRecord[11]);
 
 		rsOnline r = TestGame.Find<rsOnline>();
 		r.btacCourse02();
-		Assert.Contains("[シーズン偏差値]\n59pts", r.pg2detail.text);
+		Assert.Contains("[シーズン偏差値]\n16.64", r.pg2detail.text);
 		r.btacCourse01();
 		Assert.Contains("[シーズン順位]\n1位", r.pg2detail.text);
 		r.pg2decide();

@@ -358,8 +358,8 @@ public class varMan {
 		bonusDataServer = DateTime.Now.ToString("yyyyMMddHHmm");
 	}
 
-	// メンテナンス中ならfalse(サーバーが無いので常に稼働中)
+	// メンテナンス中ならfalse(サーバーのserverバケットにmaintenance=1があればメンテナンス中)
 	public static bool checkServerMaintenance() {
-		return true;
+		return Kii.Bucket("server").Query(new KiiQuery(KiiClause.Equals("maintenance", 1))).Count == 0;
 	}
 }

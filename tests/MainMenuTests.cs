@@ -350,6 +350,17 @@ public class MainMenuTests
 		Assert.Equal(repaired ? "0500" : "05bk", varMan.prtsBody);
 	}
 
+	[Fact]
+	public void TheServersMaintenanceFlagSendsTheMenuToTheTitle()
+	{
+		TestGame.Fresh();
+		KiiObject flag = Kii.Bucket("server").NewKiiObject();
+		flag["maintenance"] = 1;
+		flag.Save();
+		Open();
+		Assert.Equal(0, Application.loadedLevel);
+	}
+
 	// below the tenth, the standard score of the player's season money among all players'
 	[Fact]
 	public void MyDataShowsTheStandardScoreBelowTheTenthAndAnErrorWhenTheDataIsBad()

@@ -1,6 +1,9 @@
-// Stand-in for Kii Cloud's SDK (KiiCorp.Cloud.Storage): a signed-in local user and buckets kept in the process; nothing goes to a server.
+// Stand-in for Kii Cloud's SDK (KiiCorp.Cloud.Storage): a signed-in local user and buckets kept in the process, the app's
+// buckets starting from the server's content in cloud.tsv; nothing goes to a server.
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 
 namespace KiiCorp.Cloud.Storage
 {
@@ -8,42 +11,48 @@ namespace KiiCorp.Cloud.Storage
 	{
 		public static Dictionary<string, KiiBucket> buckets = new Dictionary<string, KiiBucket>();
 
+		static Kii() { Reset(); }
+
 		public static KiiBucket Bucket(string name)
 		{
-			return KiiBucket.Get(buckets, name, "kiicloud://buckets/");
+			return KiiBucket.Get(buckets, name);
 		}
 
 		public static void Reset()
 		{
 			buckets.Clear();
 			KiiUser.CurrentUser = new KiiUser();
+			foreach (string[] line in File.ReadLines(Path.Combine(AppContext.BaseDirectory, "Kii", "cloud.tsv")).Where(l => !l.StartsWith("#")).Select(l => l.Split('\t'))) {
+				KiiObject o = Bucket(line[0]).NewKiiObject();
+				foreach (string[] f in line.Skip(1).Select(f => f.Split('='))) {
+					int n;
+					o[f[0]] = int.TryParse(f[1], out n) ? n : (object)f[1];
+				}
+				o.Save();
+			}
 		}
 	}
 
 	public class KiiUser
 	{
 		public static KiiUser CurrentUser = new KiiUser();
-		public string Username = "player";
-		public string ID = "localuser";
 		public Dictionary<string, KiiBucket> buckets = new Dictionary<string, KiiBucket>();
 
 		public KiiBucket Bucket(string name)
 		{
-			return KiiBucket.Get(buckets, name, "kiicloud://users/" + ID + "/buckets/");
+			return KiiBucket.Get(buckets, name);
 		}
 	}
 
 	public class KiiBucket
 	{
-		public string Name;
-		public string path;
 		public List<KiiObject> objects = new List<KiiObject>();
 
-		internal static KiiBucket Get(Dictionary<string, KiiBucket> table, string name, string prefix)
+		internal static KiiBucket Get(Dictionary<string, KiiBucket> table, string name)
 		{
 			KiiBucket b;
 			if (!table.TryGetValue(name, out b))
-				table[name] = b = new KiiBucket { Name = name, path = prefix + name };
+				table[name] = b = new KiiBucket();
 			return b;
 		}
 
@@ -76,8 +85,6 @@ namespace KiiCorp.Cloud.Storage
 			get { object v; fields.TryGetValue(key, out v); return v; }
 			set { fields[key] = value; }
 		}
-
-		public Uri Uri { get { return ID == null ? null : new Uri(bucket.path + "/objects/" + ID); } }
 
 		public bool Has(string key) { return fields.ContainsKey(key); }
 		public string GetString(string key) { return this[key]?.ToString(); }

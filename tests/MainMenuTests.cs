@@ -152,8 +152,8 @@ public class MainMenuTests
 		mainMenu m = Menu();
 		foreach (string[] c in new[] { new[] { "BASC2016", "特典の受け取りに成功しました" }, new[] { "BASC2016", "すでに使用したことのあるコードです" }, new[] { "pilot01", "友だち登録しました！" } })
 		{
-			m.cdInputCode.text = c[0];
-			m.enterCode();
+			Host.Run("type cdInputCode " + c[0]);
+			Host.Run("click mainMenu.enterCode");
 			TestGame.Seconds(1.2f);
 			Assert.Equal(c[1], Shown(m));
 			TestGame.Seconds(3.5f);

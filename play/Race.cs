@@ -1,25 +1,43 @@
-// The race's prefabs under Resources: the player's machine "Player" (inner, weapons, cameras, rank trigger), bullets and
-// grenades under "bullet/", the courses under "course/" with their numbered checkpoints and their ground, and the scene
-// views "gameSys"/"gameSysRace" that photonPrefabLoader spawns.
+// The race's prefabs under Resources: the player's machine "Player" (inner, weapons, cameras, rank trigger, effects),
+// bullets and grenades under "bullet/", the courses under "course/" with their numbered checkpoints and their ground, and
+// the scene views "gameSys"/"gameSysRace" that photonPrefabLoader spawns.
 using System.Linq;
 using UnityEngine;
 
 public static class Race
 {
 	// the race scenes (2 online, 3 single and time attack): gameSys starts the race, the HUD and countdown that connects
-	// shows, the failure sign of the missions and the result panel that racingManage opens at the finish
+	// shows (the stick, the hit flash, the override gauge and button, the boost glow), the camera over the course until
+	// the player's machine comes, the minimap, the battle arena and tower that are built into the scene, the failure sign
+	// of the missions, the test play's settings and the result panel that racingManage opens at the finish
 	public static readonly string[] Scene =
 	{
 		"gameSys:connects,PhotonView,-scManager,-racingManage,-UISc",
 		"keyManage:keyManage",
 		"photonPrefabLoader:photonPrefabLoader",
 		"!UIROOT",
+		"UIROOT/UICamera:Camera",
+		"UIROOT/joyStick:joyStickSc",
+		"joyStick/innerJoyStick:UISprite",
+		"UIROOT/flash:flashEff",
+		"!flash/effectGo",
+		"!flash/effectGoJKR",
+		"UIROOT/orGage:TweenAlpha,orGageFlash",
+		"UIROOT/orButton:orDisabled",
+		"UIROOT/bstEffect:UISprite,TweenAlpha,bstEffMng",
+		"preRaceCamera:Camera,preRaceCamManage",
+		"minimap:minimapScaler",
+		"stage:courseSelecter",
+		"stage/stg04",
+		"stage/stg04a",
+		"stage/stg07",
 		"!UICOUNT",
 		"UICOUNT/UIt01",
 		"UICOUNT/UIt02",
 		"UICOUNT/UIt03",
 		"!failedUI",
 		"!testSettings",
+		"testSettings/turnTest:Rigidbody,physicsTest",
 		"!result:raceResult",
 		"!result/loadingUI",
 		"!result/singleUI",
@@ -37,11 +55,14 @@ public static class Race
 		Engine.Register("gameSysRace", g => g.AddComponent<PhotonView>());
 	}
 
-	// battle arena (6) and tower (10) are built into the race scene instead of loaded by connects
+	// the battle arena (stage04, stage04a) and the tower (stage07) are built into the race scene, not loaded by connects:
+	// courseSelecter keeps the one of the course chosen and turns the others off before anything reads them, so only the
+	// one kept is given its checkpoints and ground
 	public static void SceneMap()
 	{
-		if (btlUImanage.mapName == "course/stage04" || btlUImanage.mapName == "course/stage04a" || btlUImanage.mapName == "course/stage07")
-			Object.Instantiate(Resources.Load(btlUImanage.mapName)).name = "course";
+		courseSelecter c = Host.Live<courseSelecter>();
+		foreach (GameObject stage in new[] { c.stg04, c.stg04a, c.stg07 })
+			if (btlUImanage.mapName == "course/stage" + stage.name.Substring(3)) Course(stage);
 	}
 
 	static void Player(GameObject g)
@@ -67,6 +88,11 @@ public static class Race
 		GameObject cam = Host.Child(Host.Child(inner, "cameraPivot"), "Main Camera");
 		cam.tag = "MainCamera";
 		cam.AddComponent<Camera>().enabled = false;
+		mainCamManage view = cam.AddComponent<mainCamManage>();
+		view.mainCam = true;
+		view.camPivot = cam.transform.parent.gameObject;
+		cam.AddComponent<CameraShake>().camTransform = cam.transform;
+		Host.Child(cam, "mirror", typeof(Camera), typeof(camMirror));
 		GameObject snipe = Host.Child(cam, "snipeCamera");
 		snipe.AddComponent<Camera>().enabled = false;
 
@@ -82,8 +108,8 @@ public static class Race
 			w[i].player = g;
 			w[i].inner = inner;
 			w[i].snipeCamGo = snipe;
-			w[i].backunitMouse = Host.Child(a, "mouse");
 		}
+		Host.Child(Host.Child(w[2].gameObject, "unit"), "mouse", typeof(backMouse));
 		status.LarmGo = anim.Lwp = w[0].gameObject; status.LarmSc = w[0];
 		status.RarmGo = anim.Rwp = w[1].gameObject; status.RarmSc = w[1];
 		status.subWeaponGo = anim.Bwp = w[2].gameObject; status.subWeaponSc = w[2];
@@ -106,9 +132,18 @@ public static class Race
 		light.mainGo = Host.Child(light.gameObject, "light");
 		light.mainGo.AddComponent<MeshRenderer>();
 		light.orGo = Host.Child(light.gameObject, "override");
+
+		// the smoke that follows the speed, the burst of a break, the glow around the machine in its light colour, the
+		// trail of the higher qualities; bulletDestroy hides the bullets that hit another player's machine
+		Host.Child(g, "smoke", typeof(ParticleSystem), typeof(particleMan)).GetComponent<particleMan>().player = g;
+		Host.Child(inner, "breakParticle", typeof(ParticleSystem), typeof(particleMan)).GetComponent<particleMan>().normalParticle = false;
+		aroundEffectManage around = Host.Child(g, "around", typeof(ParticleSystem), typeof(aroundEffectManage)).GetComponent<aroundEffectManage>();
+		around.myParticle = around.GetComponent<ParticleSystem>();
+		Host.Child(g, "trail", typeof(TrailRenderer), typeof(graphicQualityTrailChanger)).GetComponent<TrailRenderer>().enabled = false;
+		g.AddComponent<bulletDestroy>();
 	}
 
-	// greNN: the blast of a rocket or grenade; starrain: a spread of small bullets; the rest fly and hit
+	// greNN: the blast of a rocket or grenade; starrain: a spread of small bullets; the rest fly and hit, their look "blt"
 	static void Bullet(GameObject g)
 	{
 		Rigidbody rb = g.AddComponent<Rigidbody>();
@@ -138,6 +173,7 @@ public static class Race
 		s.missileType = g.name.StartsWith("missile") ? 1 : 0;
 		s.grenadeSw = g.name.StartsWith("rocket") || g.name.StartsWith("bullet02");
 		if (s.bladeSw) Host.Child(g, "edge");
+		Host.Child(g, "blt", typeof(MeshRenderer));
 	}
 
 	// checkpoints "01".."180" around a loop, tagged for raceNowRank, and the ground that holds the machines up

@@ -113,6 +113,7 @@ public class RaceTests
 	static GameObject Shot(float pow)
 	{
 		GameObject b = new GameObject("shot");
+		new GameObject("blt", typeof(MeshRenderer)).transform.SetParent(b.transform, false);
 		b.AddComponent<bullet>().pow = pow;
 		b.GetComponent<bullet>().lifeTime = 99999f;
 		return b;

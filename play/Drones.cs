@@ -68,6 +68,8 @@ public static class Drones
 		d.fireMouse = Host.Child(d.gunObj, "mouse").transform;
 		Host.Child(g, "triggerRet").AddComponent<triggerReturn>().currentTouchTrigger = None(new GameObject("none"));
 		Host.Child(g, "miniMap_other");
+		Host.Child(g, "breakParticle", typeof(ParticleSystem), typeof(droneParticle)).GetComponent<droneParticle>().controlObj = g;
+		if (!d.isTurret) Host.Child(g, "rotor", typeof(droneRotor));
 		if (g.name.StartsWith("droneL")) Ranked(g);
 		GameObject body = Host.Child(g, "body");
 		body.AddComponent<MeshRenderer>();
@@ -97,7 +99,6 @@ public static class Drones
 			w[i].wPow = 400f; w[i].wRate = 1.5f; w[i].wUsage = 5f; w[i].wSpd = 200f; w[i].wNofA = 10;
 			w[i].wType = i == 2 ? 3 : 0;
 			w[i].wBulletName = i == 2 ? "trap01" : "bullet01";
-			w[i].mousePos = w[i].transform;
 		}
 		b.wep01 = w[0]; b.wep02 = w[1]; b.wep03 = w[2]; b.wep04 = w[3];
 		b.droneWep1 = w[0].gameObject; b.droneWep2 = w[1].gameObject;

@@ -34,6 +34,7 @@ public static class Host
 			"!lockUIobj",
 			"!controlLockObj",
 			"!lockConfirmUIObj",
+			"viewCamera:Camera,pinchInOut",
 		} },
 		{ 6, new[] {
 			"gameSys:mainMenu",
@@ -64,7 +65,9 @@ public static class Host
 			"showMessage:showMessage",
 			"!messageGo",
 			"!machineFrame",
+			"machineFrame/inner:Animator,menuPlayerAnim",
 			"!mainUI",
+			"ctrlLock:ctrlLock",
 			"ads:adsController",
 		} },
 		{ 8, new[] {
@@ -75,7 +78,7 @@ public static class Host
 			"!machineGameObject",
 			"!machineTitle",
 		} },
-		{ 10, new[] { "gameSys:dictionaryMain", "buildSc:assemBuild" } },
+		{ 10, new[] { "gameSys:dictionaryMain", "buildSc:assemBuild", "buildSc/inner:Animator,menuPlayerAnim" } },
 		{ 12, new[] {
 			"preLoadSc:preLoadSc",
 			"!loadTextSalve:TweenAlpha,TweenPosition",
@@ -113,6 +116,7 @@ public static class Host
 		new KeyValuePair<int, Action>(2, Race.SceneMap),
 		new KeyValuePair<int, Action>(3, Race.SceneMap),
 		new KeyValuePair<int, Action>(6, () => Live<menuSingle>().mainPanel.AddComponent<TweenPosition>()),
+		new KeyValuePair<int, Action>(6, () => Elements(Live<ctrlLock>())),
 		new KeyValuePair<int, Action>(5, Shops.LinkGarage),
 		new KeyValuePair<int, Action>(8, Shops.LinkShop),
 		new KeyValuePair<int, Action>(10, () => Shops.Frame(Live<assemBuild>())),

@@ -18,9 +18,11 @@ public static class Shops
 		Host.Child(g, second, typeof(UILabel)).GetComponent<UILabel>().enabled = second != "breakLabel";
 	}
 
-	// a machine part; the arm weapons play their fire animation as the machine's demo goes
+	// a machine part; a back unit turns its rolling piece, the arm weapons play their fire animation as the machine's
+	// demo goes
 	public static void Part(GameObject g)
 	{
+		if (g.name.EndsWith("_B")) Host.Child(g, "rolling", typeof(backRolling));
 		bool left = g.name.EndsWith("_L"), right = g.name.EndsWith("_R");
 		if (!left && !right) return;
 		g.AddComponent<Animator>();
@@ -38,13 +40,19 @@ public static class Shops
 		return inner;
 	}
 
-	// the garage: the player's machine, the status bars (a tweened sprite and its
-	// "Label"), the column buttons, the option slots op01..op10 and the buttons of the repair and unlock windows
+	// the garage: the player's machine with the light trails of its back, one for each light colour (trail01..08, of which
+	// offTrail lets the player's burn as it boosts), the status bars (a tweened sprite and its "Label"), the column
+	// buttons, the option slots op01..op10 and the buttons of the repair and unlock windows
 	public static void LinkGarage()
 	{
 		assemMain m = Host.Live<assemMain>();
 		assemBuild b = Host.Live<assemBuild>();
 		Frame(b);
+		for (int i = 1; i <= 8; i++)
+		{
+			partsAnim trail = Host.Child(b.myBack, "trail0" + i, typeof(TrailRenderer), typeof(partsAnim), typeof(offTrail)).GetComponent<partsAnim>();
+			trail.trailRen = trail.boostAct = true;
+		}
 		foreach (FieldInfo f in typeof(assemMain).GetFields().Where(f => f.Name.EndsWith("Bar")))
 		{
 			GameObject bar = (GameObject)f.GetValue(m);

@@ -57,12 +57,13 @@ public static class Social
 		Host.Child(window, "next", typeof(messageBtn));
 	}
 
-	// the glossary: its sample machine (built from dicPartsCode), the machine buttons
+	// the glossary: its sample machine (built from dicPartsCode, its legs posed for the machine shown), the machine buttons
 	// 1..23 on the first panel, three features and their buttons on the third
 	public static void LinkGlossary()
 	{
 		dictionaryMain d = Host.Live<dictionaryMain>();
 		d.buildSc.rank = 7;
+		Host.Live<menuPlayerAnim>().dictSw = true;
 		for (int i = 1; i <= 23; i++)
 		{
 			dicBtn b = Host.Child(d.panel01, i.ToString(), typeof(UISprite), typeof(UIButton), typeof(dicBtn)).GetComponent<dicBtn>();

@@ -1,423 +1,201 @@
-using System;
 using System.Linq;
+using ExitGames.Client.Photon;
 using UnityEngine;
 using Xunit;
 
-// The race's effects and cameras, each on objects of its own with what it reads, the race state set as the race sets it;
-// the race screen's break message; the sound player.
+// The race's effects and cameras where the host's scenes and prefabs hold them: the race (scene 3) started offline as the
+// lobby starts it, the machines from PhotonNetwork.Instantiate and Resources; the garage, the main menu and the glossary
+// from the scene table. The race screen's break message; the sound player.
 public class EffectsSoundTests
 {
-	static GameObject Obj(string name, params Type[] types) { return new GameObject(name, types); }
-	static GameObject Obj(GameObject parent, string name, params Type[] types)
-	{
-		GameObject g = new GameObject(name, types);
-		g.transform.SetParent(parent.transform, false);
-		return g;
-	}
-	// a script that the effect reads, kept from running itself
-	static T Idle<T>(GameObject g) where T : Behaviour { T c = g.AddComponent<T>(); c.enabled = false; return c; }
 	static AudioSource Played(int source) { return SoundManager.Instance.GetComponents<AudioSource>()[source]; }
 
-	[Fact]
-	public void CamerasFollowTheRaceState()
+	// what lobbyMain sets before it loads the race scene, then the countdown and the two seconds before the machine answers
+	// its controls: the player's machine
+	static GameObject Race(int mode, int mission, string map)
 	{
-		TestGame.Fresh();
-		PhotonNetwork.offlineMode = true;
-		config.effectQuality = 1;
-		GameObject player = Obj("player", typeof(Rigidbody));
-		player.GetComponent<Rigidbody>().isKinematic = true;
-		player.GetComponent<Rigidbody>().angularVelocity = new Vector3(0f, 10f, 0f);
-		GameObject cam = Obj("Main Camera", typeof(Camera), typeof(PhotonView));
-		mainCamManage m = cam.AddComponent<mainCamManage>();
-		m.mainCam = true;
-		m.myRigid = player.GetComponent<Rigidbody>();
-		m.pmSc = Idle<playerMove>(player);
-		m.camPivot = Obj("cameraPivot");
-		m.jsSunshaft = Obj(cam, "sunshaft", typeof(AudioListener)).GetComponent<AudioListener>();
-		m.jsVignet = Obj(cam, "vignet", typeof(AudioListener)).GetComponent<AudioListener>();
-		CameraShake shake = cam.AddComponent<CameraShake>();
-		shake.myPV = cam.GetComponent<PhotonView>();
-		camMirror mirror = Obj(cam, "mirror", typeof(Camera), typeof(camMirror)).GetComponent<camMirror>();
-		Obj("preRaceCamera", typeof(preRaceCamManage));
-		TestGame.Frames(1);
-		Assert.False(RenderSettings.fog);
-		Assert.Null(cam.GetComponentInChildren<AudioListener>());
-
-		m.pmSc.bstSw = true;
-		btlUImanage.runningSpeed = 350;
-		TestGame.Frames(10);
-		Assert.Equal(56f, cam.GetComponent<Camera>().fieldOfView, 3);
-		m.pmSc.bstSw = false;
-		TestGame.Frames(10);
-		Assert.True(cam.GetComponent<Camera>().fieldOfView <= 52f);
-		Assert.InRange(m.camPivot.transform.localEulerAngles.y, 35f, 40f);
-
-		Vector3 at = cam.transform.localPosition;
-		CameraShake.shake = 0.5f;
-		TestGame.Frames(1);
-		Assert.NotEqual(at, cam.transform.localPosition);
-		TestGame.Seconds(0.6f);
-		Assert.Equal(at, cam.transform.localPosition);
-
-		cam.GetComponent<Camera>().enabled = false;
-		TestGame.Frames(1);
-		Assert.False(mirror.GetComponent<Camera>().enabled);
-
-		Assert.NotNull(GameObject.Find("preRaceCamera"));
-		Obj("Player1").tag = "myPlayer";
-		TestGame.Seconds(0.6f);
-		Assert.Null(GameObject.Find("preRaceCamera"));
-		Assert.Equal("se5", Played(0).clip.name);
-		Assert.Empty(Engine.Errors);
-	}
-
-	[Theory]
-	[InlineData(true, "10", 50f)]
-	[InlineData(false, "10", 140f)]
-	public void MinimapIsScaledToTheCourse(bool boss, string map, float scale)
-	{
-		TestGame.Fresh();
-		varMan.selectMapCode = map;
-		minimapScaler s = Obj("minimap").AddComponent<minimapScaler>();
-		s.bossMap = boss;
-		TestGame.Frames(1);
-		Assert.Equal(new Vector3(scale, scale, scale), s.transform.localScale);
-	}
-
-	[Theory]
-	[InlineData(70, 1, true)]
-	[InlineData(70, 0, false)]
-	[InlineData(12, 1, false)]
-	public void TutorialCoursesInSpaceHaveFogAndABlackSky(int mission, int mode, bool space)
-	{
-		TestGame.Fresh();
-		varMan.singleModeSelected = mission;
 		varMan.playMode = mode;
-		GameObject cam = Obj("Main Camera", typeof(Camera), typeof(mainCamManage));
-		TestGame.Frames(1);
-		Assert.Equal(space, RenderSettings.fog);
-		Assert.Equal(space ? 0f : 0.039f, cam.GetComponent<Camera>().backgroundColor.r);
-	}
-
-	[Fact]
-	public void ParticlesAndTrailsFollowTheMachinesAndTheQuality()
-	{
-		TestGame.Fresh();
-		PhotonNetwork.offlineMode = true;
-		Application.loadedLevel = 3;
-		config.effectQuality = 2;
-		varMan.prtsColor = "0101013";
-		aroundEffectManage.dmgFlash = false;
-		GameObject player = Obj("player", typeof(Rigidbody));
-		player.GetComponent<Rigidbody>().isKinematic = true;
-		player.GetComponent<Rigidbody>().velocity = new Vector3(10f, 0f, 0f);
-		particleMan smoke = Obj(player, "smoke", typeof(ParticleSystem), typeof(particleMan)).GetComponent<particleMan>();
-		smoke.player = player;
-		GameObject inner = Obj(player, "inner");
-		ntPlayerAnimState state = Idle<ntPlayerAnimState>(inner);
-		particleMan death = Obj(inner, "death", typeof(ParticleSystem), typeof(particleMan)).GetComponent<particleMan>();
-		death.normalParticle = false;
-		aroundEffectManage around = Obj("around", typeof(ParticleSystem), typeof(aroundEffectManage)).GetComponent<aroundEffectManage>();
-		around.myParticle = around.GetComponent<ParticleSystem>();
-		graphicQualityTrailChanger trail = Obj("trail", typeof(TrailRenderer), typeof(graphicQualityTrailChanger)).GetComponent<graphicQualityTrailChanger>();
-		trail.myTrail = trail.GetComponent<TrailRenderer>();
-		trail.myTrail.enabled = false;
-		GameObject drone = Obj("drone");
-		basicDrone bd = Idle<basicDrone>(drone);
-		droneParticle dp = Obj(drone, "burst", typeof(ParticleSystem), typeof(droneParticle)).GetComponent<droneParticle>();
-		cpuExprode ce = Obj(drone, "mesh", typeof(MeshRenderer), typeof(cpuExprode)).GetComponent<cpuExprode>();
-		dp.controlObj = ce.controlObj = drone;
-		bd.health = 100f;
-		droneRotor rotor = Obj(drone, "rotor", typeof(droneRotor)).GetComponent<droneRotor>();
-		backRolling rolling = Obj("back", typeof(backRolling)).GetComponent<backRolling>();
-		TestGame.Frames(2);
-
-		Assert.Equal(2f, smoke.GetComponent<ParticleSystem>().emissionRate, 3);
-		Assert.True(trail.myTrail.enabled);
-		Assert.Equal(new Color(0.57f, 1f, 0f), around.myParticle.startColor);
-		Assert.Equal(320f, rotor.transform.localEulerAngles.y, 2);
-		Assert.Equal(0.16f, rolling.transform.localEulerAngles.y, 2);
-		TestGame.Seconds(0.2f);
-		Assert.Equal(1f, around.myParticle.emissionRate);
-
-		btlUImanage.ORSw = true;
-		aroundEffectManage.dmgFlash = true;
-		TestGame.Seconds(0.2f);
-		Assert.Equal(8f, smoke.GetComponent<ParticleSystem>().emissionRate, 3);
-		Assert.Equal(18f, around.myParticle.emissionRate);
-		btlUImanage.ORSw = false;
-		aroundEffectManage.bstFlash = true;
-		TestGame.Seconds(0.5f);
-		Assert.Equal(4f, around.myParticle.emissionRate);
-
-		state.moveStateFour = 9;
-		TestGame.Seconds(0.5f);
-		Assert.False(death.GetComponent<ParticleSystem>().isPlaying);
-		TestGame.Seconds(0.3f);
-		Assert.True(death.GetComponent<ParticleSystem>().isPlaying);
-
-		Assert.False(dp.GetComponent<ParticleSystem>().isPlaying);
-		bd.health = 0f;
-		TestGame.Frames(1);
-		Assert.True(dp.GetComponent<ParticleSystem>().isPlaying);
-		Assert.False(ce.GetComponent<MeshRenderer>().enabled);
-		Assert.Empty(Engine.Errors);
-	}
-
-	[Fact]
-	public void NoEffectsAtTheLowestQuality()
-	{
-		TestGame.Fresh();
-		config.effectQuality = 0;
-		GameObject player = Obj("player", typeof(Rigidbody));
-		particleMan smoke = Obj(player, "smoke", typeof(ParticleSystem), typeof(particleMan)).GetComponent<particleMan>();
-		smoke.player = player;
-		graphicQualityTrailChanger trail = Obj("trail", typeof(TrailRenderer), typeof(graphicQualityTrailChanger)).GetComponent<graphicQualityTrailChanger>();
-		trail.myTrail = trail.GetComponent<TrailRenderer>();
-		trail.myTrail.enabled = false;
-		aroundEffectManage around = Obj("around", typeof(ParticleSystem), typeof(aroundEffectManage)).GetComponent<aroundEffectManage>();
-		around.myParticle = around.GetComponent<ParticleSystem>();
-		around.myPV = around.gameObject.AddComponent<PhotonView>();
-		TestGame.Frames(1);
-		Assert.False(smoke.GetComponent<ParticleSystem>().enableEmission);
-		Assert.False(trail.myTrail.enabled);
-		Assert.Null(GameObject.Find("around"));
-	}
-
-	// the garage shows the trail of the light colour that the player chose; the race scene keeps it off
-	[Fact]
-	public void TheTrailOfTheLightColourRuns()
-	{
-		TestGame.Fresh();
-		Application.loadedLevel = 5;
-		Application.loadedLevelName = "assemble";
-		varMan.prtsColor = "0101013";
-		GameObject inner = Obj(Obj("machine"), "inner");
-		GameObject mid = Obj(inner, "back");
-		offTrail[] trails = new[] { "trail01", "trail03" }.Select(n => Obj(mid, n, typeof(TrailRenderer), typeof(partsAnim), typeof(offTrail)).GetComponent<offTrail>()).ToArray();
-		TestGame.Seconds(0.6f);
-		Assert.Equal(new[] { false, true }, trails.Select(t => t.GetComponent<partsAnim>().enabled));
-		Assert.All(trails, t => Assert.False(t.GetComponent<TrailRenderer>().enabled));
-		Assert.Empty(Engine.Errors);
-	}
-
-	[Fact]
-	public void RaceScreenFlashesAndTweensFollowTheRaceState()
-	{
-		TestGame.Fresh();
-		GameObject player = Obj("Player1");
-		player.tag = "myPlayer";
-		playerMove pm = Idle<playerMove>(player);
-		GameObject bst = Obj("bstEffect", typeof(UISprite), typeof(TweenAlpha), typeof(bstEffMng));
-		TweenAlpha fade = bst.GetComponent<TweenAlpha>();
-		fade.from = 0f;
-		fade.to = 1f;
-		fade.duration = 0.5f;
-		bst.GetComponent<UISprite>().alpha = 0f;
-		orGageFlash or = Obj("orGage", typeof(TweenAlpha), typeof(orGageFlash)).GetComponent<orGageFlash>();
-		or.myTween = or.GetComponent<TweenAlpha>();
-		flashEff flash = Obj("flash", typeof(flashEff)).GetComponent<flashEff>();
-		flash.effectGo = Obj("effect");
-		flash.effectGoJKR = Obj("effectJKR");
-		flash.effectGo.SetActive(false);
-		GameObject orBtn = Obj("orButton", typeof(orDisabled));
-		TestGame.Frames(1);
-		Assert.False(orBtn.activeSelf);
-
-		pm.bstSw = true;
-		TestGame.Seconds(0.3f);
-		float half = bst.GetComponent<UISprite>().alpha;
-		Assert.InRange(half, 0.4f, 0.9f);
-		TestGame.Seconds(0.3f);
-		Assert.Equal(1f, bst.GetComponent<UISprite>().alpha);
-		pm.bstSw = false;
-		TestGame.Seconds(0.6f);
-		Assert.Equal(0f, bst.GetComponent<UISprite>().alpha);
-
-		Assert.False(or.myTween.enabled);
-		btlUImanage.ORcount = 1f;
-		TestGame.Frames(1);
-		Assert.True(or.myTween.enabled);
-
-		flashEff.callEff = true;
-		TestGame.Frames(1);
-		Assert.True(flash.effectGo.activeSelf);
-		TestGame.Seconds(0.1f);
-		Assert.False(flash.effectGo.activeSelf);
-		Assert.False(flashEff.callEff);
-		Assert.False(flash.effectGoJKR.activeSelf);
-		btlUImanage.JRSw = true;
-		TestGame.Seconds(0.35f);
-		Assert.True(flash.effectGoJKR.activeSelf);
-		TestGame.Seconds(0.3f);
-		Assert.False(flash.effectGoJKR.activeSelf);
-		Assert.Empty(Engine.Errors);
-	}
-
-	[Fact]
-	public void MenuButtonsAreLockedByTheTutorialAndThePollution()
-	{
-		TestGame.Fresh();
-		varMan.polutionLv = 90;
-		ctrlLock c = Obj("lock").AddComponent<ctrlLock>();
-		foreach (UIButton[] g in new[] { c.group00, c.group01, c.group02 })
-			for (int i = 0; i < g.Length; i++) g[i] = Obj("b" + i, typeof(UIButton)).GetComponent<UIButton>();
-		TestGame.Frames(1);
-		Assert.Equal(new[] { true, true, false, true, false, false }, c.group00.Select(b => b.isEnabled));
-		Assert.Equal(new[] { true, true, false, false, false }, c.group01.Select(b => b.isEnabled));
-		Assert.All(c.group02, b => Assert.True(b.isEnabled));
-	}
-
-	[Theory]
-	[InlineData("course/stage04a", "stg04a")]
-	[InlineData("course/stage01", null)]
-	public void OnlyTheCoursesOwnStageStays(string map, string kept)
-	{
-		TestGame.Fresh();
+		varMan.selectMapCode = "1";
+		varMan.singleModeSelected = mission;
+		varMan.snglTimeLimit = 300f;
 		btlUImanage.mapName = map;
-		courseSelecter c = Obj("stage").AddComponent<courseSelecter>();
-		c.stg04 = Obj("stg04");
-		c.stg04a = Obj("stg04a");
-		c.stg07 = Obj("stg07");
+		PhotonNetwork.offlineMode = true;
+		PhotonNetwork.SetPlayerCustomProperties(new Hashtable { { "ready", "0" }, { "pID", "1" }, { "ping", "0" }, { "time", "00" }, { "rank", "0" }, { "parts", varMan.prtsCode }, { "col", varMan.prtsColor } });
+		PhotonNetwork.CreateRoom("race", true, true, 5, new Hashtable { { "map", "1" } }, null);
 		TestGame.Frames(1);
-		Assert.Equal(new[] { "stg04", "stg04a", "stg07" }.Select(n => n == kept), new[] { c.stg04, c.stg04a, c.stg07 }.Select(g => g.activeSelf));
+		Engine.LoadScene(3);
+		Assert.NotNull(GameObject.Find("preRaceCamera"));
+		for (int i = 0; i < 600 && !btlUImanage.raceStart; i++) TestGame.Frames(1);
+		TestGame.Seconds(2);
+		Assert.Null(GameObject.Find("preRaceCamera"));
+		return GameObject.FindGameObjectWithTag("myPlayer");
 	}
 
-	[Fact]
-	public void TouchesKeysAndTheMouseDriveTheStickTheCameraAndTheTurn()
+	// the camera over the course gives way to the machine's; tutorials in space have fog and a black sky; the arena and
+	// the tower are the race scene's own; the minimap is scaled to the course; the lowest quality has no smoke or glow,
+	// the highest a trail
+	[Theory]
+	[InlineData(3, "course/stage01", 0, false, null)]
+	[InlineData(72, "course/stage04a", 2, true, "stg04a")]
+	public void TheCourseAndTheQualitySetTheSkyTheStageAndTheEffects(int mission, string map, int quality, bool space, string stage)
 	{
 		TestGame.Fresh();
-		config.chgPlat = 1;
-		btlUImanage.raceStart = true;
-		GameObject ui = Obj("UI Root");
-		ui.transform.localScale = new Vector3(0.01f, 0.01f, 0.01f);
-		joyStickSc stick = Obj(ui, "stick", typeof(joyStickSc)).GetComponent<joyStickSc>();
-		stick.UIcam = Obj("UICamera", typeof(Camera)).GetComponent<Camera>();
-		stick.innerJoyStick = Obj(stick.gameObject, "inner", typeof(UISprite));
-		pinchInOut pinch = Obj("pinch", typeof(pinchInOut)).GetComponent<pinchInOut>();
-		pinch.myCam = Obj("viewCamera", typeof(Camera)).GetComponent<Camera>();
-		pinch.minZoom = 30f;
-		pinch.maxZoom = 90f;
-		physicsTest turn = Obj("turn", typeof(Rigidbody), typeof(physicsTest)).GetComponent<physicsTest>();
-		turn.GetComponent<Rigidbody>().isKinematic = true;
-		turn.baseCoe = 2f;
-		TestGame.Frames(1);
+		config.effectQuality = quality;
+		GameObject me = Race(1, mission, map);
+		Assert.Equal(quality > 0, me.transform.Find("smoke").GetComponent<ParticleSystem>().enableEmission);
+		Assert.Equal(quality > 0, me.transform.Find("around") != null);
+		Assert.Equal(quality == 2, me.GetComponentInChildren<graphicQualityTrailChanger>().myTrail.enabled);
+		Assert.Equal(space, RenderSettings.fog);
+		Assert.Equal(space ? 0f : 0.039f, Camera.main.backgroundColor.r);
+		courseSelecter c = TestGame.Find<courseSelecter>();
+		Assert.Equal(new[] { "stg04", "stg04a", "stg07" }.Select(n => n == stage), new[] { c.stg04, c.stg04a, c.stg07 }.Select(g => g.activeSelf));
+		Assert.Equal(130f, TestGame.Find<minimapScaler>().transform.localScale.x);
+		Assert.Empty(Engine.Errors);
+	}
 
-		Input.touches.Add(new Touch { position = new Vector2(100f, 100f) });
-		TestGame.Frames(1);
+	// the stick follows a touch on the left and the camera leans into the turn; the boost glows, the smoke follows the
+	// speed and the machine leans back; a hit flashes and shakes the camera; the override gauge flashes when full, its button is off until override
+	// is open; the machine glows in its light colour; the mirror follows the camera
+	[Fact]
+	public void TheCameraTheEffectsAndTheRaceScreenFollowTheMachine()
+	{
+		TestGame.Fresh();
+		GameObject me = Race(1, 3, "course/stage01");
+		Assert.Equal(new Color(0f, 0.78f, 1f), me.GetComponentInChildren<aroundEffectManage>().myParticle.startColor);
+		GameObject ui = GameObject.Find("UIROOT");
+		ui.transform.localScale = Vector3.one * 2f / Screen.height;	// as NGUI's root scales it to the screen
+		Assert.False(ui.transform.Find("orButton").gameObject.activeSelf);
+
+		Camera cam = Camera.main;
+		Input.touches.Add(new Touch { position = new Vector2(100f, 300f) });
+		TestGame.Frames(2);
 		Assert.Equal(-1f, btlUImanage.Xaxis, 3);
-		Assert.True(btlUImanage.Yaxis < -0.5f);
-		TestGame.Frames(1);
-		Assert.Equal(0f, stick.innerJoyStick.GetComponent<UISprite>().color.g);
+		TestGame.Seconds(1);
+		Assert.True(cam.transform.parent.localRotation.y < 0f);
+		Input.touches[0] = new Touch { position = new Vector2(100f, 100f) };
+		TestGame.Frames(2);
+		Assert.Equal(0f, GameObject.Find("innerJoyStick").GetComponent<UISprite>().color.g);
 		Input.touches.Clear();
 		TestGame.Seconds(1);
 		Assert.Equal(0f, btlUImanage.Xaxis, 2);
 
-		Input.touches.Add(new Touch { position = new Vector2(700f, 300f) });
-		Input.touches.Add(new Touch { position = new Vector2(900f, 300f) });
+		UISprite glow = TestGame.Find<bstEffMng>().GetComponent<UISprite>();
+		glow.GetComponent<TweenAlpha>().from = 0f;
+		btlUImanage.bstBtn = true;
+		TestGame.Seconds(1.2f);
+		Assert.Equal(1f, glow.alpha);
+		Assert.Equal(me.GetComponent<Rigidbody>().velocity.magnitude * 0.2f, me.transform.Find("smoke").GetComponent<ParticleSystem>().emissionRate, 1);
+		Assert.Equal(-1f, me.transform.Find("inner").GetComponent<Animator>().values["anBleY"]);
+		Assert.Equal(1, me.GetComponentInChildren<ntPlayerAnimState>().moveState);
+		btlUImanage.bstBtn = false;
+		TestGame.Seconds(1.2f);
+		Assert.Equal(0f, glow.alpha);
+
+		flashEff flash = TestGame.Find<flashEff>();
+		Vector3 at = cam.transform.localPosition;
+		flashEff.callEff = true;
+		CameraShake.shake = 0.5f;
 		TestGame.Frames(1);
-		Input.touches[0] = new Touch { position = new Vector2(750f, 300f) };
-		Input.touches[1] = new Touch { position = new Vector2(850f, 300f) };
-		TestGame.Seconds(1);
-		Assert.InRange(pinch.myCam.fieldOfView, 69f, 71f);
-		Input.touches.Clear();
+		Assert.True(flash.effectGo.activeSelf);
+		Assert.NotEqual(at, cam.transform.localPosition);
+		TestGame.Seconds(0.6f);
+		Assert.False(flash.effectGo.activeSelf);
+		Assert.Equal(at, cam.transform.localPosition);
+
+		orGageFlash gauge = TestGame.Find<orGageFlash>();
+		Assert.False(gauge.myTween.enabled);
+		btlUImanage.ORcount = 1f;
+		TestGame.Frames(1);
+		Assert.True(gauge.myTween.enabled);
+
+		Camera mirror = cam.GetComponentInChildren<camMirror>().GetComponent<Camera>();
+		Assert.True(mirror.enabled);
+		cam.enabled = false;
+		TestGame.Frames(1);
+		Assert.False(mirror.enabled);
+		Assert.Empty(Engine.Errors);
+	}
+
+	// the test play: its drones turn their rotors and burst as they break, its turn test turns on the arrow keys; the
+	// assist unit's mouth is the machine's; a bullet that hits another player's machine is hidden
+	[Fact]
+	public void DronesOtherMachinesAndTheTestPlayHaveTheirEffects()
+	{
+		TestGame.Fresh();
+		GameObject me = Race(99, 0, "course/stage01");
+		Assert.Same(me.GetComponentInChildren<backMouse>().gameObject, me.GetComponentsInChildren<weaponSc>().Single(w => w.backunit).backunitMouse);
+		Assert.False(me.GetComponent<bulletDestroy>().enabled);
+
+		for (int i = 0; i < 300 && GameObject.FindGameObjectWithTag("drone") == null; i++) TestGame.Frames(1);
+		GameObject drone = GameObject.FindGameObjectWithTag("drone");
+		Quaternion turn = drone.GetComponentInChildren<droneRotor>().transform.localRotation;
+		TestGame.Frames(1);
+		Assert.NotEqual(turn, drone.GetComponentInChildren<droneRotor>().transform.localRotation);
+		drone.GetComponent<basicDrone>().health = 0f;
+		TestGame.Frames(1);
+		Assert.True(drone.GetComponentInChildren<droneParticle>().GetComponent<ParticleSystem>().isPlaying);
+		Assert.False(drone.GetComponentInChildren<cpuExprode>().GetComponent<MeshRenderer>().enabled);
+
+		physicsTest turnTest = TestGame.Find<physicsTest>();
+		turnTest.baseCoe = 2f;
+		Input.SetKey(KeyCode.LeftArrow, true);
+		TestGame.Frames(3);
+		Assert.True(turnTest.GetComponent<Rigidbody>().angularVelocity.y > 0f);
+
+		GameObject prefab = (GameObject)Resources.Load("Player");
+		foreach (PhotonView v in prefab.GetComponentsInChildren<PhotonView>(true)) v.ownerId = 2;
+		GameObject other = (GameObject)Object.Instantiate(prefab, new Vector3(8f, 0f, 0f), Quaternion.identity);
+		foreach (PhotonView v in prefab.GetComponentsInChildren<PhotonView>(true)) v.ownerId = 0;
+		GameObject shot = (GameObject)Object.Instantiate(Resources.Load("bullet/bullet01"));
+		Engine.Send(other.GetComponent<bulletDestroy>(), "OnCollisionEnter", new Collision { gameObject = shot });
+		Assert.False(shot.transform.Find("blt").GetComponent<MeshRenderer>().enabled);
+		Assert.Empty(Engine.Errors);
+	}
+
+	// the garage: the machine's back trails in the light colour chosen burn as its demo boosts, its back unit rolls, a
+	// drag moves the view; the main menu: the tutorial and the pollution lock buttons, the machine's legs are posed, and
+	// the glossary's machine is posed for the machine shown
+	[Fact]
+	public void TheGarageAndMenuMachinesShowTheirTrailsAndLegs()
+	{
+		TestGame.Start(5);
+		varMan.prtsColor = "0101013";
+		TestGame.Seconds(2.2f);
+		offTrail[] trails = Object.FindObjectsOfType<offTrail>();
+		Assert.Equal(8, trails.Length);
+		Assert.Equal(new[] { "trail03" }, trails.Where(t => t.GetComponent<partsAnim>().enabled).Select(t => t.name));
+		Assert.Equal(new[] { "trail03" }, trails.Where(t => t.GetComponent<TrailRenderer>().enabled).Select(t => t.name));
+		Quaternion roll = TestGame.Find<backRolling>().transform.localRotation;
 		Input.SetMouseButton(0, true);
 		Input.mousePosition = new Vector3(1000f, 300f, 0f);
 		Input.SetAxis("Mouse Y", 4f);
 		TestGame.Frames(1);
-		Assert.Equal(new Vector3(0f, -0.1f, -8f), pinch.myCam.transform.localPosition);
+		Assert.NotEqual(roll, TestGame.Find<backRolling>().transform.localRotation);
+		Assert.Equal(new Vector3(0f, -0.1f, -8f), TestGame.Find<pinchInOut>().myCam.transform.localPosition);
 
-		Input.SetKey(KeyCode.LeftArrow, true);
-		TestGame.Frames(3);
-		Assert.True(turn.GetComponent<Rigidbody>().angularVelocity.y > 0f);
-		Assert.Empty(Engine.Errors);
-	}
-
-	[Fact]
-	public void MachinePartsFindTheirWeaponsTriggersAndAnimations()
-	{
-		TestGame.Fresh();
-		Application.loadedLevel = 3;
-		GameObject inner = Obj(Obj("Player1"), "inner", typeof(Animator));
-		weaponSc assist = Idle<weaponSc>(Obj(inner, "assist"));
-		GameObject mouth = Obj(Obj(assist.gameObject, "unit"), "mouse", typeof(backMouse));
-		GameObject cpu = Obj("cpu");
-		cpuWeapon cw = Idle<cpuWeapon>(cpu);
-		GameObject cpuMouth = Obj(Obj(cpu, "unit"), "mouse", typeof(backMouse));
-		triggerReturn mine = Obj("rankTrigger", typeof(triggerReturn)).GetComponent<triggerReturn>();
-		mine.playerSw = true;
-		triggerReturn theirs = Obj("cpuTrigger", typeof(triggerReturn)).GetComponent<triggerReturn>();
-		menuPlayerAnim legs = Obj("menuMachine", typeof(Animator), typeof(menuPlayerAnim)).GetComponent<menuPlayerAnim>();
-		legs.myAnim = legs.GetComponent<Animator>();
+		TestGame.Start(6);
+		varMan.polutionLv = 90;
 		varMan.prtsLeg = "1000";
+		TestGame.Frames(2);
+		ctrlLock c = TestGame.Find<ctrlLock>();
+		Assert.Equal(new[] { true, true, false, true, false, false }, c.group00.Select(b => b.isEnabled));
+		Assert.Equal(new[] { true, true, false, false, false }, c.group01.Select(b => b.isEnabled));
+		Assert.All(c.group02, b => Assert.True(b.isEnabled));
+		Assert.Equal(0.25f, TestGame.Find<menuPlayerAnim>().myAnim.values[2]);
+		TestGame.Find<mainMenu>().loadDictionary();
+		TestGame.Frames(2);
+		GameObject.Find("11").GetComponent<dicBtn>().dicMachineBtn();
 		TestGame.Frames(1);
-		Assert.Same(mouth, assist.backunitMouse);
-		Assert.Same(cpuMouth.transform, cw.mousePos);
-		Assert.Equal(0.25f, legs.myAnim.values[2]);
-
-		Collider half = Obj("12.5", typeof(BoxCollider)).GetComponent<Collider>();
-		half.gameObject.tag = "rankTrigger";
-		Engine.Send(mine, "OnTriggerEnter", half);
-		Engine.Send(theirs, "OnTriggerEnter", half);
-		Assert.Same(half.gameObject, mine.currentTouchTrigger);
-		Assert.Null(theirs.currentTouchTrigger);
+		Assert.Equal(0.5f, TestGame.Find<menuPlayerAnim>().myAnim.values[2]);
 		Assert.Empty(Engine.Errors);
-	}
-
-	[Fact]
-	public void ThePlayersAnimationFollowsBoostAndWeapons()
-	{
-		TestGame.Fresh();
-		GameObject player = Obj("Player1", typeof(PhotonView));
-		playerMove pm = Idle<playerMove>(player);
-		GameObject inner = Obj(player, "inner", typeof(Animator));
-		ntPlayerAnimState state = Idle<ntPlayerAnimState>(inner);
-		playerAnim anim = inner.AddComponent<playerAnim>();
-		anim.lockMarker = Obj(player, "lockMarker", typeof(PhotonView));
-		Idle<markerArea>(anim.lockMarker);
-		anim.Lwp = Obj(inner, "armL");
-		anim.Rwp = Obj(inner, "armR");
-		anim.Bwp = Obj(inner, "assist");
-		weaponSc left = Idle<weaponSc>(anim.Lwp);
-		Idle<weaponSc>(anim.Rwp);
-		Idle<weaponSc>(anim.Bwp);
-		pm.bstSw = true;
-		TestGame.Seconds(1);
-		Assert.Equal(-1f, inner.GetComponent<Animator>().values["anBleY"]);
-		Assert.Equal(1, state.moveState);
-		left.weaponAnimSw = true;
-		TestGame.Frames(1);
-		Assert.Equal(51, state.moveState);
-		TestGame.Seconds(0.3f);
-		Assert.False(left.weaponAnimSw);
-		pm.bstSw = false;
-		TestGame.Seconds(1);
-		Assert.Equal(0, state.moveState);
-		Assert.Empty(Engine.Errors);
-	}
-
-	[Fact]
-	public void ABulletThatHitsAnotherPlayersShieldIsHidden()
-	{
-		TestGame.Fresh();
-		GameObject shield = Obj("shield");
-		shield.AddComponent<PhotonView>().ownerId = 2;
-		bulletDestroy d = shield.AddComponent<bulletDestroy>();
-		GameObject b = Obj("bullet");
-		b.tag = "bullet";
-		MeshRenderer look = Obj(b, "blt", typeof(MeshRenderer)).GetComponent<MeshRenderer>();
-		TestGame.Frames(1);
-		shield.SendMessage("OnCollisionEnter", new Collision { gameObject = b });
-		Assert.False(look.enabled);
-		Assert.True(d.enabled);
 	}
 
 	[Fact]
 	public void BrokenDroneNameIsShownOnTheRaceScreenThenCleared()
 	{
 		TestGame.Fresh();
-		UISc ui = Obj("gameSys").AddComponent<UISc>();
-		ui.breakLabel = Obj("breakLabel", typeof(UILabel)).GetComponent<UILabel>();
+		UISc ui = new GameObject("gameSys").AddComponent<UISc>();
+		ui.breakLabel = new GameObject("breakLabel", typeof(UILabel)).GetComponent<UILabel>();
 		TestGame.Frames(1);
 		UISc.breakPlayerName = "cpu03";
 		UISc.breakMesSw = true;

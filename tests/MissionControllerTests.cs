@@ -191,7 +191,7 @@ public class MissionControllerTests
 		GameObject[] cpus = Tagged("Player");
 		Assert.Equal(new[] { 3, 4, 5, 6 }.Select(n => Point(n).transform.position).Select(p => new Vector3(p.x, 25f, p.z)), cpus.Select(c => c.transform.position));
 		Assert.All(cpus, c => Assert.True(c.GetComponent<basicCPU>().notRaceMode));
-		Engine.Send(Ranker(Me()), "OnTriggerEnter", Point(2).AddComponent<BoxCollider>());
+		Host.Touch(Ranker(Me()).gameObject, Point(2));
 		Input.SetKey(KeyCode.JoystickButton1, true);
 		TestGame.Frames(2);
 		Input.SetKey(KeyCode.JoystickButton1, false);

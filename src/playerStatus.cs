@@ -182,8 +182,8 @@ public class playerStatus : Photon.MonoBehaviour {
 					UISc.breakPlayerName = PhotonNetwork.playerName;
 					UISc.breakMesSw = true;
 					btlUImanage.messageNumber = 3;
-					breakTimer += Time.deltaTime;
-				}else if(breakTimer >= 8F){
+				}
+				if(breakTimer >= 8F){
 					pmSc.GetComponent<Rigidbody>().isKinematic = false;
 					GetComponent<playerAnim>().moveStateFour = 0;
 					health = maxHealth;

@@ -14,16 +14,7 @@ public class EffectsSoundTests
 	// its controls: the player's machine
 	static GameObject Race(int mode, int mission, string map)
 	{
-		varMan.playMode = mode;
-		varMan.selectMapCode = "1";
-		varMan.singleModeSelected = mission;
-		varMan.snglTimeLimit = 300f;
-		btlUImanage.mapName = map;
-		PhotonNetwork.offlineMode = true;
-		PhotonNetwork.SetPlayerCustomProperties(new Hashtable { { "ready", "0" }, { "pID", "1" }, { "ping", "0" }, { "time", "00" }, { "rank", "0" }, { "parts", varMan.prtsCode }, { "col", varMan.prtsColor } });
-		PhotonNetwork.CreateRoom("race", true, true, 5, new Hashtable { { "map", "1" } }, null);
-		TestGame.Frames(1);
-		Engine.LoadScene(3);
+		RaceTests.Race(mode, "1", mission, fresh: false, course: map);
 		Assert.NotNull(GameObject.Find("preRaceCamera"));
 		for (int i = 0; i < 600 && !btlUImanage.raceStart; i++) TestGame.Frames(1);
 		TestGame.Seconds(2);

@@ -11,14 +11,14 @@ using Xunit;
 public class RaceTests
 {
 	// what lobbyMain sets before it loads the race scene: online (mode 0) joins a room of the in-process lobby
-	static void Race(int mode, string map = "1", int mission = 0, int maxLap = 3, bool fresh = true)
+	internal static void Race(int mode, string map = "1", int mission = 0, int maxLap = 3, bool fresh = true, string course = "course/stage01")
 	{
 		if (fresh) TestGame.Fresh();
 		varMan.playMode = mode;
 		varMan.selectMapCode = map;
 		varMan.singleModeSelected = mission;
 		varMan.snglTimeLimit = 300f;
-		btlUImanage.mapName = "course/stage01";
+		btlUImanage.mapName = course;
 		btlUImanage.maxLap = maxLap;
 		PhotonNetwork.playerName = varMan.playerName;
 		PhotonNetwork.SetPlayerCustomProperties(new Hashtable { { "ready", "0" }, { "pID", "1" }, { "ping", "0" }, { "time", "00" }, { "rank", "0" }, { "parts", varMan.prtsCode }, { "col", varMan.prtsColor } });

@@ -188,7 +188,7 @@ public class playerStatus : Photon.MonoBehaviour {
 					GetComponent<playerAnim>().moveStateFour = 0;
 					health = maxHealth;
 					breakTimer = 0;
-					pmSc.transform.position = btlUImanage.currentTouchTrigger.transform.position;
+					if(!config.noRespawn && btlUImanage.currentTouchTrigger != null) pmSc.transform.position = btlUImanage.currentTouchTrigger.transform.position;
 				}else{
 					breakTimer += Time.deltaTime;
 				}

@@ -195,7 +195,10 @@ public class MissionControllerTests
 		Input.SetKey(KeyCode.JoystickButton1, true);
 		TestGame.Frames(2);
 		Input.SetKey(KeyCode.JoystickButton1, false);
-		TestGame.Seconds(8.5f);
+		Vector3 brokeAt = Me().transform.position;
+		Until(() => !Me().GetComponent<Rigidbody>().isKinematic);
+		Assert.Equal(brokeAt, Me().transform.position);	// the mission's noRespawn: it comes back where it broke
+		TestGame.Frames(2);
 		Assert.Equal(Me().GetComponentInChildren<playerStatus>().maxHealth, btlUImanage.sHealth);
 		Assert.False(sc.failedUI.activeSelf);
 		if (win)

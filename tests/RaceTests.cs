@@ -242,19 +242,21 @@ public class RaceTests
 		Assert.Empty(Engine.Errors);
 	}
 
-	// at 0 health, or on the self-break key, the machine breaks and 8 s later comes back whole at the last checkpoint it touched
+	// at 0 health, or on the self-break key, the machine breaks and 8 s later comes back whole at the last checkpoint it
+	// touched, or where it broke if it has touched none
 	[Theory]
 	[InlineData(false)]
 	[InlineData(true)]
 	public void TheMachineBreaksAndComesBackAtTheLastCheckpoint(bool selfBreak)
 	{
 		Started(1, "1", 2);
-		Pass(Me(), 11, 21);
+		if (!selfBreak) Pass(Me(), 11, 21);
 		Rigidbody rb = Me().GetComponent<Rigidbody>();
 		Input.SetKey(KeyCode.JoystickButton1, selfBreak);
 		if (!selfBreak) Hit(Shot(99999f), "Player7", 11, "bullet");
 		TestGame.Frames(2);
 		Input.SetKey(KeyCode.JoystickButton1, false);
+		Vector3 brokeAt = Me().transform.position;
 		Assert.Equal(0f, btlUImanage.sHealth);
 		Assert.True(rb.isKinematic);
 		Assert.Equal(9, Me().GetComponentInChildren<ntPlayerAnimState>().moveStateFour);
@@ -262,7 +264,7 @@ public class RaceTests
 		TestGame.Seconds(7.5f);
 		Assert.True(rb.isKinematic);
 		for (int i = 0; i < 30 && rb.isKinematic; i++) TestGame.Frames(1);
-		Assert.Equal(GameObject.Find("21").transform.position, Me().transform.position);
+		Assert.Equal(selfBreak ? brokeAt : GameObject.Find("21").transform.position, Me().transform.position);
 		TestGame.Frames(2);
 		Assert.Equal(Status().maxHealth, btlUImanage.sHealth);
 		Assert.Equal(0, Me().GetComponentInChildren<ntPlayerAnimState>().moveStateFour);

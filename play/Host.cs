@@ -307,11 +307,17 @@ public static class Host
 		return !Engine.quit;
 	}
 
+	// the account that the title scene (not in the sources) signs up holds the starter parts
+	public static void Launch(int level)
+	{
+		varMan.basicPartsAdd();
+		Start(level);
+		Frames(1);
+	}
+
 	public static void Main(string[] args)
 	{
-		varMan.basicPartsAdd();	// the account that the title scene (not in the sources) signs up holds the starter parts
-		Start(args.Length > 0 ? int.Parse(args[0]) : 6);
-		Frames(1);
+		Launch(args.Length > 0 ? int.Parse(args[0]) : 6);
 		string line;
 		while ((line = Console.ReadLine()) != null && Run(line)) { }
 	}

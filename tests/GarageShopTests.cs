@@ -54,8 +54,11 @@ public class GarageShopTests
 	[Fact]
 	public void GarageFromTheMenuEquipsAPartNamesTheMachineAndSavesIt()
 	{
-		Player("body", "050");
-		FromMenu(menu => menu.btacRoom01());
+		TestGame.Fresh();
+		Host.Launch(6);	// the start that play/ takes, with the starter parts
+		varMan.savePartsData("body", "050");
+		Host.Run("click mainMenu.btacRoom01");
+		TestGame.Frames(1);
 		assemMain m = TestGame.Find<assemMain>();
 		Column(m.btacBodyMain);
 		Press("5");

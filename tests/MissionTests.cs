@@ -225,11 +225,9 @@ public class MissionTests
 	public void LobbyJoinsARoomOfItsLevelFirst(string limit, bool suitable)
 	{
 		TestGame.Fresh();
-		PhotonNetwork.ConnectUsingSettings(config.gameVer);
-		TestGame.Frames(1);
-		PhotonNetwork.CreateRoom("rival", true, true, 5, new Hashtable { { "map", "2" }, { "limit", limit }, { "scnMv", "0" } }, null);
-		TestGame.Frames(1);
-		PhotonNetwork.Disconnect();
+		Room rival = new Room { name = "rival", playerCount = 1, maxPlayers = 5 };	// another device's room, in the lobby's list
+		rival.SetCustomProperties(new Hashtable { { "map", "2" }, { "limit", limit }, { "scnMv", "0" } });
+		PhotonNetwork.rooms.Add(rival);
 		lobbyMain l = Lobby(0, "4");
 		TestGame.Seconds(2.5f);
 		Assert.Equal(suitable ? "rival" : null, PhotonNetwork.room?.name);

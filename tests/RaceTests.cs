@@ -151,21 +151,29 @@ public class RaceTests
 		Assert.Empty(Engine.Errors);
 	}
 
-	// a friend match from the main menu: the lobby makes the room, whose master moves it on to the race, started online
+	// a friend match from the main menu: the lobby makes the room, whose master moves it on to the race on the room's
+	// course, started online; back in the menu, a second match makes the room again
 	[Fact]
 	public void OnlineRoomMovesOnToTheRace()
 	{
 		TestGame.Start(6);
 		TestGame.Frames(1);
-		TestGame.Find<mainMenu>().btacOnlineFriend();
-		for (int i = 0; i < 10 && Application.loadedLevel != 2; i++) TestGame.Frames(1);
-		TestGame.Frames(1);
-		Assert.NotNull(TestGame.Find<roomMain>());
-		Go();
-		Assert.Equal(3, Application.loadedLevel);
-		Assert.Equal(PeerState.Joined, PhotonNetwork.connectionStateDetailed);
-		Assert.Equal("1", PhotonNetwork.player.customProperties["ready"]);
-		Assert.True(Status().maxHealth > 0f && Status().LarmSc.pow > 0f);
+		foreach (string course in new[] { "course/stage03", "course/stage01" })
+		{
+			if (course == "course/stage03") TestGame.Find<mainMenu>().btacCourse04fr();
+			else TestGame.Find<mainMenu>().btacCourse01fr();
+			for (int i = 0; i < 10 && Application.loadedLevel != 2; i++) TestGame.Frames(1);
+			TestGame.Frames(1);
+			Assert.NotNull(TestGame.Find<roomMain>());
+			Go();
+			Assert.Equal(3, Application.loadedLevel);
+			Assert.Equal(course, btlUImanage.mapName);
+			Assert.Equal(PeerState.Joined, PhotonNetwork.connectionStateDetailed);
+			Assert.Equal("1", PhotonNetwork.player.customProperties["ready"]);
+			Assert.True(Status().maxHealth > 0f && Status().LarmSc.pow > 0f);
+			Host.Live<raceResult>().returnBtn();
+			TestGame.Frames(1);
+		}
 		Assert.Empty(Engine.Errors);
 	}
 

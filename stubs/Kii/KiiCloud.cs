@@ -11,17 +11,23 @@ namespace KiiCorp.Cloud.Storage
 	{
 		public static Dictionary<string, KiiBucket> buckets = new Dictionary<string, KiiBucket>();
 
-		static Kii() { Reset(); }
+		static Kii() { Load(); }
 
 		public static KiiBucket Bucket(string name)
 		{
 			return KiiBucket.Get(buckets, name);
 		}
 
+		// a new user signed in, and the server's content as at the start
 		public static void Reset()
 		{
-			buckets.Clear();
 			KiiUser.CurrentUser = new KiiUser();
+			Load();
+		}
+
+		static void Load()
+		{
+			buckets.Clear();
 			foreach (string[] line in File.ReadLines(Path.Combine(AppContext.BaseDirectory, "Kii", "cloud.tsv")).Where(l => !l.StartsWith("#")).Select(l => l.Split('\t'))) {
 				KiiObject o = Bucket(line[0]).NewKiiObject();
 				foreach (string[] f in line.Skip(1).Select(f => f.Split('='))) {

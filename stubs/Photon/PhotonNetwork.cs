@@ -8,7 +8,7 @@ public static class PhotonNetwork
 {
 	static bool offline;
 	static PeerState state;
-	static List<Room> rooms = new List<Room>();
+	internal static List<Room> rooms = new List<Room>();
 	static List<System.Action> next = new List<System.Action>();
 	static int lastViewID, lastSceneViewID;
 
@@ -128,7 +128,7 @@ public static class PhotonNetwork
 	{
 		bool was = offline || state != PeerState.Disconnected;
 		next.Clear();
-		if (room != null) room.playerCount--;
+		if (room != null && --room.playerCount == 0) rooms.Remove(room);
 		room = null;
 		offline = false;
 		player.ID = -1;

@@ -71,6 +71,7 @@ public static class Drones
 		Host.Child(g, "breakParticle", typeof(ParticleSystem), typeof(droneParticle)).GetComponent<droneParticle>().controlObj = g;
 		if (!d.isTurret) Host.Child(g, "rotor", typeof(droneRotor));
 		if (g.name.StartsWith("droneL")) Ranked(g);
+		Host.Child(g, "fireTarget");
 		GameObject body = Host.Child(g, "body");
 		body.AddComponent<MeshRenderer>();
 		body.AddComponent<MeshExploder>();
@@ -88,6 +89,7 @@ public static class Drones
 		b.battleMode = true;
 		b.cpuType = g.name == "bs01" ? 0 : 1;
 		b.cpuName = g.name;
+		Host.Child(g, "fireTarget");
 		b.def = 100f; b.maxEnergy = 100f; b.energyReg = 1f;
 		b.maxSpeed = 60f; b.bstAccel = 100f; b.bstCoe = 120f; b.bstUsage = 1f;
 		b.cornering = 0.5f; b.acceleration = 1f; b.shockAbsorbCoe = 1f; b.lockonRange = 300f; b.lockTime = 1f;

@@ -35,6 +35,8 @@ public static class Host
 			"!controlLockObj",
 			"!lockConfirmUIObj",
 			"viewCamera:Camera,pinchInOut",
+			"showMessage:showMessage",
+			"!messageGo",
 		} },
 		{ 6, new[] {
 			"gameSys:mainMenu",
@@ -77,8 +79,10 @@ public static class Host
 			"itemTitle",
 			"!machineGameObject",
 			"!machineTitle",
+			"showMessage:showMessage",
+			"!messageGo",
 		} },
-		{ 10, new[] { "gameSys:dictionaryMain", "buildSc:assemBuild", "buildSc/inner:Animator,menuPlayerAnim" } },
+		{ 10, new[] { "gameSys:dictionaryMain", "buildSc:assemBuild", "buildSc/inner:Animator,menuPlayerAnim", "showMessage:showMessage", "!messageGo" } },
 		{ 12, new[] {
 			"preLoadSc:preLoadSc",
 			"!loadTextSalve:TweenAlpha,TweenPosition",
@@ -114,14 +118,21 @@ public static class Host
 	{
 		new KeyValuePair<int, Action>(12, LinkPreLoad),
 		new KeyValuePair<int, Action>(3, Race.SceneMap),
+		new KeyValuePair<int, Action>(3, () => Live<physicsTest>().baseCoe = 1f),
 		new KeyValuePair<int, Action>(6, () => Live<menuSingle>().mainPanel.AddComponent<TweenPosition>()),
 		new KeyValuePair<int, Action>(6, () => Elements(Live<ctrlLock>())),
+		new KeyValuePair<int, Action>(6, () => EventDelegate.Add(Live<mainMenu>().clkUnlockBtn.onClick, Live<mainMenu>().paintUnlock)),
 		new KeyValuePair<int, Action>(5, Shops.LinkGarage),
 		new KeyValuePair<int, Action>(8, Shops.LinkShop),
 		new KeyValuePair<int, Action>(10, () => Shops.Frame(Live<assemBuild>())),
 		new KeyValuePair<int, Action>(12, () => Shops.Frame(Live<assemBuild>())),
 		new KeyValuePair<int, Action>(6, Social.LinkMenu),
 		new KeyValuePair<int, Action>(10, Social.LinkGlossary),
+		new KeyValuePair<int, Action>(3, Social.LinkMessage),
+		new KeyValuePair<int, Action>(5, Social.LinkMessage),
+		new KeyValuePair<int, Action>(6, Social.LinkMessage),
+		new KeyValuePair<int, Action>(8, Social.LinkMessage),
+		new KeyValuePair<int, Action>(10, Social.LinkMessage),
 	};
 
 	class Linker : MonoBehaviour
@@ -164,14 +175,27 @@ public static class Host
 		}
 	}
 
-	// the pre-race load: the mission select's class cards, stars and mission cards
+	// the pre-race load: the mission select's class cards (selectClass01..15, selectClassJKR), stars and mission cards,
+	// each button calling what its scene file names
 	static void LinkPreLoad()
 	{
 		rsSalve s = Live<rsSalve>();
 		s.tutorialLockBtn = new UIButton[4];
 		Elements(s);
-		foreach (GameObject g in s.leftCard) { g.AddComponent<UIButton>(); g.AddComponent<starBtn>(); }
-		for (int i = 0; i < s.starContainer.Length; i++) s.starContainer[i].gameObject.AddComponent<starBtn>().myNumber = i + 1;
+		for (int i = 0; i < s.classCard.Length; i++)
+			EventDelegate.Add(s.classCard[i].onClick, (Action)Delegate.CreateDelegate(typeof(Action), s, i < 15 ? "selectClass" + (i + 1).ToString("00") : "selectClassJKR"));
+		foreach (GameObject g in s.leftCard)
+		{
+			UIButton b = g.AddComponent<UIButton>();
+			EventDelegate.Add(b.onClick, g.AddComponent<starBtn>().cardBtnAct);
+			EventDelegate.Add(b.onClick, s.refreshCardDetail);
+		}
+		for (int i = 0; i < s.starContainer.Length; i++)
+		{
+			starBtn b = s.starContainer[i].gameObject.AddComponent<starBtn>();
+			b.myNumber = i + 1;
+			EventDelegate.Add(s.starContainer[i].onClick, b.starBtnAct);
+		}
 	}
 
 	public static Type Script(string name)

@@ -36,6 +36,8 @@ public static class Race
 		"UICOUNT/UIt02",
 		"UICOUNT/UIt03",
 		"!failedUI",
+		"showMessage:showMessage",
+		"!messageGo",
 		"!testSettings",
 		"testSettings/turnTest:Rigidbody,physicsTest",
 		"!result:raceResult",
@@ -57,12 +59,13 @@ public static class Race
 
 	// the battle arena (stage04, stage04a) and the tower (stage07) are built into the race scene, not loaded by connects:
 	// courseSelecter keeps the one of the course chosen and turns the others off before anything reads them, so only the
-	// one kept is given its checkpoints and ground
+	// one kept is given its checkpoints and ground; the tower has its centre point "00" too
 	public static void SceneMap()
 	{
 		courseSelecter c = Host.Live<courseSelecter>();
 		foreach (GameObject stage in new[] { c.stg04, c.stg04a, c.stg07 })
 			if (btlUImanage.mapName == "course/stage" + stage.name.Substring(3)) Course(stage);
+		Host.Child(c.stg07, "00").transform.localPosition = new Vector3(0f, 2.5f, -300f);	// the tower's centre, that the machines face at the start
 	}
 
 	static void Player(GameObject g)

@@ -47,11 +47,16 @@ public static class Social
 
 	static AudioClip[] Clips(string kind, int n) { return Enumerable.Range(0, n).Select(i => new AudioClip { name = kind + i }).ToArray(); }
 
-	// the main menu: the lists' sliding panels; the message window's text "back/Label" and its next button
+	// the main menu: the lists' sliding panels
 	public static void LinkMenu()
 	{
 		Host.Live<menuFriend>().mainPanel.AddComponent<TweenPosition>();
 		Host.Live<menuMail>().mainPanel.AddComponent<TweenPosition>();
+	}
+
+	// the tutorial's message window (race, garage, main menu, shop, glossary): its text "back/Label" and its next button
+	public static void LinkMessage()
+	{
 		GameObject window = Host.Live<showMessage>().messageGo;
 		Host.Child(Host.Child(window, "back"), "Label", typeof(UILabel));
 		Host.Child(window, "next", typeof(messageBtn));

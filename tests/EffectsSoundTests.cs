@@ -12,11 +12,11 @@ public class EffectsSoundTests
 
 	// what lobbyMain sets before it loads the race scene, then the countdown and the two seconds before the machine answers
 	// its controls: the player's machine
-	static GameObject Race(int mode, int mission, string map)
+	static GameObject Race(int mode, int mission, string map, string code = "1")
 	{
-		RaceTests.Race(mode, "1", mission, fresh: false, course: map);
+		RaceTests.Race(mode, code, mission, fresh: false, course: map);
 		Assert.NotNull(GameObject.Find("preRaceCamera"));
-		for (int i = 0; i < 600 && !btlUImanage.raceStart; i++) TestGame.Frames(1);
+		RaceTests.Go();
 		TestGame.Seconds(2);
 		Assert.Null(GameObject.Find("preRaceCamera"));
 		return GameObject.FindGameObjectWithTag("myPlayer");
@@ -26,13 +26,14 @@ public class EffectsSoundTests
 	// the tower are the race scene's own; the minimap is scaled to the course; the lowest quality has no smoke or glow,
 	// the highest a trail
 	[Theory]
-	[InlineData(3, "course/stage01", 0, false, null)]
-	[InlineData(72, "course/stage04a", 2, true, "stg04a")]
-	public void TheCourseAndTheQualitySetTheSkyTheStageAndTheEffects(int mission, string map, int quality, bool space, string stage)
+	[InlineData(3, "1", "course/stage01", 0, false, null)]
+	[InlineData(72, "1", "course/stage04a", 2, true, "stg04a")]
+	[InlineData(10, "10", "course/stage07", 1, false, "stg07")]
+	public void TheCourseAndTheQualitySetTheSkyTheStageAndTheEffects(int mission, string code, string map, int quality, bool space, string stage)
 	{
 		TestGame.Fresh();
 		config.effectQuality = quality;
-		GameObject me = Race(1, mission, map);
+		GameObject me = Race(1, mission, map, code);
 		Assert.Equal(quality > 0, me.transform.Find("smoke").GetComponent<ParticleSystem>().enableEmission);
 		Assert.Equal(quality > 0, me.transform.Find("around") != null);
 		Assert.Equal(quality == 2, me.GetComponentInChildren<graphicQualityTrailChanger>().myTrail.enabled);
@@ -40,7 +41,7 @@ public class EffectsSoundTests
 		Assert.Equal(space ? 0f : 0.039f, Camera.main.backgroundColor.r);
 		courseSelecter c = TestGame.Find<courseSelecter>();
 		Assert.Equal(new[] { "stg04", "stg04a", "stg07" }.Select(n => n == stage), new[] { c.stg04, c.stg04a, c.stg07 }.Select(g => g.activeSelf));
-		Assert.Equal(130f, TestGame.Find<minimapScaler>().transform.localScale.x);
+		Assert.Equal(stage == "stg07" ? 140f : 130f, TestGame.Find<minimapScaler>().transform.localScale.x);
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -128,7 +129,6 @@ public class EffectsSoundTests
 		Assert.False(drone.GetComponentInChildren<cpuExprode>().GetComponent<MeshRenderer>().enabled);
 
 		physicsTest turnTest = TestGame.Find<physicsTest>();
-		turnTest.baseCoe = 2f;
 		Input.SetKey(KeyCode.LeftArrow, true);
 		TestGame.Frames(3);
 		Assert.True(turnTest.GetComponent<Rigidbody>().angularVelocity.y > 0f);

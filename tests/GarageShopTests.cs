@@ -59,6 +59,7 @@ public class GarageShopTests
 		varMan.savePartsData("body", "050");
 		Host.Run("click mainMenu.btacRoom01");
 		TestGame.Frames(1);
+		Assert.Equal("Message 38", TestGame.Message());	// the garage's first opening
 		assemMain m = TestGame.Find<assemMain>();
 		Column(m.btacBodyMain);
 		Press("5");
@@ -126,6 +127,7 @@ public class GarageShopTests
 	{
 		TestGame.Fresh();
 		FromMenu(menu => menu.btacRoom02());
+		Assert.Equal("Message 62", TestGame.Message());	// the shop's first opening
 		shopManage2 s = TestGame.Find<shopManage2>();
 		s.showPurchaseWindow();
 		Assert.True(varMan.appCCloud.Purchase.viewOpened);

@@ -116,10 +116,12 @@ public class MainMenuTests
 		Assert.Equal("0103014", varMan.prtsColor);
 		m.paintUnlockWinOpen();
 		Assert.Equal("残り：3枚", m.clkNumLabel.text);
-		m.paintUnlock();
+		Host.Run("click UIButton.OnClick clkUnlockBtn");
 		Assert.Equal("00100000", varMan.openLight);
 		Assert.Equal(1, varMan.numOfTicket);
 		Assert.False(m.clkUnlockBtn.isEnabled);
+		Host.Run("click UIButton.OnClick clkUnlockBtn");	// short of tickets: the button is off
+		Assert.Equal(1, varMan.numOfTicket);
 		Assert.False(m.lightLock04.activeSelf);
 		Assert.True(m.lightLock05.activeSelf);
 		m.btacRoom03return();

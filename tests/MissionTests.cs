@@ -57,14 +57,16 @@ public class MissionTests
 	{
 		TestGame.Fresh();
 		rsSalve s = PreLoad(5);
-		s.selectClass02();
+		string first = s.leftCardLabel[0].text;
+		Host.Run("click UIButton.OnClick classCard3");	// a locked class
+		Assert.Equal(first, s.leftCardLabel[0].text);
+		Host.Run("click UIButton.OnClick classCard1");
 		TestGame.Seconds(0.3f);
 		Assert.Equal("Mission 04", s.missionTitle.text);
 		Assert.Equal(new[] { "Mission 04", "Mission 05", "Mission 06" }, s.leftCardLabel.Take(3).Select(l => l.text));
 		Assert.False(s.leftCard[3].activeSelf);
 
-		Host.Run("click starBtn.cardBtnAct leftCard1");
-		s.refreshCardDetail();
+		Host.Run("click UIButton.OnClick leftCard1");
 		Assert.Equal("Mission 05", s.missionTitle.text);
 		Assert.Equal("c05", s.mapImage.spriteName);
 		Assert.Equal("course - Fly me to the sky[MRR]", s.mapName.text);

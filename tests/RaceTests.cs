@@ -33,10 +33,18 @@ public class RaceTests
 		Engine.LoadScene(3);
 	}
 
-	static void Go()
+	// the countdown; a new player's first battle then opens with the tutorial's messages, which the player steps through
+	internal static void Go()
 	{
 		for (int i = 0; i < 600 && !btlUImanage.raceStart; i++) TestGame.Frames(1);
 		Assert.True(btlUImanage.raceStart);
+		Messages();
+	}
+
+	internal static void Messages()
+	{
+		TestGame.Frames(4);
+		for (int i = 0; i < 10 && GameObject.Find("messageGo") != null; i++) Host.Run("click messageBtn.nextMessage");
 	}
 
 	static void Started(int mode, string map = "1", int mission = 0, int maxLap = 3, bool fresh = true)
@@ -177,6 +185,29 @@ public class RaceTests
 		Assert.Empty(Engine.Errors);
 	}
 
+	// the tutorial race's guidance, stepped through at the start and on laps 2 and 3, ends the first battle; back in the
+	// main menu, the next message gives the worn leg
+	[Fact]
+	public void TheFirstBattlesGuidanceLeadsToTheWornLeg()
+	{
+		Started(1, "1", 1);
+		Assert.False(config.moveStop);
+		for (int lap = 0; lap < 3; lap++)
+		{
+			Pass(Me(), Lap);
+			Messages();
+		}
+		Assert.Equal("1", varMan.tutorialFlag[0]);
+		TestGame.Seconds(3.5f);
+		Host.Live<raceResult>().returnBtn();
+		TestGame.Frames(2);
+		Assert.Equal(6, Application.loadedLevel);
+		Assert.Equal("Message 34", TestGame.Message());
+		Messages();
+		Assert.Equal("90", KiiUser.CurrentUser.Bucket("myPartsData").Query(new KiiQuery(KiiClause.Equals("name", "leg"))).Single()["2"]);	// leg 02, 90% worn
+		Assert.Empty(Engine.Errors);
+	}
+
 	[Fact]
 	public void KeysFlyTheMachineAndFireItsWeapons()
 	{
@@ -208,10 +239,10 @@ public class RaceTests
 		Assert.True(st.boost < boost);
 		Assert.True(btlUImanage.LarmReload < 1f);
 
-		// the assist's missiles fly only at a machine held in the lock-on marker
-		GameObject cpu = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("cpu/cpu01"), Vector3.zero, Quaternion.identity);
+		// the assist's missiles fly only at a machine held in the lock-on marker, and home on it
+		GameObject cpu = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("cpu/drone01"), Vector3.zero, Quaternion.identity);
 		cpu.name = "5000";
-		cpu.GetComponent<basicCPU>().enabled = false;
+		cpu.GetComponent<basicDrone>().enabled = false;
 		int ammo = st.numAmmo;
 		Input.SetKey(KeyCode.C, true);
 		TestGame.Frames(3);

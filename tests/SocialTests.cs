@@ -32,7 +32,6 @@ public class SocialTests
 	static string Text(Transform t, string child) { return t.Find(child).GetComponent<UILabel>().text; }
 	static string[] Rows(Component list) { return list.GetComponentsInChildren<singleBtn>().Select(b => b.name).ToArray(); }
 	static void Click(Transform t, string child) { t.Find(child).GetComponent<UIButton>().OnClick(); }
-	static string Message() { showMessage s = TestGame.Find<showMessage>(); return s.messageGo.activeSelf ? Text(s.messageGo.transform, "back/Label") : null; }
 	static void Next() { TestGame.Find<messageBtn>().nextMessage(); TestGame.Seconds(0.2f); }
 	static string Part(string type, string no) { return (string)KiiUser.CurrentUser.Bucket("myPartsData").Query(new KiiQuery(KiiClause.Equals("name", type))).Single()[no]; }
 
@@ -88,11 +87,11 @@ public class SocialTests
 	public void StarterPartsComeWithTheMessageAfterTheFirstLocalRace()
 	{
 		Menu(3, "140000");
-		Assert.Equal("Message 64", Message());
+		Assert.Equal("Message 64", TestGame.Message());
 		Next();
-		Assert.Equal("Message 65", Message());
+		Assert.Equal("Message 65", TestGame.Message());
 		Next();
-		Assert.Null(Message());
+		Assert.Null(TestGame.Message());
 		Assert.Equal("1", varMan.tutorialFlag[3]);
 		foreach (string type in new[] { "body", "leg", "back", "left", "right", "sub" }) Assert.Equal("00", Part(type, "1"));
 		Assert.Empty(Engine.Errors);
@@ -105,6 +104,7 @@ public class SocialTests
 		TestGame.Find<mainMenu>().loadDictionary();
 		TestGame.Frames(2);
 		Assert.Equal(10, Application.loadedLevel);
+		Assert.Equal("Message 92", TestGame.Message());	// the glossary's first opening
 		dictionaryMain d = TestGame.Find<dictionaryMain>();
 		Click(d.panel01.transform, "3");
 		Assert.Equal(new[] { "Body 03", "Body 03", "0303030101" }, new[] { d.nameGo.text, d.detailGo.text, d.buildSc.dicPartsCode });
@@ -174,7 +174,7 @@ public class SocialTests
 	public void TheMenuShowsTheMessagesOfTheTutorialStep(string flags, int lv, string first)
 	{
 		Menu(lv, flags);
-		Assert.Equal(first, Message());
+		Assert.Equal(first, TestGame.Message());
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -184,14 +184,14 @@ public class SocialTests
 		Menu();
 		Next();
 		Next();
-		Assert.Equal("Message 11", Message());
+		Assert.Equal("Message 11", TestGame.Message());
 		Next();
-		Assert.Null(Message());
+		Assert.Null(TestGame.Message());
 		TestGame.Find<mainMenu>().btacRaceMain();
 		TestGame.Seconds(0.2f);
-		Assert.Equal("Message 12", Message());
+		Assert.Equal("Message 12", TestGame.Message());
 		Next();
-		Assert.Null(Message());
+		Assert.Null(TestGame.Message());
 		TestGame.Find<menuMail>().canselMail();
 		Assert.Equal(2, showMessage.tmpNum);
 	}
@@ -201,7 +201,7 @@ public class SocialTests
 	{
 		Menu(1, "100000");
 		for (int i = 0; i < 3; i++) Next();
-		Assert.Null(Message());
+		Assert.Null(TestGame.Message());
 		Assert.Equal("90", Part("leg", "2"));
 	}
 

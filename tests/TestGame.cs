@@ -37,6 +37,8 @@ public static class TestGame
 	}
 
 	public static T Find<T>() where T : Component { return UnityEngine.Object.FindObjectOfType<T>(); }
+	// the tutorial's message window: its text while it is open
+	public static string Message() { showMessage s = Find<showMessage>(); return s.messageGo.activeSelf ? s.messageGo.transform.Find("back/Label").GetComponent<UILabel>().text : null; }
 	public static void Frames(int n) { Host.Frames(n); }
 	public static void Seconds(float s) { Host.Frames((int)Math.Ceiling(s / Host.Step) + 1); }
 }

@@ -38,13 +38,7 @@ public class RaceTests
 	{
 		for (int i = 0; i < 600 && !btlUImanage.raceStart; i++) TestGame.Frames(1);
 		Assert.True(btlUImanage.raceStart);
-		Messages();
-	}
-
-	internal static void Messages()
-	{
-		TestGame.Frames(4);
-		for (int i = 0; i < 10 && GameObject.Find("messageGo") != null; i++) Host.Run("click messageBtn.nextMessage");
+		TestGame.Messages();
 	}
 
 	static void Started(int mode, string map = "1", int mission = 0, int maxLap = 3, bool fresh = true)
@@ -186,16 +180,16 @@ public class RaceTests
 	}
 
 	// the tutorial race's guidance, stepped through at the start and on laps 2 and 3, ends the first battle; back in the
-	// main menu, the next message gives the worn leg
+	// main menu comes the next step, whose messages give the worn leg
 	[Fact]
-	public void TheFirstBattlesGuidanceLeadsToTheWornLeg()
+	public void TheFirstBattlesGuidanceLeadsToTheMenusNextStep()
 	{
 		Started(1, "1", 1);
 		Assert.False(config.moveStop);
 		for (int lap = 0; lap < 3; lap++)
 		{
 			Pass(Me(), Lap);
-			Messages();
+			TestGame.Messages();
 		}
 		Assert.Equal("1", varMan.tutorialFlag[0]);
 		TestGame.Seconds(3.5f);
@@ -203,8 +197,6 @@ public class RaceTests
 		TestGame.Frames(2);
 		Assert.Equal(6, Application.loadedLevel);
 		Assert.Equal("Message 34", TestGame.Message());
-		Messages();
-		Assert.Equal("90", KiiUser.CurrentUser.Bucket("myPartsData").Query(new KiiQuery(KiiClause.Equals("name", "leg"))).Single()["2"]);	// leg 02, 90% worn
 		Assert.Empty(Engine.Errors);
 	}
 

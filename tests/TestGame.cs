@@ -39,6 +39,12 @@ public static class TestGame
 	public static T Find<T>() where T : Component { return UnityEngine.Object.FindObjectOfType<T>(); }
 	// the tutorial's message window: its text while it is open
 	public static string Message() { showMessage s = Find<showMessage>(); return s.messageGo.activeSelf ? s.messageGo.transform.Find("back/Label").GetComponent<UILabel>().text : null; }
+	// the player steps through the window's messages once it has opened, until it closes
+	public static void Messages()
+	{
+		Frames(4);
+		for (int i = 0; i < 10 && Message() != null; i++) Host.Run("click messageBtn.nextMessage");
+	}
 	public static void Frames(int n) { Host.Frames(n); }
 	public static void Seconds(float s) { Host.Frames((int)Math.Ceiling(s / Host.Step) + 1); }
 }

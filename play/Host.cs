@@ -121,7 +121,7 @@ public static class Host
 		new KeyValuePair<int, Action>(3, () => Live<physicsTest>().baseCoe = 1f),
 		new KeyValuePair<int, Action>(6, () => Live<menuSingle>().mainPanel.AddComponent<TweenPosition>()),
 		new KeyValuePair<int, Action>(6, () => Elements(Live<ctrlLock>())),
-		new KeyValuePair<int, Action>(6, () => EventDelegate.Add(Live<mainMenu>().clkUnlockBtn.onClick, Live<mainMenu>().paintUnlock)),
+		new KeyValuePair<int, Action>(6, () => { mainMenu m = Live<mainMenu>(); EventDelegate.Add(m.clkUnlockBtn.onClick, m.paintUnlock); }),
 		new KeyValuePair<int, Action>(5, Shops.LinkGarage),
 		new KeyValuePair<int, Action>(8, Shops.LinkShop),
 		new KeyValuePair<int, Action>(10, () => Shops.Frame(Live<assemBuild>())),

@@ -296,6 +296,11 @@ public static class Host
 	{
 		string[] w = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 		if (w.Length == 0) return true;
+		KeyCode key = KeyCode.None;
+		int n = 0;
+		// a line short of its words, a click with no method, an unknown key or a count that is no number gets the list of lines
+		if (w.Length < (w[0] == "touch" ? 3 : w[0] == "show" || w[0] == "quit" ? 1 : 2) || (w[0] == "click" && w[1].Split('.').Length < 2)
+			|| (w[0] == "key" && !Enum.TryParse(w[1], out key)) || (w[0] == "frames" && !int.TryParse(w[1], out n))) w = new[] { "?" };
 		switch (w[0])
 		{
 			case "click":
@@ -323,8 +328,8 @@ public static class Host
 				if (a != null && b != null) Touch(a, b);
 				Frames(1);
 				break;
-			case "key": Input.SetKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1]), w.Length < 3 || w[2] == "down"); Frames(1); break;
-			case "frames": Frames(int.Parse(w[1])); break;
+			case "key": Input.SetKey(key, w.Length < 3 || w[2] == "down"); Frames(1); break;
+			case "frames": Frames(n); break;
 			case "quit": return false;
 			default: Console.WriteLine("click Component.method [OBJECT] | type OBJECT TEXT | show | touch A B | key KeyCode down|up | frames N | quit"); break;
 		}

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 using KiiCorp.Cloud.Storage;
 
 
@@ -313,7 +314,7 @@ public class playerStatus : Photon.MonoBehaviour {
 			dataBack[4] = qr1.GetString("boostUsage");
 			dataBack[5] = qr1.GetString("boostTime");
 			weightArry[3] = qr1.GetInteger("weight");
-			coeAssist = float.Parse(qr1.GetString("assistCoe"));
+			coeAssist = float.Parse(qr1.GetString("assistCoe"), CultureInfo.InvariantCulture);
 		}
 		
 		//左腕情報
@@ -356,9 +357,9 @@ public class playerStatus : Photon.MonoBehaviour {
 			subWeaponSc.type = qr1.GetInteger("type");
 			weightArry[6] = qr1.GetInteger("weight");
 			subWeaponSc.pow = float.Parse(qr1.GetInteger("atkPower").ToString());
-			subWeaponSc.rate = float.Parse(qr1.GetString("reload"));
-			subWeaponSc.relativeSpeed = float.Parse(qr1.GetString("param3"));
-			subWeaponSc.bombRange = float.Parse(qr1.GetString("param4"));
+			subWeaponSc.rate = float.Parse(qr1.GetString("reload"), CultureInfo.InvariantCulture);
+			subWeaponSc.relativeSpeed = float.Parse(qr1.GetString("param3"), CultureInfo.InvariantCulture);
+			subWeaponSc.bombRange = float.Parse(qr1.GetString("param4"), CultureInfo.InvariantCulture);
 			subWeaponSc.weaponNo = int.Parse(qr1.GetInteger("no").ToString());
 			numAmmo = qr1.GetInteger("NofA");
 			//ニバシチだったら弾おおくね
@@ -377,14 +378,14 @@ public class playerStatus : Photon.MonoBehaviour {
 			disENchg = (weightArry[7] - weightArry[0])*0.002F;
 			disCorner = (weightArry[7] - weightArry[0])*0.001F;
 			maxHealth = float.Parse(dataBody[0]) + float.Parse(dataLeg[0]) + float.Parse(dataBack[0]) + ( (weightArry[7]-weightArry[0])*15F );
-			accel = float.Parse(dataLeg[4])*0.7F;
+			accel = float.Parse(dataLeg[4], CultureInfo.InvariantCulture)*0.7F;
 			bstPow = float.Parse(dataBack[2])*0.7F;
 			Debug.Log("##overweight##");
 		}else{
 			disENchg = (weightArry[7] - weightArry[0])*0.001F;
 			disCorner = 0F;
 			maxHealth = float.Parse(dataBody[0]) + float.Parse(dataLeg[0]) + float.Parse(dataBack[0]) + ( (weightArry[7]-weightArry[0])*7F );
-			accel = float.Parse(dataLeg[4]);
+			accel = float.Parse(dataLeg[4], CultureInfo.InvariantCulture);
 			bstPow = float.Parse(dataBack[2]);
 		}
 		
@@ -453,23 +454,23 @@ public class playerStatus : Photon.MonoBehaviour {
 		maxHealth = maxHealth + opHpMax;
 		
 		maxBoost = float.Parse(dataBody[2]) + opBstMax;
-		bstUsg = float.Parse(dataBack[4]);			//ブースト通常消費量
-		bstCoe = float.Parse(dataBack[3]);			//ブースト機動力
-		bstPow = float.Parse(dataBack[2]);			//ブースト機動加速度
-		bstTime = float.Parse(dataBack[5]);			//ブースト時間
+		bstUsg = float.Parse(dataBack[4], CultureInfo.InvariantCulture);			//ブースト通常消費量
+		bstCoe = float.Parse(dataBack[3], CultureInfo.InvariantCulture);			//ブースト機動力
+		bstPow = float.Parse(dataBack[2]) * (weightArry[0] > weightArry[7] ? 0.7F : 1F);			//ブースト機動加速度
+		bstTime = float.Parse(dataBack[5], CultureInfo.InvariantCulture);			//ブースト時間
 		maxSpd = float.Parse(dataLeg[2]);			//最高速度
-		strCoe = float.Parse(dataLeg[3]) + disCorner;			//小回り係数
+		strCoe = float.Parse(dataLeg[3], CultureInfo.InvariantCulture) + disCorner;			//小回り係数
 		
 		//コーナリングの値が低下しない
 		if(strCoe < 0.5F){
 			strCoe = 0.5F;
 		}
-		bstReco = float.Parse(dataBody[3]) + disENchg + opDisGuard;			//ブースト回復速度
-		lockonTime = float.Parse(dataBody[6]) - opCoeCorner;		//ロックオンかかるまでの時間
+		bstReco = float.Parse(dataBody[3], CultureInfo.InvariantCulture) + disENchg + opDisGuard;			//ブースト回復速度
+		lockonTime = float.Parse(dataBody[6], CultureInfo.InvariantCulture) - opCoeCorner;		//ロックオンかかるまでの時間
 		if(lockonTime < 0){
 			lockonTime = 0;
 		}
-		lockonRange = float.Parse(dataBody[5]) + opLockonClose;		//ロックオン可能距離
+		lockonRange = float.Parse(dataBody[5]) + opLockonClose + opLockonFar;		//ロックオン可能距離
 		ORlimit = float.Parse(dataBody[4]);
 		//これがあると「オプションによって防がれています」って表記あるのに増えるんですよね
 		//復活地帯cannonはデフォの値なのでそれが答え
@@ -559,11 +560,11 @@ public class playerStatus : Photon.MonoBehaviour {
 		
 		LarmSc.type = int.Parse(dataLA[0]);												//タイプ
 		LarmSc.pow = float.Parse(dataLA[1]) * opWepVUp;									//威力
-		LarmSc.rate = float.Parse(dataLA[2]) * opReloadDown;									//リロード
+		LarmSc.rate = float.Parse(dataLA[2], CultureInfo.InvariantCulture) * opReloadDown;									//リロード
 		if(varMan.prtsBody.Substring(0,2) == "15"){
 			LarmSc.rate *= 0.9F;
 		}															
-		LarmSc.usage = float.Parse(dataLA[3]);										//使用電力
+		LarmSc.usage = float.Parse(dataLA[3], CultureInfo.InvariantCulture);										//使用電力
 		if(varMan.prtsBody.Substring(0,2) == "13"){
 			LarmSc.usage *= 0.5F;
 		}else if(varMan.prtsBody.Substring(0,2) == "18"){
@@ -571,8 +572,8 @@ public class playerStatus : Photon.MonoBehaviour {
 			LarmSc.pow *= 0.85F;
 		}														
 		LarmSc.relativeSpeed = float.Parse(dataLA[4]) + opProBornUp;							//弾速
-		LarmSc.bombRange = float.Parse(dataLA[5]);									//爆発距離
-		LarmSc.bladeTime = float.Parse(dataLA[6]);									//ブレード持続時間
+		LarmSc.bombRange = float.Parse(dataLA[5], CultureInfo.InvariantCulture);									//爆発距離
+		LarmSc.bladeTime = float.Parse(dataLA[6], CultureInfo.InvariantCulture);									//ブレード持続時間
 		LarmSc.weaponNo = int.Parse(dataLA[7]);										//武器番号
 		
 		RarmSc.type = int.Parse(dataRA[0]);										//タイプ
@@ -632,20 +633,20 @@ public class playerStatus : Photon.MonoBehaviour {
 			}
 		}
 		
+		RarmSc.usage = float.Parse(dataRA[3], CultureInfo.InvariantCulture);										//使用電力
 		//オプション２２による補正
 		if(varMan.optionUsing[25]){
 			RarmSc.usage = RarmSc.usage * 0.25F;
 			LarmSc.usage = LarmSc.usage * 0.25F;
 		}
 
-		RarmSc.rate = float.Parse(dataRA[2]) * opReloadDown;										//リロード
+		RarmSc.rate = float.Parse(dataRA[2], CultureInfo.InvariantCulture) * opReloadDown;										//リロード
 		//制限オプションによる補正
 		if(varMan.prtsBody.Substring(0,2) == "15"){
 			RarmSc.rate *= 0.9F;
 		}else if(varMan.prtsBody.Substring(0,2) == "21"){
 			RarmSc.rate *= 0.7F;
 		}
-		RarmSc.usage = float.Parse(dataRA[3]);										//使用電力
 		if(varMan.prtsBody.Substring(0,2) == "13"){
 			RarmSc.usage *= 0.5F;
 		}else if(varMan.prtsBody.Substring(0,2) == "18"){
@@ -653,8 +654,8 @@ public class playerStatus : Photon.MonoBehaviour {
 			RarmSc.pow *= 0.85F;
 		}														
 		RarmSc.relativeSpeed = float.Parse(dataRA[4]) + opProBornUp;							//弾速
-		RarmSc.bombRange = float.Parse(dataRA[5]);									//爆発距離
-		RarmSc.bladeTime = float.Parse(dataRA[6]);									//ブレード持続時間
+		RarmSc.bombRange = float.Parse(dataRA[5], CultureInfo.InvariantCulture);									//爆発距離
+		RarmSc.bladeTime = float.Parse(dataRA[6], CultureInfo.InvariantCulture);									//ブレード持続時間
 		RarmSc.weaponNo = int.Parse(dataRA[7]);										//武器番号
 		//レンジ変更武器の増加値登録
 		if(LarmSc.weaponNo == 64 || LarmSc.weaponNo == 65){

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using ExitGames.Client.Photon;
 using KiiCorp.Cloud.Storage;
@@ -436,12 +437,15 @@ public class RaceTests
 		Assert.Empty(Engine.Errors);
 	}
 
-	// the options fitted raise the machine's status as the race loads it
+	// the options fitted raise the machine's status as the race loads it; a load past the leg's limit lowers the boost's
+	// thrust; a device that writes decimals with a comma reads the parts' figures alike
 	[Fact]
 	public void OptionsRaiseTheMachinesStatus()
 	{
 		Started(1, "1", 3);
 		float health = Status().maxHealth, boost = Status().maxBoost;
+		playerStatus st = Status();
+		float range = st.lockonRange, usage = st.RarmSc.usage, thrust = st.bstPow, rate = st.LarmSc.rate, bstTime = st.bstTime;
 		Race(1, "1", 3);
 		varMan.prtsOpt[0] = 21;
 		varMan.prtsOpt[1] = 6;
@@ -449,6 +453,25 @@ public class RaceTests
 		Assert.Equal(health + 3000f, Status().maxHealth);
 		Assert.Equal(boost + 25f, Status().maxBoost);
 		Assert.Equal(health + 3000f, btlUImanage.sMaxHealth);
+
+		Race(1, "1", 3);
+		varMan.prtsOpt[0] = 20;
+		varMan.prtsOpt[1] = 25;
+		varMan.prtsLarm = "7300";
+		CultureInfo culture = CultureInfo.CurrentCulture, comma = (CultureInfo)culture.Clone();
+		comma.NumberFormat.NumberDecimalSeparator = ",";
+		comma.NumberFormat.NumberGroupSeparator = ".";
+		CultureInfo.CurrentCulture = comma;
+		try { Go(); }
+		finally { CultureInfo.CurrentCulture = culture; }
+		st = Status();
+		Assert.Equal(range + 150f, st.lockonRange);
+		Assert.Equal(usage * 0.25f, st.LarmSc.usage);
+		Assert.Equal(usage * 0.25f, st.RarmSc.usage);
+		Assert.Equal(thrust * 0.7f, st.bstPow);
+		Assert.Equal(rate, st.LarmSc.rate);
+		Assert.Equal(bstTime, st.bstTime);
+		Assert.Empty(Engine.Errors);
 	}
 
 	// online: the share by the rank at the finish (machines ahead), no exp at the level cap, more with the boost plan

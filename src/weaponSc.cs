@@ -1493,6 +1493,8 @@ public class weaponSc : Photon.MonoBehaviour
 					snipeTimer = 0f;
 					config.bstLock = false;
 					snipeCam.enabled = false;
+					tempCam.enabled = true;
+					btlUImanage.zoomScope = false;
 				}
 				//マウス押されてなくて発射準備であるとき
 				else if (!fireSw && snipeState == 1)

@@ -303,6 +303,28 @@ public class RaceTests
 		Assert.Empty(Engine.Errors);
 	}
 
+	// the sniper's scope takes the view from the machine's camera while it aims; a break gives the view back
+	[Fact]
+	public void ABreakWhileAimingTheSniperGivesTheViewBack()
+	{
+		Race(1, "1", 3);
+		varMan.prtsLarm = "4300";
+		Go();
+		TestGame.Seconds(2.5f);
+		Camera view = Me().transform.Find("inner/cameraPivot/Main Camera").GetComponent<Camera>();
+		Input.SetKey(KeyCode.Z, true);
+		TestGame.Frames(3);
+		Input.SetKey(KeyCode.Z, false);
+		TestGame.Seconds(1.5f);
+		Assert.True(btlUImanage.zoomScope);
+		Assert.False(view.enabled);
+		Hit(Shot(99999f), "Player7", 11, "bullet");
+		TestGame.Frames(2);
+		Assert.True(view.enabled);
+		Assert.False(btlUImanage.zoomScope);
+		Assert.Empty(Engine.Errors);
+	}
+
 	[Fact]
 	public void CheckpointsCountLapsAndRankAgainstTheCpus()
 	{

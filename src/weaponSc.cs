@@ -387,7 +387,7 @@ public class weaponSc : Photon.MonoBehaviour
 		
 		//雷撃
 		if(ikazuchiTmp > 0){
-			myStatus.health -= ikazuchiTmp;
+			GameObject.FindGameObjectWithTag("myPlayer").transform.FindChild("inner").GetComponent<playerStatus>().health -= ikazuchiTmp;
 			ikazuchiTmp = 0;
 		}
 

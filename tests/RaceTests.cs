@@ -578,6 +578,25 @@ public class RaceTests
 		Assert.Equal("bk", body["5"]);
 	}
 
+	// another player's lightning strikes this machine, not that player's own; Crazy Mother caps it as it caps a hit
+	[Theory]
+	[InlineData("0100", 3000f, 3000f)]
+	[InlineData("1700", 12000f, 9000f)]
+	public void AnotherPlayersLightningStrikesThisMachine(string body, float pow, float damage)
+	{
+		Race(0);
+		varMan.prtsBody = body;
+		Go();
+		GameObject other = Remote(2, "01050");
+		playerStatus its = other.GetComponentInChildren<playerStatus>();
+		float health = Status().health, itsHealth = its.health;
+		Engine.Send(other.transform.Find("inner/assist").GetComponent<weaponSc>(), "ikazuchiRPC", pow);
+		TestGame.Frames(2);
+		Assert.Equal(health - damage, Status().health);
+		Assert.Equal(itsHealth, its.health);
+		Assert.Equal(11, btlUImanage.myBreakReason);
+	}
+
 	// a hit's damage as the parts change it: Crazy Mother caps it, Hitzkampfer shrugs off small ones,
 	// Burst collector softens traps; a grenade's blast always hurts and counts as a press
 	[Theory]

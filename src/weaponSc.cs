@@ -90,8 +90,8 @@ public class weaponSc : Photon.MonoBehaviour
 		{
 			snipeCam = snipeCamGo.GetComponent<Camera>();
 			tempCam = Camera.main;
-			pmSc = player.GetComponent<playerMove>();
 		}
+		pmSc = player.GetComponent<playerMove>();
 		
 		if (weaponNo == 64 || weaponNo == 65)
 		{

@@ -56,7 +56,7 @@ public class weaponSc : Photon.MonoBehaviour
 	private PhotonView myPV;
 
 	[System.NonSerialized]
-	public static Vector3[] posLog = new Vector3[4];
+	public Vector3[] posLog = new Vector3[4];
 	
 	float powAdjuster;
 	float powAdjusterBd;
@@ -1776,7 +1776,7 @@ public class weaponSc : Photon.MonoBehaviour
 					flashEff.callEff = true;
 					
 					//少し移動して当てる
-					Vector3 tagPosChs = targetCS.transform.position;
+					Vector3 tagPosChs = targetCS.transform.position - transform.position;
 					tagPosChs = tagPosChs.normalized * 240f;
 					
 					myPV.RPC("fireBLT", PhotonTargets.All, tagPosChs, btlUImanage.cShieldPow * 0.8f, targetID, 0f, 240f, 400f, false);

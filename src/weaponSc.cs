@@ -56,7 +56,7 @@ public class weaponSc : Photon.MonoBehaviour
 	private PhotonView myPV;
 
 	[System.NonSerialized]
-	public static Vector3[] posLog = new Vector3[4];
+	public Vector3[] posLog = new Vector3[4];
 	
 	float powAdjuster;
 	float powAdjusterBd;
@@ -90,8 +90,8 @@ public class weaponSc : Photon.MonoBehaviour
 		{
 			snipeCam = snipeCamGo.GetComponent<Camera>();
 			tempCam = Camera.main;
-			pmSc = player.GetComponent<playerMove>();
 		}
+		pmSc = player.GetComponent<playerMove>();
 		
 		if (weaponNo == 64 || weaponNo == 65)
 		{
@@ -387,7 +387,7 @@ public class weaponSc : Photon.MonoBehaviour
 		
 		//雷撃
 		if(ikazuchiTmp > 0){
-			myStatus.health -= ikazuchiTmp;
+			GameObject.FindGameObjectWithTag("myPlayer").transform.FindChild("inner").GetComponent<playerStatus>().health -= ikazuchiTmp;
 			ikazuchiTmp = 0;
 		}
 
@@ -1493,6 +1493,8 @@ public class weaponSc : Photon.MonoBehaviour
 					snipeTimer = 0f;
 					config.bstLock = false;
 					snipeCam.enabled = false;
+					tempCam.enabled = true;
+					btlUImanage.zoomScope = false;
 				}
 				//マウス押されてなくて発射準備であるとき
 				else if (!fireSw && snipeState == 1)
@@ -1774,7 +1776,7 @@ public class weaponSc : Photon.MonoBehaviour
 					flashEff.callEff = true;
 					
 					//少し移動して当てる
-					Vector3 tagPosChs = targetCS.transform.position;
+					Vector3 tagPosChs = targetCS.transform.position - transform.position;
 					tagPosChs = tagPosChs.normalized * 240f;
 					
 					myPV.RPC("fireBLT", PhotonTargets.All, tagPosChs, btlUImanage.cShieldPow * 0.8f, targetID, 0f, 240f, 400f, false);

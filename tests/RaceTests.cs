@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using ExitGames.Client.Photon;
 using KiiCorp.Cloud.Storage;
@@ -302,6 +303,28 @@ public class RaceTests
 		Assert.Empty(Engine.Errors);
 	}
 
+	// the sniper's scope takes the view from the machine's camera while it aims; a break gives the view back
+	[Fact]
+	public void ABreakWhileAimingTheSniperGivesTheViewBack()
+	{
+		Race(1, "1", 3);
+		varMan.prtsLarm = "4300";
+		Go();
+		TestGame.Seconds(2.5f);
+		Camera view = Me().transform.Find("inner/cameraPivot/Main Camera").GetComponent<Camera>();
+		Input.SetKey(KeyCode.Z, true);
+		TestGame.Frames(3);
+		Input.SetKey(KeyCode.Z, false);
+		TestGame.Seconds(1.5f);
+		Assert.True(btlUImanage.zoomScope);
+		Assert.False(view.enabled);
+		Hit(Shot(99999f), "Player7", 11, "bullet");
+		TestGame.Frames(2);
+		Assert.True(view.enabled);
+		Assert.False(btlUImanage.zoomScope);
+		Assert.Empty(Engine.Errors);
+	}
+
 	[Fact]
 	public void CheckpointsCountLapsAndRankAgainstTheCpus()
 	{
@@ -436,12 +459,15 @@ public class RaceTests
 		Assert.Empty(Engine.Errors);
 	}
 
-	// the options fitted raise the machine's status as the race loads it
+	// the options fitted raise the machine's status as the race loads it; a load past the leg's limit lowers the boost's
+	// thrust; a device that writes decimals with a comma reads the parts' figures alike
 	[Fact]
 	public void OptionsRaiseTheMachinesStatus()
 	{
 		Started(1, "1", 3);
 		float health = Status().maxHealth, boost = Status().maxBoost;
+		playerStatus st = Status();
+		float range = st.lockonRange, usage = st.RarmSc.usage, thrust = st.bstPow, rate = st.LarmSc.rate, bstTime = st.bstTime;
 		Race(1, "1", 3);
 		varMan.prtsOpt[0] = 21;
 		varMan.prtsOpt[1] = 6;
@@ -449,6 +475,25 @@ public class RaceTests
 		Assert.Equal(health + 3000f, Status().maxHealth);
 		Assert.Equal(boost + 25f, Status().maxBoost);
 		Assert.Equal(health + 3000f, btlUImanage.sMaxHealth);
+
+		Race(1, "1", 3);
+		varMan.prtsOpt[0] = 20;
+		varMan.prtsOpt[1] = 25;
+		varMan.prtsLarm = "7300";
+		CultureInfo culture = CultureInfo.CurrentCulture, comma = (CultureInfo)culture.Clone();
+		comma.NumberFormat.NumberDecimalSeparator = ",";
+		comma.NumberFormat.NumberGroupSeparator = ".";
+		CultureInfo.CurrentCulture = comma;
+		try { Go(); }
+		finally { CultureInfo.CurrentCulture = culture; }
+		st = Status();
+		Assert.Equal(range + 150f, st.lockonRange);
+		Assert.Equal(usage * 0.25f, st.LarmSc.usage);
+		Assert.Equal(usage * 0.25f, st.RarmSc.usage);
+		Assert.Equal(thrust * 0.7f, st.bstPow);
+		Assert.Equal(rate, st.LarmSc.rate);
+		Assert.Equal(bstTime, st.bstTime);
+		Assert.Empty(Engine.Errors);
 	}
 
 	// online: the share by the rank at the finish (machines ahead), no exp at the level cap, more with the boost plan
@@ -531,6 +576,25 @@ public class RaceTests
 		Assert.Equal("0100", varMan.prtsBack);
 		KiiObject body = KiiUser.CurrentUser.Bucket("myPartsData").Query(new KiiQuery(KiiClause.Equals("name", "body"))).Single();
 		Assert.Equal("bk", body["5"]);
+	}
+
+	// another player's lightning strikes this machine, not that player's own; Crazy Mother caps it as it caps a hit
+	[Theory]
+	[InlineData("0100", 3000f, 3000f)]
+	[InlineData("1700", 12000f, 9000f)]
+	public void AnotherPlayersLightningStrikesThisMachine(string body, float pow, float damage)
+	{
+		Race(0);
+		varMan.prtsBody = body;
+		Go();
+		GameObject other = Remote(2, "01050");
+		playerStatus its = other.GetComponentInChildren<playerStatus>();
+		float health = Status().health, itsHealth = its.health;
+		Engine.Send(other.transform.Find("inner/assist").GetComponent<weaponSc>(), "ikazuchiRPC", pow);
+		TestGame.Frames(2);
+		Assert.Equal(health - damage, Status().health);
+		Assert.Equal(itsHealth, its.health);
+		Assert.Equal(11, btlUImanage.myBreakReason);
 	}
 
 	// a hit's damage as the parts change it: Crazy Mother caps it, Hitzkampfer shrugs off small ones,

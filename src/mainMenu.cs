@@ -1640,6 +1640,7 @@ public class mainMenu : Photon.MonoBehaviour
 			bool basicSaveFlag = varMan.saveBasicData();
 		}else {
 			if(loginBonusSw) {
+				loginBonusSw = false;
 				loginBonusObj.SetActive(true);
 				varMan.playerMoney += 3000;
 				bool basicSaveFlag = varMan.saveBasicData();
@@ -1651,7 +1652,7 @@ public class mainMenu : Photon.MonoBehaviour
 	private void curePolutionFunc() {
 		Debug.Log("#浄化処理svr# " + varMan.bonusDataServer);
 
-		if(varMan.bonusDataServer != "0") {
+		if(varMan.bonusDataServer != "0" && varMan.bonusData != "0") {
 			int polutionPast = 0;
 	        Debug.Log("#浄化処理lcl# " + varMan.bonusData);				
 

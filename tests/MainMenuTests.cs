@@ -184,6 +184,7 @@ public class MainMenuTests
 		Assert.False(m.updataObj.activeSelf);
 		m.showUpdate();
 		Assert.False(m.updataObj.activeSelf);
+		Assert.Equal(13000, Saved()["playerMoney"]);
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -299,6 +300,7 @@ public class MainMenuTests
 	[InlineData("201603312300", "201604010000", 50, 35, true)]
 	[InlineData("201603101200", "201603121200", 50, 0, true)]
 	[InlineData("201603100000", "201603102359", 50, 0, false)]
+	[InlineData("0", "201603101200", 0, 0, true)]
 	public void PollutionFallsWithTheTimeSinceTheLastLogin(string last, string now, int before, int after, bool bonus)
 	{
 		TestGame.Fresh();

@@ -1656,8 +1656,9 @@ public class mainMenu : Photon.MonoBehaviour
 			int polutionPast = 0;
 	        Debug.Log("#浄化処理lcl# " + varMan.bonusData);				
 
-			int cDay = int.Parse(varMan.bonusData.Substring(6, 2));
-			int cDayS = int.Parse(varMan.bonusDataServer.Substring(6, 2));
+			System.DateTime cDay;	// 初回(全て0)は日付なし
+			System.DateTime.TryParseExact(varMan.bonusData.Substring(0, 8), "yyyyMMdd", null, System.Globalization.DateTimeStyles.None, out cDay);
+			System.DateTime cDayS = System.DateTime.ParseExact(varMan.bonusDataServer.Substring(0, 8), "yyyyMMdd", null);
 
 			int cHour = int.Parse(varMan.bonusData.Substring(8, 2));
 			int cHourS = int.Parse(varMan.bonusDataServer.Substring(8, 2));
@@ -1679,7 +1680,7 @@ public class mainMenu : Photon.MonoBehaviour
 			}
 			// 一日以上の時、浄化度は0%
 			else if(cDay != cDayS) {
-				if(((cDay + 1) == cDayS) || (cDayS == 1 && (cDay == 30 || cDay == 31))) {
+				if(cDay.AddDays(1) == cDayS) {
 					polutionPast = 1440;	// 一日
 					polutionPast += ((cHourS - cHour) * 60);
 					polutionPast += (cMinS - cMin);

@@ -1972,7 +1972,7 @@ public class mainMenu : Photon.MonoBehaviour
 				else {
 					configGraphic.text = "Custom";	
 				}
-				var cfgStrD = PlayerPrefs.GetString("cfgGra");
+				var cfgStrD = PlayerPrefs.GetString("cfgGra", "10010");	// 決定前は詳細設定の初期値
 				
 				config.effectQuality		= int.Parse(cfgStrD.Substring(0, 1));
 				if(cfgStrD.Substring(1, 1) == "0") {

@@ -281,6 +281,8 @@ public class MainMenuTests
 		m.configGraRight();
 		m.configGraRight();
 		Assert.Equal("詳細設定", m.configGraphic.text);
+		m = Relaunch();	// left before the detail was decided
+		Assert.Empty(Engine.Errors);
 		m.graConfig01right();
 		m.graConfig02right();
 		m.graConfig04left();

@@ -313,7 +313,7 @@ public class varMan {
 		try {
 			if (code == kiiUserName) return 5;
 			KiiObject used = userObject("myCodeData");
-			if ((string)used[code] == "1") return 1;
+			if (used.Has(code) && (string)used[code] == "1") return 1;
 			foreach (KiiObject user in Kii.Bucket("userData").Query(new KiiQuery(KiiClause.Equals("userID", code)))) {
 				KiiBucket friends = KiiUser.CurrentUser.Bucket("myFriendData");
 				if (friends.Query(new KiiQuery(KiiClause.Equals("friendid", code))).Count > 0) return 1;

@@ -162,9 +162,9 @@ public class menuFriend : MonoBehaviour {
 		Debug.Log(friendKiiID);
 
 		KiiQuery query = new KiiQuery(KiiClause.Equals("userID",friendKiiID));
+		try{
 		KiiQueryResult<KiiObject> objs = Kii.Bucket("userData").Query(query);
 		
-		try{
 		foreach (KiiObject obj in objs)
 		{	
 				lvStr= ((int)obj["lv"]).ToString();
@@ -220,6 +220,7 @@ public class menuFriend : MonoBehaviour {
 			string friendname=string.Empty;
 			string campain=string.Empty;
 			int innerWorkC=0;
+			KiiObject invite=null;
 			
 			foreach (KiiObject obj in objs)
 			{
@@ -227,7 +228,7 @@ public class menuFriend : MonoBehaviour {
 					friendid = (string)obj["friendid"];
 					friendname = (string)obj["friendName"];
 					campain = (string)obj["campain"];
-					obj.Delete();
+					invite = obj;
 					break;
 				}
 			}
@@ -240,6 +241,7 @@ public class menuFriend : MonoBehaviour {
 				foreach (KiiObject obj2 in objs2)
 				{
 					Debug.Log("#すでに登録しているため、処理終了#");
+					invite.Delete();
 					return;
 				}
 				
@@ -248,6 +250,7 @@ public class menuFriend : MonoBehaviour {
 				newFriend["friendid"] = friendid;
 				newFriend["friendName"] = friendname;
 				newFriend.Save();
+				invite.Delete();
 				
 				if(campain=="1"){
 					varMan.alertStack[2]=10;

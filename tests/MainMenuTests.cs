@@ -184,6 +184,7 @@ public class MainMenuTests
 		Assert.False(m.updataObj.activeSelf);
 		m.showUpdate();
 		Assert.False(m.updataObj.activeSelf);
+		Assert.Equal(13000, Saved()["playerMoney"]);
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -280,6 +281,8 @@ public class MainMenuTests
 		m.configGraRight();
 		m.configGraRight();
 		Assert.Equal("詳細設定", m.configGraphic.text);
+		m = Relaunch();	// left before the detail was decided
+		Assert.Empty(Engine.Errors);
 		m.graConfig01right();
 		m.graConfig02right();
 		m.graConfig04left();
@@ -299,6 +302,7 @@ public class MainMenuTests
 	[InlineData("201603312300", "201604010000", 50, 35, true)]
 	[InlineData("201603101200", "201603121200", 50, 0, true)]
 	[InlineData("201603100000", "201603102359", 50, 0, false)]
+	[InlineData("0", "201603101200", 0, 0, true)]
 	public void PollutionFallsWithTheTimeSinceTheLastLogin(string last, string now, int before, int after, bool bonus)
 	{
 		TestGame.Fresh();

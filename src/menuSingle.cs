@@ -128,7 +128,7 @@ public class menuSingle : MonoBehaviour {
 				}
 			}  
 				currentMissionNum++;
-				if(currentMissionNum >= 39){
+				if(currentMissionNum > 39){
 					loadPanel();
 				}
 			
@@ -138,7 +138,7 @@ public class menuSingle : MonoBehaviour {
 			loadPanelTimer += Time.deltaTime;
 			loadPanelDeray += Time.deltaTime;
 		}
-		if (loadPanelTimer >= 0.05f && loadPanelDeray >=0.5f) {
+		if (loadPanelTimer >= 0.05f && loadPanelDeray >=0.5f && loadSw==false) {
 			
 			loadPanel();
 		}
@@ -155,7 +155,7 @@ public class menuSingle : MonoBehaviour {
 		lineCounter++;
 		loadSw = true;
 		loadPanelTimer = 0;
-		if (lineCounter >= 39 || currentMissionNum >= 39) {
+		if (lineCounter > 39 || currentMissionNum > 39) {
 			Debug.Log("#check point#");
 			lineCounter=0;
 			currentMissionNum = 1;

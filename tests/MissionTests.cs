@@ -118,18 +118,20 @@ public class MissionTests
 	}
 
 	[Theory]
-	[InlineData("0", 1500, 150)]
-	[InlineData("1", 500, 50)]
-	public void MissionListShowsTheMissionsAndDecidesOne(string flag, int prize, int exp)
+	[InlineData("0", 1500, 150, 8, 39, 39)]	// every mission, the 39th too
+	[InlineData("1", 500, 50, 5, 25, 37)]	// each rank's last three wait for level 6 to 8: the rows close up
+	public void MissionListShowsTheMissionsAndDecidesOne(string flag, int prize, int exp, int level, int rows, int last)
 	{
 		TestGame.Fresh();
+		varMan.playerLv = level;
 		varMan.scenarioFlag[4] = flag;
 		Engine.LoadScene(6);
 		TestGame.Frames(1);
 		menuSingle m = TestGame.Find<menuSingle>();
 		m.loadData();
 		TestGame.Seconds(4f);
-		Assert.Equal(38, m.GetComponentsInChildren<singleBtn>().Length);
+		Assert.Equal(Enumerable.Range(1, rows).Select(n => n.ToString()), m.GetComponentsInChildren<singleBtn>().Select(b => b.name));
+		Assert.Equal("★5　Mission " + last, m.transform.Find(rows + "/name").GetComponent<UILabel>().text);
 		Transform row = m.transform.Find("5");
 		Assert.Equal("★1　Mission 05", row.Find("name").GetComponent<UILabel>().text);
 

@@ -24,7 +24,7 @@ CREATE TABLE course(id INTEGER PRIMARY KEY, lap INTEGER);
 INSERT INTO course SELECT i, 3 FROM n WHERE i <= 12;
 
 CREATE TABLE single(id INTEGER PRIMARY KEY, name TEXT, rank INTEGER, unlockLv INTEGER, require INTEGER, prize INTEGER, exp INTEGER, difficulty INTEGER, map INTEGER, param1 TEXT, drop1 TEXT, drop2 TEXT, drop3 TEXT, drop4 TEXT, drop5 TEXT, rdrop TEXT, detail TEXT, detailEn TEXT);
-INSERT INTO single SELECT i, printf('Mission %02d', i), (i - 1) / 8 + 1, 1, 0, 1000 + i * 100, 100 + i * 10, (i - 1) / 8 + 1, (i - 1) % 12 + 1, '180',
+INSERT INTO single SELECT i, printf('Mission %02d', i), (i - 1) / 8 + 1, (i - 1) % 8 + 1, 0, 1000 + i * 100, 100 + i * 10, (i - 1) / 8 + 1, (i - 1) % 12 + 1, '180',
 	printf('b%02d', (i - 1) % 23 + 1), printf('l%02d', (i - 1) % 23 + 1), printf('k%02d', (i - 1) % 23 + 1), printf('w%02d', (i - 1) % 72 + 1), printf('s%02d', (i - 1) % 42 + 1), 'jkr',
 	printf('Mission %02d', i), printf('Mission %02d', i) FROM n WHERE i <= 73;
 

@@ -84,7 +84,7 @@ public class menuMail : MonoBehaviour {
 		}
 		
 		if (lineCounter >=1 && loadSw==true ){
-			
+			bool hitSw=false;
 			for(int i=1;i<41;i++){
 				if(currentMailNum<=1){
 					i=41;
@@ -98,11 +98,12 @@ public class menuMail : MonoBehaviour {
 					}
 					if(singleData[currentMailNum,2]=="0" || varMan.scenarioFlag[tmpPoint-1]=="1"){
 						i=41;
+						hitSw=true;
 					}
 				}
 				currentMailNum--;
 			}
-			
+			if(hitSw){
 				float ypos = 175 - (lineCounter-1) * 45;
 				
 				float xpos = transform.localPosition.x *-1 - 25;
@@ -124,6 +125,7 @@ public class menuMail : MonoBehaviour {
 				UILabel label2 = obj.transform.FindChild("detail").gameObject.GetComponent<UILabel>();
 				label1.text = singleData[currentMailNum+1,5];
 				label2.text = singleData[currentMailNum+1,0];
+			}
 				loadSw = false;
 			
 		}
@@ -149,7 +151,7 @@ public class menuMail : MonoBehaviour {
 		lineCounter++;
 		
 		loadPanelTimer = 0;
-		if (lineCounter >= 39 || currentMailNum <=0) {
+		if (lineCounter > 39 || currentMailNum <=0) {
 			lineCounter=0;
 			currentMailNum=39;
 		}else{
@@ -175,6 +177,7 @@ public class menuMail : MonoBehaviour {
 			presentBtn.SetActive(false);
 		}else{
 			prizeLabel.text ="添付　＃　あり";
+			presentBtn.SetActive(true);
 		}	
 		if(singleData[selectedNumber,0]=="B.A.S.C."){
 			mapImage.spriteName = "logoBasc";

@@ -77,9 +77,17 @@ public class SocialTests
 		Assert.Equal(new[] { "Mail 02　from : B.A.S.C.", "Mail 02", "添付　＃　なし" }, new[] { m.infoTitle.text, m.infoLabel.text, m.prizeLabel.text });
 		Assert.False(m.presentBtn.activeSelf);
 		Assert.Equal("logoBasc", m.mapImage.spriteName);
+		Click(m.transform, "3");	// every third mail carries an attachment
+		Assert.Equal("添付　＃　あり", m.prizeLabel.text);
+		Assert.True(m.presentBtn.activeSelf);
 		varMan.playerExp = 1000000;
 		m.getPresent();
 		Assert.Equal(4, varMan.playerLv);
+		varMan.playerLv = config.levelCap;	// every mail, the 39th row too
+		m.deletePanel();
+		m.loadData();
+		TestGame.Seconds(3.5f);
+		Assert.Equal(Enumerable.Range(1, 39).Reverse().Select(n => n.ToString()), Rows(m));
 		Assert.Empty(Engine.Errors);
 	}
 

@@ -29,7 +29,7 @@ INSERT INTO single SELECT i, printf('Mission %02d', i), (i - 1) / 8 + 1, (i - 1)
 	printf('Mission %02d', i), printf('Mission %02d', i) FROM n WHERE i <= 73;
 
 CREATE TABLE mail(id INTEGER PRIMARY KEY, mailFrom TEXT, sendLv INTEGER, require INTEGER, present TEXT, mes TEXT, title TEXT);
-INSERT INTO mail SELECT i, 'B.A.S.C.', i, 0, '', printf('Mail %02d', i), printf('Mail %02d', i) FROM n WHERE i <= 39;
+INSERT INTO mail SELECT i, 'B.A.S.C.', i, 0, CASE WHEN i % 3 = 0 THEN printf('Present %02d', i) ELSE '' END, printf('Mail %02d', i), printf('Mail %02d', i) FROM n WHERE i <= 39;
 
 CREATE TABLE message(id INTEGER PRIMARY KEY, mes TEXT, mesEn TEXT);
 INSERT INTO message SELECT i, printf('Message %02d', i), printf('Message %02d', i) FROM n;

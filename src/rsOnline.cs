@@ -519,11 +519,11 @@ public class rsOnline : MonoBehaviour {
 
 				if (config.gameLang == 0) {
 
-					pg2detail.text = "[シーズン最高記録]\n"+ getTime + "秒\n\n[シーズン偏差値]\n" + getSeazon + "pts";
+					pg2detail.text = "[シーズン最高記録]\n"+ getTime + "秒\n\n[シーズン偏差値]\n" + getSeazon + "pts\n\n※偏差値とは、ランキング10位を100とした場合の割合です。";
 
 				} else {
 
-					pg2detail.text = "[BestSeasonRecords]\n"+ getTime + "Sec\n\n[SeasonDeviation]\n" + getSeazon + "pts";
+					pg2detail.text = "[BestSeasonRecords]\n"+ getTime + "Sec\n\n[SeasonDeviation]\n" + getSeazon + "pts\n\n※偏差値とは、ランキング10位を100とした場合の割合です。";
 
 				}
 
@@ -531,11 +531,11 @@ public class rsOnline : MonoBehaviour {
 
 				if (config.gameLang == 0) {
 
-					pg2detail.text = "[シーズン最高記録]\n"+ getTime + "秒\n\n[シーズン順位]\n" + getSeazon + "位\n\n※偏差値とは、ランキング10位を100とした場合の割合です。";
+					pg2detail.text = "[シーズン最高記録]\n"+ getTime + "秒\n\n[シーズン順位]\n" + getSeazon + "位";
 
 				} else {
 
-					pg2detail.text = "[BestSeasonRecords]\n"+ getTime + "Sec\n\n[SeasonRank]\n" + getSeazon + "th\n\n※偏差値とは、ランキング10位を100とした場合の割合です。";
+					pg2detail.text = "[BestSeasonRecords]\n"+ getTime + "Sec\n\n[SeasonRank]\n" + getSeazon + "th";
 
 				}
 

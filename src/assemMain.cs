@@ -401,7 +401,7 @@ public class assemMain : MonoBehaviour {
 		}
 		
 		machineName.text = varMan.machineName;
-		nowSelectDataName.text = "DATA0" + varMan.selectedMachineNum;
+		nowSelectDataName.text = "DATA" + varMan.selectedMachineNum.ToString("00");
 		
 		breakFailedSw = false;
 		breakFailedTimer = 0.0f;
@@ -3375,7 +3375,7 @@ public class assemMain : MonoBehaviour {
 			
 			loadSlotAssemData(varMan.selectedMachineNum);
 			machineName.text = varMan.machineName;
-			nowSelectDataName.text = ("DATA0" + varMan.selectedMachineNum);
+			nowSelectDataName.text = ("DATA" + varMan.selectedMachineNum.ToString("00"));
 			
 			//スロットがロックされてたら表示
 			if(varMan.selectedMachineNum == 1 ||
@@ -3486,7 +3486,7 @@ public class assemMain : MonoBehaviour {
 			
 			loadSlotAssemData(varMan.selectedMachineNum);
 			machineName.text = varMan.machineName;
-			nowSelectDataName.text = ("DATA0" + varMan.selectedMachineNum);
+			nowSelectDataName.text = ("DATA" + varMan.selectedMachineNum.ToString("00"));
 			
 			//スロットがロックされてたら表示
 			if(varMan.selectedMachineNum == 1 ||

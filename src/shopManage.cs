@@ -190,6 +190,8 @@ public class shopManage : MonoBehaviour
 				this.maneLeg.SetActive(false);
 				this.maneBack.SetActive(false);
 				this.maneArm.SetActive(false);
+				this.maneAssist.SetActive(false);
+				this.maneOP.SetActive(false);
 				this.maneBody.GetComponent<assemBuild>().reBuildSw = false;
 				this.buyNormal.SetActive(true);
 				this.buyRight.SetActive(false);

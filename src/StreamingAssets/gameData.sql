@@ -24,12 +24,12 @@ CREATE TABLE course(id INTEGER PRIMARY KEY, lap INTEGER);
 INSERT INTO course SELECT i, 3 FROM n WHERE i <= 12;
 
 CREATE TABLE single(id INTEGER PRIMARY KEY, name TEXT, rank INTEGER, unlockLv INTEGER, require INTEGER, prize INTEGER, exp INTEGER, difficulty INTEGER, map INTEGER, param1 TEXT, drop1 TEXT, drop2 TEXT, drop3 TEXT, drop4 TEXT, drop5 TEXT, rdrop TEXT, detail TEXT, detailEn TEXT);
-INSERT INTO single SELECT i, printf('Mission %02d', i), (i - 1) / 8 + 1, 1, 0, 1000 + i * 100, 100 + i * 10, (i - 1) / 8 + 1, (i - 1) % 12 + 1, '180',
+INSERT INTO single SELECT i, printf('Mission %02d', i), (i - 1) / 8 + 1, (i - 1) % 8 + 1, 0, 1000 + i * 100, 100 + i * 10, (i - 1) / 8 + 1, (i - 1) % 12 + 1, '180',
 	printf('b%02d', (i - 1) % 23 + 1), printf('l%02d', (i - 1) % 23 + 1), printf('k%02d', (i - 1) % 23 + 1), printf('w%02d', (i - 1) % 72 + 1), printf('s%02d', (i - 1) % 42 + 1), 'jkr',
 	printf('Mission %02d', i), printf('Mission %02d', i) FROM n WHERE i <= 73;
 
 CREATE TABLE mail(id INTEGER PRIMARY KEY, mailFrom TEXT, sendLv INTEGER, require INTEGER, present TEXT, mes TEXT, title TEXT);
-INSERT INTO mail SELECT i, 'B.A.S.C.', i, 0, '', printf('Mail %02d', i), printf('Mail %02d', i) FROM n WHERE i <= 39;
+INSERT INTO mail SELECT i, 'B.A.S.C.', i, 0, CASE WHEN i % 3 = 0 THEN printf('Present %02d', i) ELSE '' END, printf('Mail %02d', i), printf('Mail %02d', i) FROM n WHERE i <= 39;
 
 CREATE TABLE message(id INTEGER PRIMARY KEY, mes TEXT, mesEn TEXT);
 INSERT INTO message SELECT i, printf('Message %02d', i), printf('Message %02d', i) FROM n;

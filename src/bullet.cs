@@ -110,6 +110,10 @@ public class bullet : Photon.MonoBehaviour
 				{
 					targetGo = GameObject.FindGameObjectWithTag( "myPlayer" ).gameObject.transform.FindChild("fireTarget").gameObject;
 				}
+				else if( PhotonView.Find( targetID ) == null && GameObject.Find( targetID.ToString() ) == null )
+				{
+					bulletHorming = false;
+				}
 				else if( PhotonView.Find( targetID ) == null )
 				{
 					Debug.Log(targetID);

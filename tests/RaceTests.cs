@@ -433,6 +433,13 @@ public class RaceTests
 		TestGame.Seconds(1);
 		Assert.Equal("Untagged", other.tag);
 		Assert.False(other.GetComponentInChildren<explode>().GetComponent<MeshRenderer>().enabled);
+
+		// a shot aimed at the machine of a player who has left (its view, as PUN numbers player 3's, is gone) flies on unguided
+		bullet late = Shot(300f).GetComponent<bullet>();
+		late.targetID = 3001;
+		late.bulletHorming = true;
+		TestGame.Frames(2);
+		Assert.False(late.bulletHorming);
 		Assert.Empty(Engine.Errors);
 	}
 

@@ -61,6 +61,7 @@ public class localHitCheck : Photon.MonoBehaviour {
 
 	void OnCollisionEnter(Collision col){
 		Debug.Log("name : " + col.gameObject.name + " tag : " + col.gameObject.tag);
+		Update(); // 同じフレームで先に当たった弾をここで処理してから次の弾を持つ
 		atkDamGo = col.gameObject;
 
 		hitCalcSw = true;

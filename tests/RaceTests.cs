@@ -419,11 +419,12 @@ public class RaceTests
 		TestGame.Frames(5);
 		Assert.Equal(0, btlUImanage.nowRank);
 
-		// my marking missile hits it: its own machine keeps the hit, mine keeps it locked on
-		GameObject mine = Shot(300f);
+		// my marking missile and a plain shot hit it in the same frame: its own machine keeps the hits, mine keeps it locked on
+		GameObject mine = Shot(300f), plain = Shot(300f);
 		mine.GetComponent<bullet>().missileType = 5;
-		mine.name = "Player1"; mine.layer = 11; mine.tag = "bullet";
+		mine.name = plain.name = "Player1"; mine.layer = plain.layer = 11; mine.tag = plain.tag = "bullet";
 		Host.Touch(other, mine);
+		Host.Touch(other, plain);
 		TestGame.Frames(2);
 		Assert.True(btlUImanage.alwaysLockonFlag);
 		Assert.Same(other, btlUImanage.alwaysLockonTarget);

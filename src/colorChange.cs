@@ -86,7 +86,7 @@ public class colorChange : Photon.MonoBehaviour {
 					}
 				}
 			}
-		}
+		}else{ innerGo = this.transform.parent.gameObject; }
 
 		timer = 0.0f;
 		myColorCode = string.Empty;

@@ -398,7 +398,13 @@ public class RaceTests
 		GameObject me = Me();
 		Assert.Equal("Player1", me.name);
 		Assert.Equal(new[] { "c04", "c02", "c06", "lc01" }, me.GetComponentInChildren<MeshRenderer>().sharedMaterials.Select(m => m.name));
+		// a part fitted right under the machine's frame takes the colours too
+		MeshRenderer part = new GameObject("part", typeof(MeshRenderer)).GetComponent<MeshRenderer>();
+		part.sharedMaterials = new[] { new Material { name = "col1" } };
+		part.transform.SetParent(me.transform.Find("inner"), false);
+		part.gameObject.AddComponent<colorChange>();
 		TestGame.Seconds(2.5f);
+		Assert.Equal("c04", part.sharedMaterials[0].name);
 		Fire(KeyCode.X);
 
 		Pass(me, 11);

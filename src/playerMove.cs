@@ -320,7 +320,7 @@ public class playerMove : Photon.MonoBehaviour
 			//--------------------------------------			
 			
 			if(!myRigid.isKinematic){
-				myRigid.velocity = myRigid.velocity.normalized * (myRigid.velocity.magnitude - bdamTemp * 0.018f);
+				myRigid.velocity = myRigid.velocity.normalized * Mathf.Clamp(myRigid.velocity.magnitude - bdamTemp * 0.018f, 0f, myRigid.velocity.magnitude);
 			}
 			bdamTemp = 0;
 			if(plySts.health < 2 && varMan.selectMapCode=="6" && !breakedCheck){

@@ -257,6 +257,10 @@ public class RaceTests
 		Assert.Equal(st.health, btlUImanage.sHealth);
 		Assert.Equal(1, btlUImanage.myBreakReason);
 		Assert.True(btlUImanage.hitMeSw);
+		// a hit far stronger than the speed stops the machine instead of throwing it back
+		Vector3 v = rb.velocity;
+		Hit(Shot(6000f), "Player7", 11, "bullet");
+		Assert.True(Vector3.Dot(rb.velocity, v) >= 0f && rb.velocity.magnitude < v.magnitude * 0.5f);
 
 		// the override key on a full gauge: the override lights the machine until its limit runs out
 		btlUImanage.ORcount = 1f;

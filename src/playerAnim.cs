@@ -140,7 +140,7 @@ public class playerAnim : MonoBehaviour {
 			anim.SetInteger("graSelect",1);
 			moveStateFour=5000;
 		
-		}else if(btlUImanage.JRSw){
+		}else if(btlUImanage.JRSw && config.wpLock == 1){
 			anim.SetInteger("graSelect",0);
 			moveStateFour=6000;
 		}

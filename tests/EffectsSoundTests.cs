@@ -47,7 +47,7 @@ public class EffectsSoundTests
 
 	// the stick follows a touch on the left and the camera leans into the turn; the boost glows, the smoke follows the
 	// speed and the machine leans back; a hit flashes and shakes the camera; the override gauge flashes when full, its button is off until override
-	// is open; the machine glows in its light colour; the mirror follows the camera
+	// is open; the machine glows in its light colour; the mirror follows the camera; the right arm's jack-in is the state sent
 	[Fact]
 	public void TheCameraTheEffectsAndTheRaceScreenFollowTheMachine()
 	{
@@ -105,6 +105,11 @@ public class EffectsSoundTests
 		cam.enabled = false;
 		TestGame.Frames(1);
 		Assert.False(mirror.enabled);
+
+		btlUImanage.JRSw = true;
+		config.wpLock = 2;
+		TestGame.Frames(2);
+		Assert.Equal(8, me.GetComponentInChildren<ntPlayerAnimState>().moveState / 1000);
 		Assert.Empty(Engine.Errors);
 	}
 

@@ -37,8 +37,9 @@ public class joyStickSc : MonoBehaviour
 				if (Input.GetTouch (i).position.x < Screen.width / 2.2f) {
 					myThumPos = Input.GetTouch (i).position;
 					autoResetSw = false;
+					autoResetTimer = 0;
 					transform.position = UIcam.ScreenToWorldPoint (new Vector3 (myThumPos.x, myThumPos.y, 0));
-				} else {
+				} else if (i == 0) { //右半分のタッチは左半分のタッチがないときだけ戻す
 					autoResetSw = true;
 				}
 			}

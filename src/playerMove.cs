@@ -102,6 +102,7 @@ public class playerMove : Photon.MonoBehaviour
 		//viewIDが自分のものじゃないならこのスクリプトdestroy
 		if(!myPV.isMine){
 			Destroy(this);
+			return;
 		}
 		
 		toRot = Quaternion.identity;

@@ -65,6 +65,7 @@ public class playerMove : Photon.MonoBehaviour
 	public bool kagutsuchiSp;
 	private float interceptTimer;
 	private bool damegeX2flag;
+	private float damegeX2Timer;
 	private bool specialEffectReset;
 
 	void Awake()
@@ -411,6 +412,7 @@ public class playerMove : Photon.MonoBehaviour
 		if(specialEffectReset){
 			specialEffectReset = false;
 			btlUImanage.errorTimer = 0f;
+			damegeX2Timer = 0f;
 		}
 		if(enabledBstError){
 			config.bstLock = true;
@@ -428,11 +430,11 @@ public class playerMove : Photon.MonoBehaviour
 		
 		//-----------------------------------------------sHealth x2
 		if(damegeX2flag){
-			if(varMan.optionUsing[19]==true){ btlUImanage.errorTimer += Time.deltaTime * 1.3f; }
-			else{ btlUImanage.errorTimer += Time.deltaTime; }
+			if(varMan.optionUsing[19]==true){ damegeX2Timer += Time.deltaTime * 1.3f; }
+			else{ damegeX2Timer += Time.deltaTime; }
 
-			if(btlUImanage.errorTimer>=plySts.ORlimit+2f){
-				btlUImanage.errorTimer = 0f;
+			if(damegeX2Timer>=plySts.ORlimit+2f){
+				damegeX2Timer = 0f;
 				damegeX2flag = false;
 			}
 		}

@@ -383,7 +383,7 @@ public class bullet : Photon.MonoBehaviour
 			}
 		}
 		
-		if( bulletOwner == null && varMan.selectMapCode == "10" )
+		if( bulletOwner == null && varMan.selectMapCode == "10" && !PhotonNetwork.offlineMode && varMan.playMode != 3 )
 		{
 			singleCPUtimer += Time.deltaTime;
 			

@@ -171,9 +171,10 @@ public class partsAnim : MonoBehaviour {
 
 					if(kirishimaBst){
 						kirishimaTimer = 0;
-						if(rotLeft.localRotation.z <= -3 ||  3 <= rotLeft.localRotation.z){ rotLeft.Rotate(0,0,Time.deltaTime*500f); }
+						//localRotationの成分が±0.026(約3度)を超える間は回し続け、戻ったら止める
+						if(rotLeft.localRotation.z <= -0.026f ||  0.026f <= rotLeft.localRotation.z){ rotLeft.Rotate(0,0,Time.deltaTime*500f); }
 						else{ rotLeft.localRotation = Quaternion.identity; }
-						if(rotRight.localRotation.z <= -3 ||  3 <= rotRight.localRotation.z){
+						if(rotRight.localRotation.z <= -0.026f ||  0.026f <= rotRight.localRotation.z){
 							rotRight.Rotate(0, 0, Time.deltaTime*-500f);
 							if(musashiBst){ rotRight2.Rotate(0, 0, Time.deltaTime*-500f); }
 						}
@@ -183,9 +184,9 @@ public class partsAnim : MonoBehaviour {
 					}
 					else if(icarusBst){
 						kirishimaTimer = 0;
-						if(rotLeft.localRotation.x <= -3 ||  3 <= rotLeft.localRotation.x){ rotLeft.Rotate(Time.deltaTime*-400f, 0 ,0); }
+						if(rotLeft.localRotation.x <= -0.026f ||  0.026f <= rotLeft.localRotation.x){ rotLeft.Rotate(Time.deltaTime*-400f, 0 ,0); }
 						else{ rotLeft.localRotation = Quaternion.identity; }
-						if(rotRight.localRotation.x <= -3 ||  3 <= rotRight.localRotation.x){ rotRight.Rotate(Time.deltaTime*-400f, 0 ,0); }
+						if(rotRight.localRotation.x <= -0.026f ||  0.026f <= rotRight.localRotation.x){ rotRight.Rotate(Time.deltaTime*-400f, 0 ,0); }
 						else{ rotRight.localRotation = Quaternion.identity; }
 					}
 

@@ -110,6 +110,10 @@ public class bullet : Photon.MonoBehaviour
 				{
 					targetGo = GameObject.FindGameObjectWithTag( "myPlayer" ).gameObject.transform.FindChild("fireTarget").gameObject;
 				}
+				else if( PhotonView.Find( targetID ) == null && GameObject.Find( targetID.ToString() ) == null )
+				{
+					bulletHorming = false;
+				}
 				else if( PhotonView.Find( targetID ) == null )
 				{
 					Debug.Log(targetID);
@@ -379,7 +383,7 @@ public class bullet : Photon.MonoBehaviour
 			}
 		}
 		
-		if( bulletOwner == null && varMan.selectMapCode == "10" )
+		if( bulletOwner == null && varMan.selectMapCode == "10" && !PhotonNetwork.offlineMode && varMan.playMode != 3 )
 		{
 			singleCPUtimer += Time.deltaTime;
 			

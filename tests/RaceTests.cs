@@ -258,6 +258,10 @@ public class RaceTests
 		Assert.Equal(st.health, btlUImanage.sHealth);
 		Assert.Equal(1, btlUImanage.myBreakReason);
 		Assert.True(btlUImanage.hitMeSw);
+		// a hit far stronger than the speed stops the machine instead of throwing it back
+		Vector3 v = rb.velocity;
+		Hit(Shot(6000f), "Player7", 11, "bullet");
+		Assert.True(Vector3.Dot(rb.velocity, v) >= 0f && rb.velocity.magnitude < v.magnitude * 0.5f);
 
 		// the override key on a full gauge: the override lights the machine until its limit runs out
 		btlUImanage.ORcount = 1f;
@@ -421,7 +425,13 @@ public class RaceTests
 		GameObject me = Me();
 		Assert.Equal("Player1", me.name);
 		Assert.Equal(new[] { "c04", "c02", "c06", "lc01" }, me.GetComponentInChildren<MeshRenderer>().sharedMaterials.Select(m => m.name));
+		// a part fitted right under the machine's frame takes the colours too
+		MeshRenderer part = new GameObject("part", typeof(MeshRenderer)).GetComponent<MeshRenderer>();
+		part.sharedMaterials = new[] { new Material { name = "col1" } };
+		part.transform.SetParent(me.transform.Find("inner"), false);
+		part.gameObject.AddComponent<colorChange>();
 		TestGame.Seconds(2.5f);
+		Assert.Equal("c04", part.sharedMaterials[0].name);
 		Fire(KeyCode.X);
 
 		Pass(me, 11);
@@ -442,11 +452,12 @@ public class RaceTests
 		TestGame.Frames(5);
 		Assert.Equal(0, btlUImanage.nowRank);
 
-		// my marking missile hits it: its own machine keeps the hit, mine keeps it locked on
-		GameObject mine = Shot(300f);
+		// my marking missile and a plain shot hit it in the same frame: its own machine keeps the hits, mine keeps it locked on
+		GameObject mine = Shot(300f), plain = Shot(300f);
 		mine.GetComponent<bullet>().missileType = 5;
-		mine.name = "Player1"; mine.layer = 11; mine.tag = "bullet";
+		mine.name = plain.name = "Player1"; mine.layer = plain.layer = 11; mine.tag = plain.tag = "bullet";
 		Host.Touch(other, mine);
+		Host.Touch(other, plain);
 		TestGame.Frames(2);
 		Assert.True(btlUImanage.alwaysLockonFlag);
 		Assert.Same(other, btlUImanage.alwaysLockonTarget);
@@ -456,6 +467,13 @@ public class RaceTests
 		TestGame.Seconds(1);
 		Assert.Equal("Untagged", other.tag);
 		Assert.False(other.GetComponentInChildren<explode>().GetComponent<MeshRenderer>().enabled);
+
+		// a shot aimed at the machine of a player who has left (its view, as PUN numbers player 3's, is gone) flies on unguided
+		bullet late = Shot(300f).GetComponent<bullet>();
+		late.targetID = 3001;
+		late.bulletHorming = true;
+		TestGame.Frames(2);
+		Assert.False(late.bulletHorming);
 		Assert.Empty(Engine.Errors);
 	}
 

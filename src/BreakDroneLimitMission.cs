@@ -76,6 +76,7 @@ public class BreakDroneLimitMission : MonoBehaviour {
 				btlUImanage.initilizeVariable();
 				PhotonNetwork.Disconnect();
             	varMan.alertStack[0]=0; // alert disbaled
+				config.noRespawn=false;
 				Application.LoadLevel(6);
 			}
 		}else if(scManager.forceMissionFinish==3){
@@ -85,6 +86,7 @@ public class BreakDroneLimitMission : MonoBehaviour {
 				btlUImanage.initilizeVariable();
 				PhotonNetwork.Disconnect();
 				varMan.alertStack[0]=0; // alert disbaled
+				config.noRespawn=false;
 				Application.LoadLevel(6);
 			}
 		}

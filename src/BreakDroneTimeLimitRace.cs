@@ -104,6 +104,7 @@ public class BreakDroneTimeLimitRace : MonoBehaviour {
 			PhotonNetwork.Disconnect();
 			varMan.alertStack[0] = 0;
 			
+			config.noRespawn = false;
 			Application.LoadLevel(6);			
 			}
 			
@@ -117,6 +118,7 @@ public class BreakDroneTimeLimitRace : MonoBehaviour {
 			PhotonNetwork.Disconnect();
 			varMan.alertStack[0] = 0;
 			
+			config.noRespawn = false;
 			Application.LoadLevel(6);			
 			}
 		}

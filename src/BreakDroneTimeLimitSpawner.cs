@@ -85,19 +85,23 @@ public class BreakDroneTimeLimitSpawner : MonoBehaviour {
 			
 			GetComponent<scManager>().failedUI.SetActive(true); // show FAILED
 			failedTimer+=Time.deltaTime; // timer start
+			raceFailed=true;
 			if(failedTimer>=3.5f){ // wait 3.5 second and pull back to missionroom with mission-failed
 				btlUImanage.initilizeVariable();
 				PhotonNetwork.Disconnect();
             	varMan.alertStack[0]=0; // alert disbaled
+				config.noRespawn=false;
 				Application.LoadLevel(6);
 			}
 		}else if(scManager.forceMissionFinish==3){
 			GetComponent<scManager>().failedUI.SetActive(true); // show FAILED
 			failedTimer+=Time.deltaTime; // timer start
+			raceFailed=true;
 			if(failedTimer>=3.5f){ // wait 3.5 second and pull back to missionroom with mission-failed
 				btlUImanage.initilizeVariable();
 				PhotonNetwork.Disconnect();
             	varMan.alertStack[0]=0; // alert disbaled
+				config.noRespawn=false;
 				Application.LoadLevel(6);
 			}
 		}

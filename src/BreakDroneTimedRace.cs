@@ -85,6 +85,7 @@ public class BreakDroneTimedRace : MonoBehaviour {
 			}
 			this.GetComponent<scManager>().failedUI.SetActive(true);
 			failedTimer = failedTimer + Time.deltaTime;
+			raceFailed = true;
 			if(failedTimer >= 3.5f){
 			btlUImanage.initilizeVariable();
 			PhotonNetwork.Disconnect();
@@ -94,6 +95,7 @@ public class BreakDroneTimedRace : MonoBehaviour {
 		}else if(scManager.forceMissionFinish == 3){
 			this.GetComponent<scManager>().failedUI.SetActive(true);
 			failedTimer = failedTimer + Time.deltaTime;
+			raceFailed = true;
 			if(failedTimer >= 3.5f){
 			btlUImanage.initilizeVariable();
 			PhotonNetwork.Disconnect();

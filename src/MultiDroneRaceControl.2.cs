@@ -80,6 +80,7 @@ public class MultiDroneRaceControl : MonoBehaviour {
 				btlUImanage.initilizeVariable();
 				PhotonNetwork.Disconnect();
 				varMan.alertStack[0] = 0;
+				config.noRespawn = false;
 				Application.LoadLevel(6);
 			}
 		}else if( scManager.forceMissionFinish == 3){
@@ -90,6 +91,7 @@ public class MultiDroneRaceControl : MonoBehaviour {
 				btlUImanage.initilizeVariable();
 				PhotonNetwork.Disconnect();
 				varMan.alertStack[0] = 0;
+				config.noRespawn = false;
 				Application.LoadLevel(6);
 			}
 		}

@@ -75,20 +75,24 @@ public class ScoredTimedDroneRace : MonoBehaviour {
             }
             GetComponent<scManager>().failedUI.SetActive(true);
             failedTimer += Time.deltaTime;
+            raceFailed = true;
             if (failedTimer >= 3.5f) {
                 btlUImanage.initilizeVariable();
                 PhotonNetwork.Disconnect();
                 varMan.alertStack[0] = 0;
+                config.noRespawn = false;
                 Application.LoadLevel(6);
             }
         }
         else if (scManager.forceMissionFinish == 3) {
             GetComponent<scManager>().failedUI.SetActive(true);
             failedTimer += Time.deltaTime;
+            raceFailed = true;
             if (failedTimer >= 3.5f) {
                 btlUImanage.initilizeVariable();
                 PhotonNetwork.Disconnect();
                 varMan.alertStack[0] = 0;
+                config.noRespawn = false;
                 Application.LoadLevel(6);
             }
         }

@@ -106,6 +106,7 @@ public class TimeLimitBreakSpawner : MonoBehaviour {
 				btlUImanage.initilizeVariable();
 				PhotonNetwork.Disconnect();
 				varMan.alertStack[0] = 0;
+				config.noRespawn = false;
                 Application.LoadLevel(6);
 			}
 		}
@@ -118,6 +119,7 @@ public class TimeLimitBreakSpawner : MonoBehaviour {
 				btlUImanage.initilizeVariable();
 				PhotonNetwork.Disconnect();
 				varMan.alertStack[0] = 0;
+				config.noRespawn = false;
                 Application.LoadLevel(6);
 			}
 		}

@@ -79,6 +79,7 @@ public class TimeLimitedDroneRace : MonoBehaviour {
                 btlUImanage.initilizeVariable();
                 PhotonNetwork.Disconnect();
                 varMan.alertStack[0] = 0;
+                config.noRespawn = false;
                 Application.LoadLevel(6);
             }
         }
@@ -89,6 +90,7 @@ public class TimeLimitedDroneRace : MonoBehaviour {
                 btlUImanage.initilizeVariable();
                 PhotonNetwork.Disconnect();
                 varMan.alertStack[0] = 0;
+                config.noRespawn = false;
                 Application.LoadLevel(6);
             }
         }

@@ -105,12 +105,14 @@ public class TimedBreakDroneRace : MonoBehaviour
 
 			GetComponent<scManager>().failedUI.SetActive(true);
 			failedTimer += Time.deltaTime;
+			raceFailed = true;
 			
 			if (failedTimer >= 3.5f) {
 
 				btlUImanage.initilizeVariable();
 				PhotonNetwork.Disconnect();
 				varMan.alertStack[0] = 0;
+				config.noRespawn = false;
 				Application.LoadLevel(6);
 				
 			}
@@ -120,12 +122,14 @@ public class TimedBreakDroneRace : MonoBehaviour
 
 			GetComponent<scManager>().failedUI.SetActive(true);
 			failedTimer += Time.deltaTime;
+			raceFailed = true;
 			
 			if (failedTimer >= 3.5f) {
 				
 				btlUImanage.initilizeVariable();
 				PhotonNetwork.Disconnect();
 				varMan.alertStack[0] = 0;
+				config.noRespawn = false;
 				Application.LoadLevel(6);
 
 			}

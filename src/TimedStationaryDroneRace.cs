@@ -103,12 +103,14 @@ public class TimedStationaryDroneRace : MonoBehaviour
 			
 			GetComponent<scManager>().failedUI.SetActive(true);
 			failedTimer += Time.deltaTime;
+			raceFailed = true;
 			
 			if (failedTimer >= 3.5f) {
 				
 				btlUImanage.initilizeVariable();
 				PhotonNetwork.Disconnect();
 				varMan.alertStack[0] = 0;
+				config.noRespawn = false;
 				Application.LoadLevel(6);
 				
 			}
@@ -118,12 +120,14 @@ public class TimedStationaryDroneRace : MonoBehaviour
 			
 			GetComponent<scManager>().failedUI.SetActive(true);
 			failedTimer += Time.deltaTime;
+			raceFailed = true;
 			
 			if (failedTimer >= 3.5f) {
 				
 				btlUImanage.initilizeVariable();
 				PhotonNetwork.Disconnect();
 				varMan.alertStack[0] = 0;
+				config.noRespawn = false;
 				Application.LoadLevel(6);
 
 			}

@@ -96,17 +96,20 @@ public class MissionControllerTests
 		TestGame.Frames(1);
 	}
 
-	// failed: FAILED shown, 3.5 s later back to the main menu with the race state reset and Photon left
+	// failed: FAILED shown and no win, 3.5 s later back to the main menu with the race state reset, the respawn back
+	// on and Photon left
 	static void AssertFailed(scManager sc)
 	{
 		TestGame.Frames(3);
 		Assert.True(sc.failedUI.activeSelf);
 		TestGame.Seconds(3f);
 		Assert.Equal(3, Application.loadedLevel);
+		Assert.NotEqual(100, btlUImanage.nowLap);
 		Assert.Empty(Engine.Errors);
 		TestGame.Seconds(0.6f);
 		Assert.Equal(6, Application.loadedLevel);
 		Assert.False(btlUImanage.raceStart);
+		Assert.False(config.noRespawn);
 		Assert.False(PhotonNetwork.offlineMode);
 	}
 
@@ -216,6 +219,20 @@ public class MissionControllerTests
 			Input.SetKey(KeyCode.JoystickButton1, false);
 			AssertFailed(sc);
 		}
+	}
+
+	// the player's machine breaks while the mission's two drones, just hit, break down: the mission stays lost
+	[Fact]
+	public void TwoDroneMissionStaysLostOnceThePlayerBroke()
+	{
+		scManager sc = Lobby(72);
+		Assert.True(config.noRespawn);
+		foreach (GameObject c in Tagged("Player")) Hit(c, 9000f);
+		TestGame.Seconds(1.5f);
+		Input.SetKey(KeyCode.JoystickButton1, true);
+		TestGame.Frames(2);
+		Input.SetKey(KeyCode.JoystickButton1, false);
+		AssertFailed(sc);
 	}
 
 	[Theory]

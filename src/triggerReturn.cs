@@ -14,7 +14,7 @@ public class triggerReturn : MonoBehaviour {
 			}
 			else 
 			{
-				float toFloatSpd = float.Parse(col.gameObject.name);
+				float toFloatSpd = float.Parse(col.gameObject.name, System.Globalization.CultureInfo.InvariantCulture);
 				if (Mathf.Floor(toFloatSpd) == toFloatSpd)
 				{
 					currentTouchTrigger = col.gameObject;

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using ExitGames.Client.Photon;
 using UnityEngine;
@@ -362,6 +363,17 @@ public class MissionControllerTests
 		Host.Touch(cpu.GetComponentInChildren<triggerReturn>().gameObject, Point(20));
 		TestGame.Frames(10);
 		Assert.True(body.angularVelocity.y < 0f);
+		// a point between the numbered checkpoints is none, also where the device writes decimals with a comma
+		GameObject half = new GameObject("20.5", typeof(BoxCollider));
+		half.tag = "rankTrigger";
+		half.GetComponent<BoxCollider>().isTrigger = true;
+		half.transform.SetParent(Point(20).transform.parent, false);
+		CultureInfo comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+		comma.NumberFormat.NumberDecimalSeparator = ",";
+		comma.NumberFormat.NumberGroupSeparator = ".";
+		CultureInfo.CurrentCulture = comma;
+		Host.Touch(cpu.GetComponentInChildren<triggerReturn>().gameObject, half);
+		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 
 		Until(() =>
 		{

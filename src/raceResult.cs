@@ -586,7 +586,7 @@ public class raceResult : Photon.MonoBehaviour
         {
             string[] prefixes = new string[]
             {
-                "w",
+                "b",
                 "l",
                 "k",
                 "w",

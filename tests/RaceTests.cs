@@ -515,6 +515,24 @@ public class RaceTests
 		Assert.Equal(dropped, varMan.scenarioFlag[1].Substring(0, 5).Contains("1"));
 	}
 
+	// the boss mission drops a part of any kind: a body drop is named and saved as a body
+	[Fact]
+	public void TheBossMissionDropsBodiesToo()
+	{
+		string drop = "";
+		for (int i = 0; i < 40 && drop != "Body 05[BODY]"; i++)
+		{
+			Started(1, "1", 2);
+			varMan.singleModeSelected = 73;
+			varMan.noDropNum = 5;
+			shopSalve.prtsMainCode = new[] { "05" };
+			Finish(3);
+			drop = TestGame.Find<raceResult>().snglBonus.text;
+		}
+		Assert.Equal("Body 05[BODY]", drop);
+		Assert.Equal("00", KiiUser.CurrentUser.Bucket("myPartsData").Query(new KiiQuery(KiiClause.Equals("name", "body"))).Single()["5"]);
+	}
+
 	[Fact]
 	public void EachRaceWearsTheEquippedPartsUntilTheyBreak()
 	{

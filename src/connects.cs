@@ -100,9 +100,9 @@ public class connects : Photon.MonoBehaviour
 		else if( repeatOnce )
 		{
 			//プレイヤーはロード出来た！次へ飛ばせ！
-			if( GameObject.FindGameObjectWithTag( "myPlayer" ) != null )
+			if( GameObject.FindGameObjectWithTag( "myPlayer" ) != null && PhotonNetwork.player.customProperties["ready"].ToString() != "2" )
 			{
-				PhotonNetwork.player.customProperties["ready"] = "2";
+				PhotonNetwork.player.SetCustomProperties( new ExitGames.Client.Photon.Hashtable { { "ready", "2" } } );
 			}
 			
 			if( script01 != null )

@@ -12,7 +12,7 @@ public class racingManage : MonoBehaviour {
 		bool finished = btlUImanage.nowLap > btlUImanage.maxLap;
 		if (btlUImanage.raceStart && !btlUImanage.raceEnd && finished) {
 			btlUImanage.raceEnd = true;
-			PhotonNetwork.player.customProperties["rank"] = (btlUImanage.nowRank + 1).ToString();
+			PhotonNetwork.player.SetCustomProperties(new ExitGames.Client.Photon.Hashtable { { "rank", (btlUImanage.nowRank + 1).ToString() } });
 		}
 
 		//ミッションは1位で終えたときだけ(負けはミッションがfailedUIを出す)、タイムアタックはscTimeatkの終了でも

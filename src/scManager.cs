@@ -532,6 +532,7 @@ public class scManager : Photon.MonoBehaviour {
     [RPC]
     void missionFinishSync(int scs)
     {
+        onceSw = true;
         if (scs ==0)
         {
             Debug.Log("running RPC : MFS(true)");

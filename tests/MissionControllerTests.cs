@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using ExitGames.Client.Photon;
 using UnityEngine;
@@ -96,17 +97,20 @@ public class MissionControllerTests
 		TestGame.Frames(1);
 	}
 
-	// failed: FAILED shown, 3.5 s later back to the main menu with the race state reset and Photon left
+	// failed: FAILED shown and no win, 3.5 s later back to the main menu with the race state reset, the respawn back
+	// on and Photon left
 	static void AssertFailed(scManager sc)
 	{
 		TestGame.Frames(3);
 		Assert.True(sc.failedUI.activeSelf);
 		TestGame.Seconds(3f);
 		Assert.Equal(3, Application.loadedLevel);
+		Assert.NotEqual(100, btlUImanage.nowLap);
 		Assert.Empty(Engine.Errors);
 		TestGame.Seconds(0.6f);
 		Assert.Equal(6, Application.loadedLevel);
 		Assert.False(btlUImanage.raceStart);
+		Assert.False(config.noRespawn);
 		Assert.False(PhotonNetwork.offlineMode);
 	}
 
@@ -216,6 +220,20 @@ public class MissionControllerTests
 			Input.SetKey(KeyCode.JoystickButton1, false);
 			AssertFailed(sc);
 		}
+	}
+
+	// the player's machine breaks while the mission's two drones, just hit, break down: the mission stays lost
+	[Fact]
+	public void TwoDroneMissionStaysLostOnceThePlayerBroke()
+	{
+		scManager sc = Lobby(72);
+		Assert.True(config.noRespawn);
+		foreach (GameObject c in Tagged("Player")) Hit(c, 9000f);
+		TestGame.Seconds(1.5f);
+		Input.SetKey(KeyCode.JoystickButton1, true);
+		TestGame.Frames(2);
+		Input.SetKey(KeyCode.JoystickButton1, false);
+		AssertFailed(sc);
 	}
 
 	[Theory]
@@ -345,6 +363,17 @@ public class MissionControllerTests
 		Host.Touch(cpu.GetComponentInChildren<triggerReturn>().gameObject, Point(20));
 		TestGame.Frames(10);
 		Assert.True(body.angularVelocity.y < 0f);
+		// a point between the numbered checkpoints is none, also where the device writes decimals with a comma
+		GameObject half = new GameObject("20.5", typeof(BoxCollider));
+		half.tag = "rankTrigger";
+		half.GetComponent<BoxCollider>().isTrigger = true;
+		half.transform.SetParent(Point(20).transform.parent, false);
+		CultureInfo comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+		comma.NumberFormat.NumberDecimalSeparator = ",";
+		comma.NumberFormat.NumberGroupSeparator = ".";
+		CultureInfo.CurrentCulture = comma;
+		Host.Touch(cpu.GetComponentInChildren<triggerReturn>().gameObject, half);
+		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 
 		Until(() =>
 		{

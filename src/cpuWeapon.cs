@@ -254,7 +254,7 @@ public class cpuWeapon : MonoBehaviour {
 
 					if (wType == 8 && mainSc.myCurrentRank == 0)
 					{
-						trapTimer = Time.deltaTime;
+						trapTimer += Time.deltaTime;
 						if (trapTimer > 3f)
 						{
 							if (trapTimer > 6f)
@@ -284,7 +284,7 @@ public class cpuWeapon : MonoBehaviour {
 					}
 
 					if (assistWep && AssistAmmoCount > 0 && wType == 3 && mainSc.myCurrentRank != 0) {
-						trapTimer = Time.deltaTime;
+						trapTimer += Time.deltaTime;
 						if (trapTimer > 18f) {
 							reloadTimer = 0f;
 							
@@ -295,7 +295,7 @@ public class cpuWeapon : MonoBehaviour {
 					}
 
 					if (assistWep && AssistAmmoCount > 0 && wType == (int)varMan.woiType.sanc && mainSc.myCurrentRank != 0) {
-						trapTimer = Time.deltaTime;
+						trapTimer += Time.deltaTime;
 						if (trapTimer > 18f) {
 							reloadTimer = 0f;
 							
@@ -306,7 +306,7 @@ public class cpuWeapon : MonoBehaviour {
 					}
 
 					if (assistWep && AssistAmmoCount > 0 && wType == 4) {
-						trapTimer = Time.deltaTime;
+						trapTimer += Time.deltaTime;
 						if (trapTimer > randomTime) {
 							randomTime = Random.Range(0.5f, 7.0f);
 							trapTimer = 0f;
@@ -322,7 +322,7 @@ public class cpuWeapon : MonoBehaviour {
 						{
 							if (mainSc.currentEnergy > mainSc.maxEnergy * 0.5f)
 							{
-								trapTimer = Time.deltaTime;
+								trapTimer += Time.deltaTime;
 								if (trapTimer > randomTime) {
 									randomTime = Random.Range(0.5f, 5.0f);
 									trapTimer = 0f;

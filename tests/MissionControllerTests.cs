@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using ExitGames.Client.Photon;
 using UnityEngine;
@@ -376,6 +377,41 @@ public class MissionControllerTests
 		Assert.Equal(4, btlUImanage.messageNumber);
 		TestGame.Seconds(3.1f);
 		Assert.True(drone == null);
+		Assert.Empty(Engine.Errors);
+	}
+
+	// a CPU's weapon of each kind fires on its own timer, the player kept behind it out of its aim: a trailing CPU lays
+	// its trap or sanctuary after 18 s, the assist unit and the arm of type 4 (on a CPU ahead) after their first delay of
+	// 1 s, and the leader's arm of type 8 fires in bursts with a pause of 3 s
+	[Theory]
+	[InlineData(3, true, false, 18f, 21f)]
+	[InlineData(15, true, false, 18f, 21f)]
+	[InlineData(4, true, false, 1f, 4f)]
+	[InlineData(4, false, true, 1f, 4f)]
+	[InlineData(8, false, true, 0f, 75f)]
+	public void CpuWeaponsFireOnTheirTimers(int type, bool assist, bool ahead, float delay, float seconds)
+	{
+		Race(4);
+		GameObject cpu = (GameObject)Object.Instantiate(Resources.Load("cpu/cpu02"), new Vector3(0f, 2.5f, 40f), Quaternion.identity);
+		cpu.name = "7000";
+		cpuWeapon w = cpu.transform.FindChild("armL").GetComponent<cpuWeapon>();
+		w.wType = type; w.assistWep = assist; w.leftWep = !assist; w.spTrapSanc = type == 15;
+		w.AssistAmmoCount = 2; w.wBulletName = "trap01";
+		TestGame.Frames(1);
+		if (ahead) Host.Touch(Ranker(cpu).gameObject, Point(2));
+		float start = Time.time;
+		HashSet<bullet> seen = new HashSet<bullet>();
+		List<float> shots = new List<float>();
+		for (int i = 0; i < seconds * 30f; i++)
+		{
+			Me().transform.position = cpu.transform.position - cpu.transform.forward * 60f;
+			TestGame.Frames(1);
+			foreach (bullet b in Object.FindObjectsOfType<bullet>().Where(b => b.bulletOwnerName == cpu.name && b.name != "bullet01(Clone)" && seen.Add(b)))
+				shots.Add(Time.time - start);
+		}
+		Assert.NotEmpty(shots);
+		Assert.InRange(shots[0], delay, delay + 3f);
+		if (type == 8) Assert.Contains(shots.Skip(1).Zip(shots, (b, a) => b - a), gap => gap > 2.9f);
 		Assert.Empty(Engine.Errors);
 	}
 

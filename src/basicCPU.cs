@@ -332,6 +332,7 @@ public class basicCPU : MonoBehaviour {
 				// get enemy position to vector.
 				float nearDistance = 9999;
 				foreach (GameObject o in svFireObj) {
+					if(o == null){ continue; } // no local player.
 					float distance =Vector3.Distance (gameObject.transform.position, o.transform.position);
 					if(distance < nearDistance){
 						nearDistance = distance;
@@ -339,7 +340,7 @@ public class basicCPU : MonoBehaviour {
 					}
 				}
 			}
-			else if(cpuType == 2 || cpuType == 3){ // race type B.
+			else if((cpuType == 2 || cpuType == 3) && svPlayerObj != null){ // race type B.
 				playerGo = svPlayerObj.transform.FindChild ("fireTarget").gameObject;
 			}
 		}

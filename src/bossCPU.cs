@@ -151,7 +151,8 @@ public class bossCPU : MonoBehaviour
         if ( playerSearchTimer >= 3 )
         {
             playerSearchTimer = 0;
-            playerGo[0] = GameObject.FindGameObjectWithTag( "myPlayer" ).gameObject.transform.FindChild( "fireTarget" ).gameObject;
+            GameObject tmpMyPlayerGO = GameObject.FindGameObjectWithTag( "myPlayer" );
+            playerGo[0] = tmpMyPlayerGO != null ? tmpMyPlayerGO.transform.FindChild( "fireTarget" ).gameObject : null;
             GameObject[] tmpAllPlayerGO = GameObject.FindGameObjectsWithTag( "Player" );
             if ( tmpAllPlayerGO.Length > 0 )
             {

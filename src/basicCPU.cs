@@ -91,6 +91,7 @@ public class basicCPU : MonoBehaviour {
 	bool onceSw;
 	float zeroOneTimer;
 	float errBstTimer;	// error boost timer for trap.
+	float dmgX2Timer;	// x2 damage timer.
 	bool enabledBstError; // enabled error boost.
 	raceNowRank myRankSc;	// raceNowRank script.
 	public int myCurrentRank;	// current rank value of this cpu.
@@ -273,9 +274,9 @@ public class basicCPU : MonoBehaviour {
 
 		// x2 damage timer.
 		if (damegeX2flag) {
-			errBstTimer += Time.deltaTime;
-			if (errBstTimer >= 7f) {
-				errBstTimer = 0;
+			dmgX2Timer += Time.deltaTime;
+			if (dmgX2Timer >= 7f) {
+				dmgX2Timer = 0;
 				damegeX2flag = false;
 			}
 		}
@@ -890,7 +891,7 @@ public class basicCPU : MonoBehaviour {
 					btlUImanage.alwaysLockonFlag = true;
 					btlUImanage.alwaysLockonTarget = gameObject;
 				}else if(bul.missileType == 7){ // x2 damege.
-					specialEffectReset = true;
+					dmgX2Timer = 0;
 					damegeX2flag = true;
 				}else if(bul.missileType == 8){ // endless damege.
 					endlessDamageFlag = true;

@@ -807,6 +807,7 @@ public class basicCPU : MonoBehaviour {
 			if (targetAngle >= 30 || targetAngle <= -30) {
 				if (myRigid.velocity.magnitude > 70) {
 					float cd = (10 - Mathf.Abs (targetAngle) * Mathf.Abs (targetAngle) / 1800) * 0.1f;
+					if (cd < 0) { cd = 0; } // slow down, never reverse.
 
 					if (varMan.selectMapCode == "12") {
 						cd = cd * 0.88f; // 12%

@@ -991,6 +991,7 @@ public class basicCPU : MonoBehaviour {
 				dodgeKeepSw = true;
 				dodgeKeepTimer = 0;
 			}
+			if(!dodgeKeepSw){ dodgeKeepTimer += Time.deltaTime; }
 			
 			return retn;
 		}

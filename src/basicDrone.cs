@@ -221,7 +221,7 @@ public class basicDrone : MonoBehaviour {
 						}
 					}
 				}
-				transform.rotation = Quaternion.Slerp(this.transform.rotation, Quaternion.LookRotation(movePosObj.transform.position - this.transform.position), 0.7f);
+				if(movePosObj != this.gameObject) transform.rotation = Quaternion.Slerp(this.transform.rotation, Quaternion.LookRotation(movePosObj.transform.position - this.transform.position), 0.7f);
 			} else {
 				// 旋回させる
 				stearingAssist();

@@ -91,6 +91,7 @@ public class basicCPU : MonoBehaviour {
 	bool onceSw;
 	float zeroOneTimer;
 	float errBstTimer;	// error boost timer for trap.
+	float dmgX2Timer;	// x2 damage timer.
 	bool enabledBstError; // enabled error boost.
 	raceNowRank myRankSc;	// raceNowRank script.
 	public int myCurrentRank;	// current rank value of this cpu.
@@ -273,9 +274,9 @@ public class basicCPU : MonoBehaviour {
 
 		// x2 damage timer.
 		if (damegeX2flag) {
-			errBstTimer += Time.deltaTime;
-			if (errBstTimer >= 7f) {
-				errBstTimer = 0;
+			dmgX2Timer += Time.deltaTime;
+			if (dmgX2Timer >= 7f) {
+				dmgX2Timer = 0;
 				damegeX2flag = false;
 			}
 		}
@@ -332,6 +333,7 @@ public class basicCPU : MonoBehaviour {
 				// get enemy position to vector.
 				float nearDistance = 9999;
 				foreach (GameObject o in svFireObj) {
+					if(o == null){ continue; } // no local player.
 					float distance =Vector3.Distance (gameObject.transform.position, o.transform.position);
 					if(distance < nearDistance){
 						nearDistance = distance;
@@ -339,7 +341,7 @@ public class basicCPU : MonoBehaviour {
 					}
 				}
 			}
-			else if(cpuType == 2 || cpuType == 3){ // race type B.
+			else if((cpuType == 2 || cpuType == 3) && svPlayerObj != null){ // race type B.
 				playerGo = svPlayerObj.transform.FindChild ("fireTarget").gameObject;
 			}
 		}
@@ -805,6 +807,7 @@ public class basicCPU : MonoBehaviour {
 			if (targetAngle >= 30 || targetAngle <= -30) {
 				if (myRigid.velocity.magnitude > 70) {
 					float cd = (10 - Mathf.Abs (targetAngle) * Mathf.Abs (targetAngle) / 1800) * 0.1f;
+					if (cd < 0) { cd = 0; } // slow down, never reverse.
 
 					if (varMan.selectMapCode == "12") {
 						cd = cd * 0.88f; // 12%
@@ -889,7 +892,7 @@ public class basicCPU : MonoBehaviour {
 					btlUImanage.alwaysLockonFlag = true;
 					btlUImanage.alwaysLockonTarget = gameObject;
 				}else if(bul.missileType == 7){ // x2 damege.
-					specialEffectReset = true;
+					dmgX2Timer = 0;
 					damegeX2flag = true;
 				}else if(bul.missileType == 8){ // endless damege.
 					endlessDamageFlag = true;
@@ -988,6 +991,7 @@ public class basicCPU : MonoBehaviour {
 				dodgeKeepSw = true;
 				dodgeKeepTimer = 0;
 			}
+			if(!dodgeKeepSw){ dodgeKeepTimer += Time.deltaTime; }
 			
 			return retn;
 		}

@@ -72,6 +72,7 @@ public class BreakDroneLimitMission : MonoBehaviour {
 			
 			GetComponent<scManager>().failedUI.SetActive(true); // show FAILED
 			failedTimer+=Time.deltaTime; // timer start
+			raceFailed=true;
 			if(failedTimer>=3.5f){ // wait 3.5 second and pull back to missionroom with mission-failed
 				btlUImanage.initilizeVariable();
 				PhotonNetwork.Disconnect();
@@ -82,6 +83,7 @@ public class BreakDroneLimitMission : MonoBehaviour {
 		}else if(scManager.forceMissionFinish==3){
 			GetComponent<scManager>().failedUI.SetActive(true); // show FAILED
 			failedTimer+=Time.deltaTime; // timer start
+			raceFailed=true;
 			if(failedTimer>=3.5f){ // wait 3.5 second and pull back to missionroom with mission-failed
 				btlUImanage.initilizeVariable();
 				PhotonNetwork.Disconnect();

@@ -98,6 +98,7 @@ public class BreakDroneTimeLimitRace : MonoBehaviour {
 			}
 			this.GetComponent<scManager>().failedUI.SetActive(true);
 			failedTimer = failedTimer + Time.deltaTime;
+			raceFailed = true;
 			
 			if(failedTimer >= 3.5f){
 			btlUImanage.initilizeVariable();
@@ -112,6 +113,7 @@ public class BreakDroneTimeLimitRace : MonoBehaviour {
 		}else if(scManager.forceMissionFinish == 3){
 			this.GetComponent<scManager>().failedUI.SetActive(true);
 			failedTimer = failedTimer + Time.deltaTime;
+			raceFailed = true;
 			
 			if(failedTimer >= 3.5f){
 			btlUImanage.initilizeVariable();

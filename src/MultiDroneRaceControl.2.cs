@@ -76,6 +76,7 @@ public class MultiDroneRaceControl : MonoBehaviour {
 			}
 			GetComponent<scManager>().failedUI.SetActive(true);
 			failedTimer += Time.deltaTime;
+			raceFailed = true;
 			if(failedTimer>=3.5f){
 				btlUImanage.initilizeVariable();
 				PhotonNetwork.Disconnect();
@@ -87,6 +88,7 @@ public class MultiDroneRaceControl : MonoBehaviour {
 			//mission failed (player break)
 			GetComponent<scManager>().failedUI.SetActive(true);
 			failedTimer += Time.deltaTime;
+			raceFailed = true;
 			if(failedTimer>=3.5f){
 				btlUImanage.initilizeVariable();
 				PhotonNetwork.Disconnect();

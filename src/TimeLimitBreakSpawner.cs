@@ -101,6 +101,7 @@ public class TimeLimitBreakSpawner : MonoBehaviour {
 			
 			this.GetComponent<scManager>().failedUI.SetActive(true);
 			failedTimer += Time.deltaTime;
+			raceFailed = true;
 			if(failedTimer >= 3.5f)
 			{
 				btlUImanage.initilizeVariable();
@@ -114,6 +115,7 @@ public class TimeLimitBreakSpawner : MonoBehaviour {
 		{
 			this.GetComponent<scManager>().failedUI.SetActive(true);
 			failedTimer += Time.deltaTime;
+			raceFailed = true;
 			if(failedTimer >= 3.5f)
 			{
 				btlUImanage.initilizeVariable();

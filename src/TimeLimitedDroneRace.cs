@@ -75,6 +75,7 @@ public class TimeLimitedDroneRace : MonoBehaviour {
             }
             GetComponent<scManager>().failedUI.SetActive(true);
             failedTimer += Time.deltaTime;
+            raceFailed = true;
             if (failedTimer >= 3.5f) {
                 btlUImanage.initilizeVariable();
                 PhotonNetwork.Disconnect();
@@ -86,6 +87,7 @@ public class TimeLimitedDroneRace : MonoBehaviour {
         else if (scManager.forceMissionFinish == 3) {
             GetComponent<scManager>().failedUI.SetActive(true);
             failedTimer += Time.deltaTime;
+            raceFailed = true;
             if (failedTimer >= 3.5f) {
                 btlUImanage.initilizeVariable();
                 PhotonNetwork.Disconnect();

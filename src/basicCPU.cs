@@ -362,7 +362,7 @@ public class basicCPU : MonoBehaviour {
 
 			// speed adjust.
 			if(!myRigid.isKinematic){
-				myRigid.velocity = myRigid.velocity.normalized * (myRigid.velocity.magnitude - (bdamTemp * 0.018f));
+				myRigid.velocity = myRigid.velocity.normalized * Mathf.Clamp(myRigid.velocity.magnitude - (bdamTemp * 0.018f), 0f, myRigid.velocity.magnitude);
 			}
 
 			if (health < 0) {

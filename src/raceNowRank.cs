@@ -74,7 +74,7 @@ public class raceNowRank : Photon.MonoBehaviour {
 					}
 				}
 
-				posTemp = float.Parse (colName);
+				posTemp = float.Parse (colName, System.Globalization.CultureInfo.InvariantCulture);
 				if (posTemp != posNow) {
 					posLog = posNow;
 					posNow = posTemp;
@@ -130,7 +130,7 @@ public class raceNowRank : Photon.MonoBehaviour {
 							}
 							npasSc.nowPosState = nowLapSendTmp + nowPosSendTmp;
 						}
-						posTemp = float.Parse (colName);
+						posTemp = float.Parse (colName, System.Globalization.CultureInfo.InvariantCulture);
 						if (posTemp != posNow) {
 							posLog = posNow;
 							posNow = posTemp;
@@ -168,7 +168,7 @@ public class raceNowRank : Photon.MonoBehaviour {
 					}
 				} else {//cpu
 
-					posTemp = float.Parse (colName);
+					posTemp = float.Parse (colName, System.Globalization.CultureInfo.InvariantCulture);
 					if (posTemp != posNow) {
 						posLog = posNow;
 						posNow = posTemp;

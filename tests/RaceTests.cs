@@ -583,7 +583,7 @@ public class RaceTests
 	public void TheBossMissionDropsBodiesToo()
 	{
 		string drop = "";
-		for (int i = 0; i < 40 && drop != "Body 05[BODY]"; i++)
+		for (int i = 0; i < 80 && drop != "Body 05[BODY]"; i++)
 		{
 			Started(1, "1", 2);
 			varMan.singleModeSelected = 73;

@@ -261,6 +261,7 @@ public class basicCPU : MonoBehaviour {
 		if (specialEffectReset) {
 			specialEffectReset = false;
 			errBstTimer = 0;
+			dmgX2Timer = 0;
 		}
 
 		// error bst timer.
@@ -892,7 +893,7 @@ public class basicCPU : MonoBehaviour {
 					btlUImanage.alwaysLockonFlag = true;
 					btlUImanage.alwaysLockonTarget = gameObject;
 				}else if(bul.missileType == 7){ // x2 damege.
-					dmgX2Timer = 0;
+					specialEffectReset = true;
 					damegeX2flag = true;
 				}else if(bul.missileType == 8){ // endless damege.
 					endlessDamageFlag = true;

@@ -369,10 +369,7 @@ public class MissionControllerTests
 		half.tag = "rankTrigger";
 		half.GetComponent<BoxCollider>().isTrigger = true;
 		half.transform.SetParent(Point(20).transform.parent, false);
-		CultureInfo comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
-		comma.NumberFormat.NumberDecimalSeparator = ",";
-		comma.NumberFormat.NumberGroupSeparator = ".";
-		CultureInfo.CurrentCulture = comma;
+		CultureInfo.CurrentCulture = TestGame.CommaDecimals();
 		Host.Touch(cpu.GetComponentInChildren<triggerReturn>().gameObject, half);
 		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 

@@ -498,10 +498,8 @@ public class RaceTests
 		varMan.prtsOpt[0] = 20;
 		varMan.prtsOpt[1] = 25;
 		varMan.prtsLarm = "7300";
-		CultureInfo culture = CultureInfo.CurrentCulture, comma = (CultureInfo)culture.Clone();
-		comma.NumberFormat.NumberDecimalSeparator = ",";
-		comma.NumberFormat.NumberGroupSeparator = ".";
-		CultureInfo.CurrentCulture = comma;
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = TestGame.CommaDecimals();
 		try { Go(); }
 		finally { CultureInfo.CurrentCulture = culture; }
 		st = Status();

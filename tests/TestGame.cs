@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -44,6 +45,14 @@ public static class TestGame
 	{
 		Frames(4);
 		for (int i = 0; i < 10 && Message() != null; i++) Host.Run("click messageBtn.nextMessage");
+	}
+	// a device that writes decimals with a comma
+	public static CultureInfo CommaDecimals()
+	{
+		CultureInfo comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+		comma.NumberFormat.NumberDecimalSeparator = ",";
+		comma.NumberFormat.NumberGroupSeparator = ".";
+		return comma;
 	}
 	public static void Frames(int n) { Host.Frames(n); }
 	public static void Seconds(float s) { Host.Frames((int)Math.Ceiling(s / Host.Step) + 1); }

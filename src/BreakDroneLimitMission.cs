@@ -14,7 +14,7 @@ public class BreakDroneLimitMission : MonoBehaviour {
 	int myBreakCount;
 	bool myBreakSw;
 
-	string[] secretArray={"03","04","05","06"};
+	string[] popAddress={"03","04","05","06"};
 	float[] levelValue={0.0f,1.35f,1.3f,1.25f,1.2f,1.15f,1.1f,1.05f,1.0f,0.9f,0.9f,0.9f,0.9f,0.9f,0.9f,0.9f};
 	
 	// Use this for initialization
@@ -42,7 +42,7 @@ public class BreakDroneLimitMission : MonoBehaviour {
 		// initialize and spawn all other drones
 		if(!onceSw){
 			// position refer
-			foreach(string a in secretArray){
+			foreach(string a in popAddress){
 				targetPos=GameObject.Find(a).gameObject.transform.position;
 				targetPos=new Vector3(targetPos.x,25,targetPos.z);
 				popDrone();
@@ -52,7 +52,7 @@ public class BreakDroneLimitMission : MonoBehaviour {
 		
 		countTimer+=Time.deltaTime;
 		if(countTimer>0.1f){
-			breakDroneCount=secretArray.Length-GameObject.FindGameObjectsWithTag("Player").Length;
+			breakDroneCount=popAddress.Length-GameObject.FindGameObjectsWithTag("Player").Length;
 			countTimer=0.0f;
 		}
 		// end point

@@ -108,10 +108,10 @@ public class TutorialRaceScene : MonoBehaviour {
 		//チュートリアル固定用
 		if (varMan.tutorialFlag[0] == "0") {
 			tmp.GetComponent<Rigidbody> ().isKinematic = true;
-			var tmp2 = tmp.GetComponent<basicCPU> ();
-			tmp2.health = 5000f;
-			tmp2.cpuEnabledAtk = false;
-			tmp2.enabled = false;
+			var cpu = tmp.GetComponent<basicCPU> ();
+			cpu.health = 5000f;
+			cpu.cpuEnabledAtk = false;
+			cpu.enabled = false;
 		}
 	}
 }

@@ -56,25 +56,10 @@ public class raceResult : Photon.MonoBehaviour
                 {
                     foreach (PhotonPlayer photonPlayer in PhotonNetwork.playerList)
                     {
-                        Debug.Log(string.Concat(new string[]
-                        {
-                            photonPlayer.name,
-                            "__",
-                            photonPlayer.customProperties["parts"].ToString(),
-                            "__",
-                            photonPlayer.customProperties["ready"].ToString()
-                        }));
+                        Debug.Log(photonPlayer.name + "__" + photonPlayer.customProperties["parts"].ToString() + "__" + photonPlayer.customProperties["ready"].ToString());
                         string rankString = photonPlayer.customProperties["rank"].ToString();
                         int rank = int.Parse(rankString);
-                        Debug.Log(string.Concat(new string[]
-                        {
-                            "tempTime_",
-                            photonPlayer.customProperties["time"].ToString(),
-                            " name_",
-                            photonPlayer.name.ToString(),
-                            " rank_",
-                            photonPlayer.customProperties["rank"].ToString()
-                        }));
+                        Debug.Log("tempTime_" + photonPlayer.customProperties["time"].ToString() + " name_" + photonPlayer.name + " rank_" + photonPlayer.customProperties["rank"].ToString());
                         if (rank == 1)
                         {
                             this.rank1_name = "1st : " + photonPlayer.name;

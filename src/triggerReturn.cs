@@ -14,8 +14,8 @@ public class triggerReturn : MonoBehaviour {
 			}
 			else 
 			{
-				float toFloatSpd = float.Parse(col.gameObject.name, System.Globalization.CultureInfo.InvariantCulture);
-				if (Mathf.Floor(toFloatSpd) == toFloatSpd)
+				float checkpointNumber = float.Parse(col.gameObject.name, System.Globalization.CultureInfo.InvariantCulture);
+				if (Mathf.Floor(checkpointNumber) == checkpointNumber)
 				{
 					currentTouchTrigger = col.gameObject;
 				}

@@ -107,14 +107,14 @@ public class scManager : Photon.MonoBehaviour {
         //マシンの生成タイミング
         if (varMan.playMode == 3 && !onceSw2)
         {
-            bool DDI = false;
+            bool notAllReady = false;
             foreach (PhotonPlayer player in PhotonNetwork.playerList)
             {
-                if (player.customProperties["ready"] + "" != "2") DDI = true;
+                if (player.customProperties["ready"] + "" != "2") notAllReady = true;
 
             }
 
-            if (!DDI){
+            if (!notAllReady){
                 loadScenarioData();
                 onceSw2 = true;
             }
@@ -536,14 +536,14 @@ public class scManager : Photon.MonoBehaviour {
         if (scs ==0)
         {
             Debug.Log("running RPC : MFS(true)");
-            ExitGames.Client.Photon.Hashtable CustomeroomProperties = new ExitGames.Client.Photon.Hashtable();
+            ExitGames.Client.Photon.Hashtable customPlayerProperties = new ExitGames.Client.Photon.Hashtable();
             forceMissionFinish = 1;
             btlUImanage.raceStart = false;
             btlUImanage.raceEnd = true;
             //PhotonをEndに //Photon送（Endに）
 
-            CustomeroomProperties["ready"] = 0 + ""; //JSONに送るとき０しか受け付けない
-            PhotonNetwork.player.SetCustomProperties(CustomeroomProperties);
+            customPlayerProperties["ready"] = 0 + ""; //JSONに送るとき０しか受け付けない
+            PhotonNetwork.player.SetCustomProperties(customPlayerProperties);
 
             if (config.supportVoice != 0)
             {

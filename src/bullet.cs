@@ -673,8 +673,7 @@ public class bullet : Photon.MonoBehaviour
 	
 	void selfKill()
 	{
-		GameObject obj = gameObject;
-		Destroy( obj );
+		Destroy( gameObject );
 	}
 	
 	void OnCollisionEnter( Collision col )

@@ -86,7 +86,7 @@ public class playerStatus : Photon.MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		myPV = PhotonView.Get(base.transform.parent.gameObject);
+		myPV = PhotonView.Get(transform.parent.gameObject);
 		if(Application.loadedLevel == 3 && myPV.isMine){
 			bstzeroVoiceChecker = false;
 			bstzeroVoiceTimer = 0F;
@@ -271,8 +271,8 @@ public class playerStatus : Photon.MonoBehaviour {
 	private void loadStatus(){
 
 		//body情報
-		string num1 = int.Parse(varMan.prtsBody.Substring(0,2)).ToString();
-		string queryBody = "SELECT * FROM body WHERE id = " + num1;
+		string partNo = int.Parse(varMan.prtsBody.Substring(0,2)).ToString();
+		string queryBody = "SELECT * FROM body WHERE id = " + partNo;
 		db.Open(dbPath);//要は接続
 		if(config.encryptedDB){
 			db.Key(config.wbduabia);
@@ -290,8 +290,8 @@ public class playerStatus : Photon.MonoBehaviour {
 		}
 
 		//leg情報
-		num1 = int.Parse(varMan.prtsLeg.Substring(0,2)).ToString();
-		queryBody = "SELECT * FROM leg WHERE id = " + num1;
+		partNo = int.Parse(varMan.prtsLeg.Substring(0,2)).ToString();
+		queryBody = "SELECT * FROM leg WHERE id = " + partNo;
 		string[] dataLeg = new string[5];
 		SQLiteQuery qr2 = new SQLiteQuery(db, queryBody);
 		while(qr2.Step()){
@@ -303,8 +303,8 @@ public class playerStatus : Photon.MonoBehaviour {
 		}
 		
 		//back情報
-		num1 = int.Parse(varMan.prtsBack.Substring(0,2)).ToString();
-		queryBody = "SELECT * FROM back WHERE id = " + num1;
+		partNo = int.Parse(varMan.prtsBack.Substring(0,2)).ToString();
+		queryBody = "SELECT * FROM back WHERE id = " + partNo;
 		qr1 = new SQLiteQuery(db, queryBody);
 		string[] dataBack = new string[6];
 		while(qr1.Step()){
@@ -318,8 +318,8 @@ public class playerStatus : Photon.MonoBehaviour {
 		}
 		
 		//左腕情報
-		num1 = int.Parse(varMan.prtsLarm.Substring(0,2)).ToString();
-		queryBody = "SELECT * FROM weapon WHERE no = " + num1;
+		partNo = int.Parse(varMan.prtsLarm.Substring(0,2)).ToString();
+		queryBody = "SELECT * FROM weapon WHERE no = " + partNo;
 		qr1 = new SQLiteQuery(db, queryBody);
 		while(qr1.Step()){
 			dataLA[0] = qr1.GetInteger("type").ToString();
@@ -334,8 +334,8 @@ public class playerStatus : Photon.MonoBehaviour {
 		}
 		
 		//右腕情報
-		num1 = int.Parse(varMan.prtsRarm.Substring(0,2)).ToString();
-		queryBody = "SELECT * FROM weapon WHERE no = " + num1;
+		partNo = int.Parse(varMan.prtsRarm.Substring(0,2)).ToString();
+		queryBody = "SELECT * FROM weapon WHERE no = " + partNo;
 		qr1 = new SQLiteQuery(db, queryBody);
 		while(qr1.Step()){
 			dataRA[0] = qr1.GetInteger("type").ToString();
@@ -350,8 +350,8 @@ public class playerStatus : Photon.MonoBehaviour {
 		}
 		
 		//サブ武器情報
-		num1 = int.Parse(varMan.prtsSub.Substring(0,2)).ToString();
-		queryBody = "SELECT * FROM subunit WHERE no = " + num1;
+		partNo = int.Parse(varMan.prtsSub.Substring(0,2)).ToString();
+		queryBody = "SELECT * FROM subunit WHERE no = " + partNo;
 		qr1 = new SQLiteQuery(db, queryBody);
 		while(qr1.Step()){
 			subWeaponSc.type = qr1.GetInteger("type");
@@ -360,7 +360,7 @@ public class playerStatus : Photon.MonoBehaviour {
 			subWeaponSc.rate = float.Parse(qr1.GetString("reload"), CultureInfo.InvariantCulture);
 			subWeaponSc.relativeSpeed = float.Parse(qr1.GetString("param3"), CultureInfo.InvariantCulture);
 			subWeaponSc.bombRange = float.Parse(qr1.GetString("param4"), CultureInfo.InvariantCulture);
-			subWeaponSc.weaponNo = int.Parse(qr1.GetInteger("no").ToString());
+			subWeaponSc.weaponNo = qr1.GetInteger("no");
 			numAmmo = qr1.GetInteger("NofA");
 			//ニバシチだったら弾おおくね
 			if(varMan.prtsBody.Substring(0,2) == "14"){

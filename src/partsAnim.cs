@@ -49,7 +49,7 @@ public class partsAnim : MonoBehaviour {
 
 	void Start () {
 
-		if(Application.loadedLevel == 4||Application.loadedLevel == 6||Application.loadedLevel == 2){ base.enabled = false; }
+		if(Application.loadedLevel == 4||Application.loadedLevel == 6||Application.loadedLevel == 2){ enabled = false; }
 		else if(Application.loadedLevel == 8||Application.loadedLevel == 10||Application.loadedLevel == 12){ Destroy (this); }
 
 		//とりあえず、おてて側はgameobjectを外側のinnerフレームまで登る

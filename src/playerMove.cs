@@ -636,7 +636,6 @@ public class playerMove : Photon.MonoBehaviour
 					bstTimer += bstTimeCoe;
 				}
 				if(myRigid.velocity.magnitude < maxSpdTemp2 + bstAdjusterLg + tempVall05 + tempVall08 + tempVall10 + tempVall11){
-					float rightVsLeft = 1f - (rightStr + leftStr);
 					if(maxSpdTemp2 + bstAdjusterLg + tempVall05 + tempVall08 + tempVall10 + tempVall11 - 10f > myRigid.velocity.magnitude){
 						myRigid.AddForce(transform.TransformDirection(Vector3.forward) * (bstPow + tempVall06 + tempVall07 + tempVall09) * bstTimer * myRigid.mass * 0.4f);
 					}

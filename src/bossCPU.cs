@@ -156,7 +156,7 @@ public class bossCPU : MonoBehaviour
             GameObject[] tmpAllPlayerGO = GameObject.FindGameObjectsWithTag( "Player" );
             if ( tmpAllPlayerGO.Length > 0 )
             {
-                playerGo[1] = ( tmpAllPlayerGO[0] as GameObject ).gameObject.transform.FindChild( "fireTarget" ).gameObject;
+                playerGo[1] = tmpAllPlayerGO[0].gameObject.transform.FindChild( "fireTarget" ).gameObject;
             }
             else
             {
@@ -164,7 +164,7 @@ public class bossCPU : MonoBehaviour
             }
             if ( tmpAllPlayerGO.Length > 1 )
             {
-                playerGo[2] = ( tmpAllPlayerGO[1] as GameObject ).gameObject.transform.FindChild( "fireTarget" ).gameObject;
+                playerGo[2] = tmpAllPlayerGO[1].gameObject.transform.FindChild( "fireTarget" ).gameObject;
             }
             else
             {
@@ -172,7 +172,7 @@ public class bossCPU : MonoBehaviour
             }
             if ( tmpAllPlayerGO.Length > 2 )
             {
-                playerGo[3] = ( tmpAllPlayerGO[2] as GameObject ).gameObject.transform.FindChild( "fireTarget" ).gameObject;
+                playerGo[3] = tmpAllPlayerGO[2].gameObject.transform.FindChild( "fireTarget" ).gameObject;
             }
             else
             {
@@ -180,7 +180,7 @@ public class bossCPU : MonoBehaviour
             }
             if ( tmpAllPlayerGO.Length > 3 )
             {
-                playerGo[4] = ( tmpAllPlayerGO[3] as GameObject ).gameObject.transform.FindChild( "fireTarget" ).gameObject;
+                playerGo[4] = tmpAllPlayerGO[3].gameObject.transform.FindChild( "fireTarget" ).gameObject;
             }
             else
             {

@@ -414,20 +414,20 @@ public class bossCPU : MonoBehaviour
             targetAngle = -targetAngle;
         }
 
-        float tmp75 = targetAngle;
-        if ( tmp75 > 30 )
+        float clipAstAngle = targetAngle;
+        if ( clipAstAngle > 30 )
         {
-            tmp75 = 30;
+            clipAstAngle = 30;
         }
-        else if ( tmp75 < -30 )
+        else if ( clipAstAngle < -30 )
         {
-            tmp75 = -30;
+            clipAstAngle = -30;
         }
 
-        float tmp76 = tmp75 / 30.0f;
+        float calcAstAngle = clipAstAngle / 30.0f;
         if ( myAnim != null )
         {
-            myAnim.SetFloat( "anBleX" , tmp76 );
+            myAnim.SetFloat( "anBleX" , calcAstAngle );
         }
         myRigid.AddTorque( Vector3.up * targetAngle * 0.90f * cornering );
 

@@ -40,31 +40,31 @@ public class bossWeapon : MonoBehaviour
             reloadTimer += Time.deltaTime;
             if ( reloadTimer >= wRate )
             {
-                string just6 = "123456";
+                string targetID = "123456";
                 mixBltSpd = myRigid.velocity.magnitude + wSpd;
                 Vector3 targetAim = distLoger();
                 if ( leftWep && mainSc.usingLeft )
                 {
                     reloadTimer = 0;
-                    fireBullet( targetAim , int.Parse( just6 ) );
+                    fireBullet( targetAim , int.Parse( targetID ) );
                     mainSc.currentEnergy -= wUsage;
                 }
                 if ( rightWep && mainSc.usingRight )
                 {
                     reloadTimer = 0;
-                    fireBullet( targetAim , int.Parse( just6 ) );
+                    fireBullet( targetAim , int.Parse( targetID ) );
                     mainSc.currentEnergy -= wUsage;
                 }
                 if ( assistWep && mainSc.usingAssist && wNofA > 0 && wType != 3 )
                 {
                     reloadTimer = 0;
-                    fireBullet( targetAim , int.Parse( just6 ) );
+                    fireBullet( targetAim , int.Parse( targetID ) );
                     wNofA--;
                 }
                 if ( assistWep && wNofA > 0 && wType == 3 && mainSc.myCurrentRank != 0 )
                 {
                     reloadTimer = 0;
-                    fireBullet( targetAim , int.Parse( just6 ) );
+                    fireBullet( targetAim , int.Parse( targetID ) );
                     wNofA--;
                 }
             }
@@ -124,9 +124,9 @@ public class bossWeapon : MonoBehaviour
             bltScript.sniperBullet = false;
         }
         bullet.layer = 8;
-        Vector3 targetPos20 = ( enemyPos - mousePos.position ).normalized;
-        Vector3 randVec20 = mixBltSpd * targetPos20;
-        bullet.GetComponent<Rigidbody>().AddForce( randVec20 , ForceMode.VelocityChange );
+        Vector3 shotVec = ( enemyPos - mousePos.position ).normalized;
+        Vector3 bulletVec = mixBltSpd * shotVec;
+        bullet.GetComponent<Rigidbody>().AddForce( bulletVec , ForceMode.VelocityChange );
     }
 
 

@@ -406,8 +406,8 @@ public class cpuWeapon : MonoBehaviour {
 
 	void fireBullet(Vector3 enemyPos, int enID, float grNo)
 	{
-		GameObject obj = Instantiate(Resources.Load("bullet/" + wBulletName), transform.position, transform.rotation) as GameObject;
-		bullet bltSc = obj.GetComponent<bullet>();
+		GameObject bulletObj = Instantiate(Resources.Load("bullet/" + wBulletName), transform.position, transform.rotation) as GameObject;
+		bullet bltSc = bulletObj.GetComponent<bullet>();
 		bltSc.pow = wPow;
 		bltSc.localHit = false;
 		if (selfTargetWep)
@@ -431,28 +431,28 @@ public class cpuWeapon : MonoBehaviour {
 		}
 		else if (wType == 6)
 		{
-			obj.transform.rotation = Quaternion.identity;
-			obj.transform.parent = transform.parent.gameObject.transform;
-			obj.transform.localScale = new Vector3(1f, 1f, 1f);
+			bulletObj.transform.rotation = Quaternion.identity;
+			bulletObj.transform.parent = transform.parent.gameObject.transform;
+			bulletObj.transform.localScale = new Vector3(1f, 1f, 1f);
 			mainSc.wepLock = true;
 			bladeState = 1;
 		}
 		else if (wType == (int)varMan.woiType.ran)
 		{
-			obj.name = Random.Range(10000,999999).ToString();
+			bulletObj.name = Random.Range(10000,999999).ToString();
 		}
 
 
 
 
-		obj.layer = 8; // cpuBullet
+		bulletObj.layer = 8; // cpuBullet
 		if (spTrapSanc)
 		{
-            obj.name = "sanctuary";
+            bulletObj.name = "sanctuary";
 		}
 		if (spTrapVelo)
 		{
-			obj.name = "velocitrap";
+			bulletObj.name = "velocitrap";
 		}
 		if (IsJkrWeapon)
 		{
@@ -462,10 +462,10 @@ public class cpuWeapon : MonoBehaviour {
 		Vector3 shotVec = (enemyPos - mousePos.position).normalized;
 		Vector3 bulletVec = mixBltSpd * shotVec;
 		if (wType == (int)varMan.woiType.trap) {
-			obj.GetComponent<Rigidbody>().AddForce(-bulletVec, ForceMode.VelocityChange);
+			bulletObj.GetComponent<Rigidbody>().AddForce(-bulletVec, ForceMode.VelocityChange);
 		}
 		else {
-			obj.GetComponent<Rigidbody>().AddForce(bulletVec, ForceMode.VelocityChange);
+			bulletObj.GetComponent<Rigidbody>().AddForce(bulletVec, ForceMode.VelocityChange);
 		}
 	}
 }

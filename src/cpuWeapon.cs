@@ -123,7 +123,7 @@ public class cpuWeapon : MonoBehaviour {
 			}
 		}
 
-		if (mainSc.csPow > 0f && wType == 5 && csEnabled)
+		if (mainSc.csPow > 0f && wType == (int)varMan.woiType.csGen && csEnabled)
 		{
 			string t_parentName = string.Empty;
 			if (mainSc.csName.Substring(0,1) == "P")
@@ -166,7 +166,7 @@ public class cpuWeapon : MonoBehaviour {
 				Vector3 toVec = distLoger();
 				if (!mainSc.wepLock)
 				{
-					if (leftWep && mainSc.usingLeft && wType != 8 && wType != 5) {
+					if (leftWep && mainSc.usingLeft && wType != 8 && wType != (int)varMan.woiType.csGen) {
 						fireDelayTimer += Time.deltaTime;
 						if (fireDelayTimer > 0.4f)
 						{
@@ -212,7 +212,7 @@ public class cpuWeapon : MonoBehaviour {
 						}
 					}
 
-					if (rightWep && mainSc.usingRight && wType != 8 && wType != 5) {
+					if (rightWep && mainSc.usingRight && wType != 8 && wType != (int)varMan.woiType.csGen) {
 						if (shortRangeWep) {
 							if (mainSc.targetRange < 140f) {
 								reloadTimer = 0f;
@@ -269,7 +269,7 @@ public class cpuWeapon : MonoBehaviour {
 						}
 					}
 
-					if (assistWep && mainSc.usingAssist && AssistAmmoCount > 0 && wType != 3 && wType != 4 && wType != 10)
+					if (assistWep && mainSc.usingAssist && AssistAmmoCount > 0 && wType != 3 && wType != 4 && wType != (int)varMan.woiType.missile)
 					{
 						if (wType == (int)varMan.woiType.diaDust)
 						{

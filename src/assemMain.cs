@@ -394,9 +394,9 @@ public class assemMain : MonoBehaviour {
 		//左オプションボタン取得
 		for(int i = 0; i < 10; i++){
 			if(i == 9){
-				opBtn[i] = opPanelMain.transform.Find( "op" + ( i + 1 ) ).GetComponent<UIButton>() as UIButton;
+				opBtn[i] = opPanelMain.transform.Find( "op" + ( i + 1 ) ).GetComponent<UIButton>();
 			}else{
-				opBtn[i] = opPanelMain.transform.Find( "op0" + ( i + 1 ) ).GetComponent<UIButton>() as UIButton;
+				opBtn[i] = opPanelMain.transform.Find( "op0" + ( i + 1 ) ).GetComponent<UIButton>();
 			}
 		}
 		

@@ -312,7 +312,7 @@ public class shopManage : MonoBehaviour
 
 	private void detailsLoad()
 	{
-		int num = 1;
+		int rowNo = 1;
 		this.db.Open(this.dbPath);
 		if (config.encryptedDB)
 		{
@@ -320,37 +320,36 @@ public class shopManage : MonoBehaviour
 		}
 		for (int i = 1; i < 24; i++)
 		{
-			string query = "SELECT * FROM body WHERE id = " + num;
+			string query = "SELECT * FROM body WHERE id = " + rowNo;
 			SQLiteQuery sqliteQuery = new SQLiteQuery(this.db, query);
 			while (sqliteQuery.Step())
 			{
 				this.partsDetails[i] = sqliteQuery.GetString("detail");
 			}
-			num++;
+			rowNo++;
 		}
-		num = 1;
+		rowNo = 1;
 		for (int j = 1; j < 73; j++)
 		{
-			string query2 = "SELECT * FROM weapon WHERE no = " + num;
-			SQLiteQuery sqliteQuery2 = new SQLiteQuery(this.db, query2);
-			while (sqliteQuery2.Step())
+			string query = "SELECT * FROM weapon WHERE no = " + rowNo;
+			SQLiteQuery sqliteQuery = new SQLiteQuery(this.db, query);
+			while (sqliteQuery.Step())
 			{
-				this.weaponDetails[j] = sqliteQuery2.GetString("detail");
+				this.weaponDetails[j] = sqliteQuery.GetString("detail");
 			}
-			num++;
+			rowNo++;
 		}
-		num = 1;
+		rowNo = 1;
 		for (int k = 1; k < 43; k++)
 		{
-			string query3 = "SELECT * FROM subunit WHERE no = " + num;
-			SQLiteQuery sqliteQuery3 = new SQLiteQuery(this.db, query3);
-			while (sqliteQuery3.Step())
+			string query = "SELECT * FROM subunit WHERE no = " + rowNo;
+			SQLiteQuery sqliteQuery = new SQLiteQuery(this.db, query);
+			while (sqliteQuery.Step())
 			{
-				this.assistDetails[k] = sqliteQuery3.GetString("detail");
+				this.assistDetails[k] = sqliteQuery.GetString("detail");
 			}
-			num++;
+			rowNo++;
 		}
-		num = 1;
 		this.db.Close();
 	}
 
@@ -926,26 +925,26 @@ public class shopManage : MonoBehaviour
 	private string checkPartsName(string partsCode, string partsType)
 	{
 		string result = string.Empty;
-		int num = int.Parse(partsCode);
-		string text = string.Empty;
-		string text2 = "id";
+		int partsNo = int.Parse(partsCode);
+		string tableName = string.Empty;
+		string keyColumn = "id";
 		if (partsType == "body" || partsType == "leg" || partsType == "back")
 		{
-			text = partsType;
+			tableName = partsType;
 		}
 		else if (partsType == "left" || partsType == "right")
 		{
-			text = "weapon";
-			text2 = "no";
+			tableName = "weapon";
+			keyColumn = "no";
 		}
 		else if (partsType == "sub")
 		{
-			text = "subunit";
-			text2 = "no";
+			tableName = "subunit";
+			keyColumn = "no";
 		}
 		else if (partsType == "op")
 		{
-			text = "option";
+			tableName = "option";
 		}
 		this.db.Open(this.dbPath);
 		if (config.encryptedDB)
@@ -955,11 +954,11 @@ public class shopManage : MonoBehaviour
 		string query = string.Concat(new object[]
 		{
 			"SELECT * FROM ",
-			text,
+			tableName,
 			" WHERE ",
-			text2,
+			keyColumn,
 			" = ",
-			num
+			partsNo
 		});
 		SQLiteQuery sqliteQuery = new SQLiteQuery(this.db, query);
 		while (sqliteQuery.Step())

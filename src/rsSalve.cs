@@ -49,10 +49,10 @@ public class rsSalve : MonoBehaviour {
 		
 		classLock();
 		
-		float tmpWidth = Screen.height;		
-		float tmpHeight = Screen.width;		
-		float tmpWidthRatio = tmpWidth / tmpHeight;
-		float resizeVal = (tmpWidthRatio - 0.525f) * 0.30f;
+		float screenHeight = Screen.height;		
+		float screenWidth = Screen.width;		
+		float screenRatio = screenHeight / screenWidth;
+		float resizeVal = (screenRatio - 0.525f) * 0.30f;
 		
 		mainCam.rect = new Rect(0.18f - resizeVal,0.18f,0.35f + resizeVal,0.50f);
 		

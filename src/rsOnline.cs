@@ -49,11 +49,11 @@ public class rsOnline : MonoBehaviour {
 
 			//カメラサイズ調整
 
-			float check = Screen.height;
+			float screenHeight = Screen.height;
 
-			float check01 = Screen.width;
+			float screenWidth = Screen.width;
 
-			float newTrim = (check / check01 - 0.525f) * 0.3f;
+			float newTrim = (screenHeight / screenWidth - 0.525f) * 0.3f;
 
 			mainCam.rect = new Rect (0.18f - newTrim, 0.18f, 0.35f + newTrim, 0.5f);
 

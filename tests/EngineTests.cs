@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// The engine's rules that the jobs rest on, seen through the game's own scripts.
+// The engine's rules that the game rests on, seen through the game's own scripts.
 public class EngineTests
 {
 	[Fact]

@@ -4,7 +4,7 @@ using KiiCorp.Cloud.Storage;
 using UnityEngine;
 using Xunit;
 
-// The garage (scene 5) and the BaCoin shop (scene 8) as play/ builds them: one test a job, then the rules they rest on.
+// The garage (scene 5) and the BaCoin shop (scene 8) as play/ builds them: what each offers the player, then the rules they rest on.
 public class GarageShopTests
 {
 	// a player with the starter parts and the parts given as (type, code) pairs the way savePartsData takes them
@@ -48,8 +48,6 @@ public class GarageShopTests
 	static KiiObject Saved() { return KiiUser.CurrentUser.Bucket("myBasicData").Query(new KiiQuery()).Single(); }
 	static KiiObject Parts(string type) { return KiiUser.CurrentUser.Bucket("myPartsData").Query(new KiiQuery(KiiClause.Equals("name", type))).Single(); }
 	static bool Fire(string slot) { return GameObject.Find(slot).transform.GetChild(0).GetComponent<Animator>().GetBool("fire"); }
-
-	// jobs
 
 	[Fact]
 	public void GarageFromTheMenuEquipsAPartNamesTheMachineAndSavesIt()
@@ -147,8 +145,6 @@ public class GarageShopTests
 		Assert.True(s.itemGameObject.activeSelf);
 		Assert.Empty(Engine.Errors);
 	}
-
-	// rules
 
 	// the legs carry a data weight up to their limit; over it the garage shows it, and going back asks first
 	[Theory]

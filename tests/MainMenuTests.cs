@@ -4,7 +4,7 @@ using KiiCorp.Cloud.Storage;
 using UnityEngine;
 using Xunit;
 
-// The main menu (scene 6) as play/ builds it: one test a job, then the rules that the jobs rest on.
+// The main menu (scene 6) as play/ builds it: what each of its parts does, then the rules that they rest on.
 public class MainMenuTests
 {
 	const string Day = "201603101200";
@@ -47,8 +47,6 @@ public class MainMenuTests
 		o["smoney"] = seasonMoney;
 		o.Save();
 	}
-
-	// jobs
 
 	[Fact]
 	public void SettingsAreSavedAndTheNextMenuRestoresThem()
@@ -240,8 +238,6 @@ public class MainMenuTests
 		Assert.Equal("有効", m.epCurrentStatus.text);
 		Assert.Empty(Engine.Errors);
 	}
-
-	// rules
 
 	[Fact]
 	public void SingleModeCourseButtonsStayAndQuitEndsTheGame()

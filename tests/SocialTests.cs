@@ -35,8 +35,6 @@ public class SocialTests
 	static void Next() { TestGame.Find<messageBtn>().nextMessage(); TestGame.Seconds(0.2f); }
 	static string Part(string type, string no) { return (string)KiiUser.CurrentUser.Bucket("myPartsData").Query(new KiiQuery(KiiClause.Equals("name", type))).Single()[no]; }
 
-	// jobs
-
 	[Fact]
 	public void FriendListShowsASavedFriendAndItsDetailThenDeletesIt()
 	{
@@ -132,8 +130,6 @@ public class SocialTests
 		Assert.Equal(6, Application.loadedLevel);
 		Assert.Empty(Engine.Errors);
 	}
-
-	// rules
 
 	[Fact]
 	public void AnInvitationBecomesAFriendOnceAndACampaignInvitationPays()

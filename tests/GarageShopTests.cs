@@ -47,7 +47,7 @@ public class GarageShopTests
 	static string Text(GameObject g) { return g.transform.Find("Label").GetComponent<UILabel>().text; }
 	static KiiObject Saved() { return KiiUser.CurrentUser.Bucket("myBasicData").Query(new KiiQuery()).Single(); }
 	static KiiObject Parts(string type) { return KiiUser.CurrentUser.Bucket("myPartsData").Query(new KiiQuery(KiiClause.Equals("name", type))).Single(); }
-	static bool Fire(string slot) { return GameObject.Find(slot).transform.GetChild(0).GetComponent<Animator>().GetBool("fire"); }
+	static bool Fires(string slot) { return GameObject.Find(slot).transform.GetChild(0).GetComponent<Animator>().GetBool("fire"); }
 
 	[Fact]
 	public void GarageFromTheMenuEquipsAPartNamesTheMachineAndSavesIt()
@@ -112,11 +112,11 @@ public class GarageShopTests
 		Assert.Equal(new[] { "12_R(Clone)" }, GameObject.Find("myRweapon").transform.Cast<Transform>().Select(t => t.name));
 		assemAnim demo = TestGame.Find<assemAnim>();
 		for (int i = 0; i < 300 && demo.moveStateTwo != 5; i++) TestGame.Frames(1);
-		Assert.True(Fire("myLweapon"));
-		Assert.False(Fire("myRweapon"));
+		Assert.True(Fires("myLweapon"));
+		Assert.False(Fires("myRweapon"));
 		for (int i = 0; i < 300 && demo.moveStateThree != 5; i++) TestGame.Frames(1);
-		Assert.False(Fire("myLweapon"));
-		Assert.True(Fire("myRweapon"));
+		Assert.False(Fires("myLweapon"));
+		Assert.True(Fires("myRweapon"));
 		Assert.Empty(Engine.Errors);
 	}
 

@@ -8,7 +8,7 @@ namespace UnityEngine
 	public sealed class GameObject : Object
 	{
 		internal List<Component> parts = new List<Component>();
-		internal bool asset, keep, awake;
+		internal bool asset, keep;
 		internal bool selfActive = true;
 		Transform myTransform;
 		public string tag = "Untagged";

@@ -1,5 +1,4 @@
-// Stand-in for PUN's small types: players, rooms, the serialize stream, message info, targets and the [RPC] attribute.
-using System;
+// Stand-in for PUN's small types: players, rooms, the serialize stream, message info and targets.
 using System.Collections.Generic;
 using ExitGames.Client.Photon;
 
@@ -10,9 +9,6 @@ namespace Photon
 		public PhotonView photonView { get { return PhotonView.Get(this); } }
 	}
 }
-
-[AttributeUsage(AttributeTargets.Method)]
-public class RPC : Attribute { }
 
 public enum PhotonTargets { All, Others }
 

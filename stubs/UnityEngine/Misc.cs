@@ -1,4 +1,6 @@
-// Stand-in for Unity's platform names, touches and particle systems: plain values; nothing is emitted.
+// Stand-in for Unity's platform names, touches, particle systems and the [RPC] attribute that PUN's remote calls carry: plain values; nothing is emitted.
+using System;
+
 namespace UnityEngine
 {
 	public enum RuntimePlatform { OSXPlayer, WindowsPlayer, LinuxPlayer, IPhonePlayer, Android }
@@ -17,4 +19,7 @@ namespace UnityEngine
 		public bool enableEmission = true, isPlaying;
 		public void Play() { isPlaying = true; }
 	}
+
+	[AttributeUsage(AttributeTargets.Method)]
+	public class RPC : Attribute { }
 }

@@ -266,9 +266,9 @@ public class shopManage : MonoBehaviour
 				this.currentSelectType = 6;
 			}
 			this.goodsName.text = this.goodsName01[this.nowNum];
-			GameObject gameObject = GameObject.Find("parts01").gameObject.transform.FindChild(this.nowNum.ToString()).gameObject;
-			UILabel component = gameObject.transform.FindChild("prise").gameObject.GetComponent<UILabel>();
-			this.nowPrice = int.Parse(component.text.Substring(1));
+			GameObject goodsRow = GameObject.Find("parts01").gameObject.transform.FindChild(this.nowNum.ToString()).gameObject;
+			UILabel priceLabel = goodsRow.transform.FindChild("prise").gameObject.GetComponent<UILabel>();
+			this.nowPrice = int.Parse(priceLabel.text.Substring(1));
 			this.goodsPrice.text = "$" + this.nowPrice;
 		}
 		else if (this.nowSelect == 2)
@@ -289,9 +289,9 @@ public class shopManage : MonoBehaviour
 			{
 				this.maneSalva.SetActive(true);
 				this.maneSalvaSP.SetActive(false);
-				GameObject gameObject3 = GameObject.Find("salve03").gameObject.transform.FindChild(this.nowNum.ToString()).gameObject;
-				UILabel component3 = gameObject3.transform.FindChild("prise").gameObject.GetComponent<UILabel>();
-				this.nowPrice = int.Parse(component3.text.Substring(1));
+				GameObject goodsRow = GameObject.Find("salve03").gameObject.transform.FindChild(this.nowNum.ToString()).gameObject;
+				UILabel priceLabel = goodsRow.transform.FindChild("prise").gameObject.GetComponent<UILabel>();
+				this.nowPrice = int.Parse(priceLabel.text.Substring(1));
 				this.goodsPrice.text = "$" + this.nowPrice;
 				this.buyNormal.SetActive(true);
 				this.buyAd.SetActive(false);
@@ -499,28 +499,12 @@ public class shopManage : MonoBehaviour
 		if (varMan.playerMoney - this.nowPrice < 0)
 		{
 			this.confirmText.color = new Color(1f, 0f, 0f);
-			this.confirmText.text = string.Concat(new object[]
-			{
-				"購入前の所持金 # $",
-				varMan.playerMoney,
-				"\n商品の金額 # $",
-				this.nowPrice,
-				"\n\n↓\n\n購入後の所持金 # $",
-				varMan.playerMoney - this.nowPrice
-			});
+			this.confirmText.text = "購入前の所持金 # $" + varMan.playerMoney + "\n商品の金額 # $" + this.nowPrice + "\n\n↓\n\n購入後の所持金 # $" + (varMan.playerMoney - this.nowPrice);
 		}
 		else
 		{
 			this.confirmText.color = new Color(0.1f, 0.1f, 0.1f);
-			this.confirmText.text = string.Concat(new object[]
-			{
-				"購入前の所持金 # $",
-				varMan.playerMoney,
-				"\n商品の金額 # $",
-				this.nowPrice,
-				"\n\n↓\n\n購入後の所持金 # $",
-				varMan.playerMoney - this.nowPrice
-			});
+			this.confirmText.text = "購入前の所持金 # $" + varMan.playerMoney + "\n商品の金額 # $" + this.nowPrice + "\n\n↓\n\n購入後の所持金 # $" + (varMan.playerMoney - this.nowPrice);
 		}
 	}
 
@@ -531,7 +515,7 @@ public class shopManage : MonoBehaviour
 
 	public void normalConfirmDecide()
 	{
-		string[] array = new string[]
+		string[] partsList = new string[]
 		{
 			" ",
 			" ",
@@ -547,185 +531,163 @@ public class shopManage : MonoBehaviour
 		{
 			this.confirmBtn.isEnabled = false;
 			SoundManager.Instance.PlaySE(1);
-			int num = 0;
-			string text = string.Empty;
-			string text2 = string.Empty;
+			int saveResult = 0;
+			string saveCode = string.Empty;
+			string partsType = string.Empty;
 			if (this.nowSelect == 1)
 			{
-				text = this.partsCode.Substring(8, 2) + "0";
+				saveCode = this.partsCode.Substring(8, 2) + "0";
 				if (this.currentSelectType == 0)
 				{
-					text2 = "body";
+					partsType = "body";
 				}
 				else if (this.currentSelectType == 1)
 				{
-					text2 = "leg";
+					partsType = "leg";
 				}
 				else if (this.currentSelectType == 2)
 				{
-					text2 = "back";
+					partsType = "back";
 				}
 				else if (this.currentSelectType == 3)
 				{
-					text2 = "left";
+					partsType = "left";
 				}
 				else if (this.currentSelectType == 4)
 				{
-					text2 = "right";
+					partsType = "right";
 				}
 				else if (this.currentSelectType == 5)
 				{
-					text2 = "sub";
+					partsType = "sub";
 				}
 				else if (this.currentSelectType == 6)
 				{
-					text2 = "op";
+					partsType = "op";
 				}
-				num = varMan.savePartsData(text2, text);
+				saveResult = varMan.savePartsData(partsType, saveCode);
 			}
 			else if (this.nowSelect == 3)
 			{
 				this.autoSellPrice = 0;
-				int num2 = 1;
+				int drawCount = 1;
 				if (this.nowNum == 3 || this.nowNum == 4 || this.nowNum == 10 || this.nowNum == 11 || this.nowNum == 12 || this.nowNum == 13 || this.nowNum == 14)
 				{
-					num2 = 5;
+					drawCount = 5;
 				}
-				for (int i = 0; i < num2; i++)
+				for (int i = 0; i < drawCount; i++)
 				{
-					string text3 = string.Empty;
+					string salvaged = string.Empty;
 					if (this.nowNum == 1 || this.nowNum == 3)
 					{
-						text3 = shopSalve.salvegeParts(0);
+						salvaged = shopSalve.salvegeParts(0);
 					}
 					else if (this.nowNum == 2 || this.nowNum == 4)
 					{
-						text3 = shopSalve.salvegeParts(1);
+						salvaged = shopSalve.salvegeParts(1);
 					}
-					if (!(text3.Substring(0, 2) == "bo"))
+					if (salvaged.Substring(0, 2) != "bo")
 					{
-						if (text3.Substring(0, 2) == "lg")
+						if (salvaged.Substring(0, 2) == "lg")
 						{
-							text2 = "leg";
+							partsType = "leg";
 						}
-						else if (text3.Substring(0, 2) == "bk")
+						else if (salvaged.Substring(0, 2) == "bk")
 						{
-							text2 = "back";
+							partsType = "back";
 						}
-						else if (text3.Substring(0, 2) == "la")
+						else if (salvaged.Substring(0, 2) == "la")
 						{
-							text2 = "left";
+							partsType = "left";
 						}
-						else if (text3.Substring(0, 2) == "ra")
+						else if (salvaged.Substring(0, 2) == "ra")
 						{
-							text2 = "right";
+							partsType = "right";
 						}
-						else if (text3.Substring(0, 2) == "as")
+						else if (salvaged.Substring(0, 2) == "as")
 						{
-							text2 = "sub";
+							partsType = "sub";
 						}
-						else if (text3.Substring(0, 2) == "op")
+						else if (salvaged.Substring(0, 2) == "op")
 						{
-							text2 = "op";
+							partsType = "op";
 						}
 					}
 					else
 					{
-						text2 = "body";
+						partsType = "body";
 					}
-					text = text3.Substring(2, 3);
-					string str = string.Empty;
-					if (text3.Substring(0, 2) == "bo")
+					saveCode = salvaged.Substring(2, 3);
+					string categoryLabel = string.Empty;
+					if (salvaged.Substring(0, 2) == "bo")
 					{
-						str = "【胴体】";
+						categoryLabel = "【胴体】";
 					}
-					else if (text3.Substring(0, 2) == "lg")
+					else if (salvaged.Substring(0, 2) == "lg")
 					{
-						str = "【脚部】";
+						categoryLabel = "【脚部】";
 					}
-					else if (text3.Substring(0, 2) == "bk")
+					else if (salvaged.Substring(0, 2) == "bk")
 					{
-						str = "【背部】";
+						categoryLabel = "【背部】";
 					}
-					else if (text3.Substring(0, 2) == "la")
+					else if (salvaged.Substring(0, 2) == "la")
 					{
-						str = "【左腕武器】";
+						categoryLabel = "【左腕武器】";
 					}
-					else if (text3.Substring(0, 2) == "ra")
+					else if (salvaged.Substring(0, 2) == "ra")
 					{
-						str = "【右腕武器】";
+						categoryLabel = "【右腕武器】";
 					}
-					else if (text3.Substring(0, 2) == "as")
+					else if (salvaged.Substring(0, 2) == "as")
 					{
-						str = "【アシスト】";
+						categoryLabel = "【アシスト】";
 					}
-					else if (text3.Substring(0, 2) == "op")
+					else if (salvaged.Substring(0, 2) == "op")
 					{
-						str = "【オプション】";
+						categoryLabel = "【オプション】";
 					}
-					string partsName = this.checkPartsName(text3.Substring(2, 2), text2);
-					int num3 = int.Parse(text3.Substring(4, 1)) + 1;
-					if (num3 >= 9)
+					string partsName = this.checkPartsName(salvaged.Substring(2, 2), partsType);
+					int rarity = int.Parse(salvaged.Substring(4, 1)) + 1;
+					if (rarity >= 9)
 					{
 						this.getRare = 1;
 					}
-					if (str != "【オプション】")
+					if (categoryLabel != "【オプション】")
 					{
-						array[i] = str + "★" + num3 + " " + partsName;
+						partsList[i] = categoryLabel + "★" + rarity + " " + partsName;
 					}
 					else
 					{
-						array[i] = str + partsName;
+						partsList[i] = categoryLabel + partsName;
 					}
-					num = varMan.savePartsData(text2, text);
-					if (num == 2)
+					saveResult = varMan.savePartsData(partsType, saveCode);
+					if (saveResult == 2)
 					{
-						this.autoSellPrice += num3 * 1000;
+						this.autoSellPrice += rarity * 1000;
 					}
-					if (num == 0)
+					if (saveResult == 0)
 					{
 						break;
 					}
 				}
 			}
-			bool flag = false;
-			if (num != 0)
+			bool saved = false;
+			if (saveResult != 0)
 			{
 				varMan.playerMoney -= this.nowPrice;
 				varMan.playerMoney += this.autoSellPrice;
-				flag = varMan.saveBasicData();
-				if (flag)
+				saved = varMan.saveBasicData();
+				if (saved)
 				{
-					this.getPartsListText.text = string.Concat(new string[]
-					{
-						array[0],
-						"\n",
-						array[1],
-						"\n",
-						array[2],
-						"\n",
-						array[3],
-						"\n",
-						array[4]
-					});
+					this.getPartsListText.text = partsList[0] + "\n" + partsList[1] + "\n" + partsList[2] + "\n" + partsList[3] + "\n" + partsList[4];
 				}
 				else
 				{
-					flag = varMan.saveBasicData();
-					if (flag)
+					saved = varMan.saveBasicData();
+					if (saved)
 					{
-						this.getPartsListText.text = string.Concat(new string[]
-						{
-							array[0],
-							"\n",
-							array[1],
-							"\n",
-							array[2],
-							"\n",
-							array[3],
-							"\n",
-							array[4]
-						});
+						this.getPartsListText.text = partsList[0] + "\n" + partsList[1] + "\n" + partsList[2] + "\n" + partsList[3] + "\n" + partsList[4];
 					}
 					else
 					{
@@ -755,7 +717,7 @@ public class shopManage : MonoBehaviour
 	private void spSalvage()
 	{
 		this.autoSellPrice = 0;
-		string[] array = new string[]
+		string[] partsList = new string[]
 		{
 			" ",
 			" ",
@@ -763,141 +725,130 @@ public class shopManage : MonoBehaviour
 			" ",
 			" "
 		};
-		int num = 0;
-		string text = string.Empty;
-		string text2 = string.Empty;
-		int num2 = 1;
+		int saveResult = 0;
+		string saveCode = string.Empty;
+		string partsType = string.Empty;
+		int drawCount = 1;
 		if (this.nowNum == 10 || this.nowNum == 11 || this.nowNum == 12 || this.nowNum == 13 || this.nowNum == 14)
 		{
-			num2 = 5;
+			drawCount = 5;
 		}
-		for (int i = 0; i < num2; i++)
+		for (int i = 0; i < drawCount; i++)
 		{
-			string text3 = string.Empty;
+			string salvaged = string.Empty;
 			if (this.nowNum == 5 || this.nowNum == 10)
 			{
-				text3 = shopSalve.salvegeParts(2);
+				salvaged = shopSalve.salvegeParts(2);
 			}
 			else if (this.nowNum == 6 || this.nowNum == 11)
 			{
-				text3 = shopSalve.salvegeParts(3);
+				salvaged = shopSalve.salvegeParts(3);
 			}
 			else if (this.nowNum == 7 || this.nowNum == 12)
 			{
-				text3 = shopSalve.salvegeParts(4);
+				salvaged = shopSalve.salvegeParts(4);
 			}
 			else if (this.nowNum == 8 || this.nowNum == 13)
 			{
-				text3 = shopSalve.salvegeParts(5);
+				salvaged = shopSalve.salvegeParts(5);
 			}
 			else if (this.nowNum == 9 || this.nowNum == 14)
 			{
-				text3 = shopSalve.salvegeParts(6);
+				salvaged = shopSalve.salvegeParts(6);
 			}
-			if (!(text3.Substring(0, 2) == "bo"))
+			if (salvaged.Substring(0, 2) != "bo")
 			{
-				if (text3.Substring(0, 2) == "lg")
+				if (salvaged.Substring(0, 2) == "lg")
 				{
-					text2 = "leg";
+					partsType = "leg";
 				}
-				else if (text3.Substring(0, 2) == "bk")
+				else if (salvaged.Substring(0, 2) == "bk")
 				{
-					text2 = "back";
+					partsType = "back";
 				}
-				else if (text3.Substring(0, 2) == "la")
+				else if (salvaged.Substring(0, 2) == "la")
 				{
-					text2 = "left";
+					partsType = "left";
 				}
-				else if (text3.Substring(0, 2) == "ra")
+				else if (salvaged.Substring(0, 2) == "ra")
 				{
-					text2 = "right";
+					partsType = "right";
 				}
-				else if (text3.Substring(0, 2) == "as")
+				else if (salvaged.Substring(0, 2) == "as")
 				{
-					text2 = "sub";
+					partsType = "sub";
 				}
-				else if (text3.Substring(0, 2) == "op")
+				else if (salvaged.Substring(0, 2) == "op")
 				{
-					text2 = "op";
+					partsType = "op";
 				}
 			}
 			else
 			{
-				text2 = "body";
+				partsType = "body";
 			}
-			text = text3.Substring(2, 3);
-			string str = string.Empty;
-			if (text3.Substring(0, 2) == "bo")
+			saveCode = salvaged.Substring(2, 3);
+			string categoryLabel = string.Empty;
+			if (salvaged.Substring(0, 2) == "bo")
 			{
-				str = "【胴体】";
+				categoryLabel = "【胴体】";
 			}
-			else if (text3.Substring(0, 2) == "lg")
+			else if (salvaged.Substring(0, 2) == "lg")
 			{
-				str = "【脚部】";
+				categoryLabel = "【脚部】";
 			}
-			else if (text3.Substring(0, 2) == "bk")
+			else if (salvaged.Substring(0, 2) == "bk")
 			{
-				str = "【背部】";
+				categoryLabel = "【背部】";
 			}
-			else if (text3.Substring(0, 2) == "la")
+			else if (salvaged.Substring(0, 2) == "la")
 			{
-				str = "【左腕武器】";
+				categoryLabel = "【左腕武器】";
 			}
-			else if (text3.Substring(0, 2) == "ra")
+			else if (salvaged.Substring(0, 2) == "ra")
 			{
-				str = "【右腕武器】";
+				categoryLabel = "【右腕武器】";
 			}
-			else if (text3.Substring(0, 2) == "as")
+			else if (salvaged.Substring(0, 2) == "as")
 			{
-				str = "【アシスト】";
+				categoryLabel = "【アシスト】";
 			}
-			else if (text3.Substring(0, 2) == "op")
+			else if (salvaged.Substring(0, 2) == "op")
 			{
-				str = "【オプション】";
+				categoryLabel = "【オプション】";
 			}
-			string partsName = this.checkPartsName(text3.Substring(2, 2), text2);
-			int num3 = int.Parse(text3.Substring(4, 1)) + 1;
-			if (num3 >= 9)
+			string partsName = this.checkPartsName(salvaged.Substring(2, 2), partsType);
+			int rarity = int.Parse(salvaged.Substring(4, 1)) + 1;
+			if (rarity >= 9)
 			{
 				this.getRare = 1;
 			}
-			if (str != "【オプション】")
+			if (categoryLabel != "【オプション】")
 			{
-				array[i] = str + "★" + num3 + " " + partsName;
+				partsList[i] = categoryLabel + "★" + rarity + " " + partsName;
 			}
 			else
 			{
-				array[i] = str + partsName;
+				partsList[i] = categoryLabel + partsName;
 			}
-			num = varMan.savePartsData(text2, text);
-			if (num == 2)
+			saveResult = varMan.savePartsData(partsType, saveCode);
+			if (saveResult == 2)
 			{
-				this.autoSellPrice += num3 * 1000;
+				this.autoSellPrice += rarity * 1000;
 			}
-			if (num == 0)
+			if (saveResult == 0)
 			{
 				break;
 			}
 		}
-		bool flag = false;
-		if (num != 0)
+		bool saved = false;
+		if (saveResult != 0)
 		{
 			varMan.playerMoney += this.autoSellPrice;
-			flag = varMan.saveBasicData();
-			if (flag)
+			saved = varMan.saveBasicData();
+			if (saved)
 			{
-				this.getPartsListText.text = string.Concat(new string[]
-				{
-					array[0],
-					"\n",
-					array[1],
-					"\n",
-					array[2],
-					"\n",
-					array[3],
-					"\n",
-					array[4]
-				});
+				this.getPartsListText.text = partsList[0] + "\n" + partsList[1] + "\n" + partsList[2] + "\n" + partsList[3] + "\n" + partsList[4];
 			}
 			else
 			{
@@ -951,15 +902,7 @@ public class shopManage : MonoBehaviour
 		{
 			this.db.Key(config.wbduabia);
 		}
-		string query = string.Concat(new object[]
-		{
-			"SELECT * FROM ",
-			tableName,
-			" WHERE ",
-			keyColumn,
-			" = ",
-			partsNo
-		});
+		string query = "SELECT * FROM " + tableName + " WHERE " + keyColumn + " = " + partsNo;
 		SQLiteQuery sqliteQuery = new SQLiteQuery(this.db, query);
 		while (sqliteQuery.Step())
 		{
